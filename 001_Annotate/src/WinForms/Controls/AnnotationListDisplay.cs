@@ -1,0 +1,103 @@
+using System;
+using Annotate.Core;
+using Annotate.Core.Domain;
+using Annotate.Core.EventArgs;
+using Annotate.Core.Util;
+using Annotate.Core.View;
+
+namespace Annotate.WinForms.Controls
+{
+	/// <summary>
+	/// View layer that forwards to an IAnnotationList. Note display and NewAnnotationView
+	/// subscriptions pass through, while metadata and crop displays return null.
+	/// </summary>
+	public class AnnotationListDisplay : IViewLayer
+	{
+		private IAnnotationList annotationList;
+
+		public AnnotationListDisplay(IAnnotationList annotationList)
+		{
+			this.annotationList = annotationList;
+			this.annotationList.AnnotationUpdated += annotationList_AnnotationUpdated;
+		}
+
+		/// <summary>
+		/// Call this when the layer is dropped. Until then the annotation list holds this handler
+		/// and keeps the layer alive.
+		/// </summary>
+		public void Detach()
+		{
+			annotationList.AnnotationUpdated -= annotationList_AnnotationUpdated;
+		}
+
+		void annotationList_AnnotationUpdated(object sender, TEventArgs<Annotation> e)
+		{
+			// Re-raised with this layer as sender, passing the same args object on.
+			InvokeAnnotationUpdated(e);
+		}
+
+		public string LayerName { get; set; }
+
+		public string LayerID { get; set; }
+
+		public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded)
+		{
+			return annotationList.AddAnnotation(ann, keyworded);
+		}
+
+
+		public IViewMetadata DisplayMetadata(Annotation annotation)
+		{
+			return null;
+		}
+
+		public IViewAnnotation DisplayCrop(Annotation annotation)
+		{
+			return null;
+		}
+
+		public event EventHandler<TEventArgs<CreateAnnotation>> NewAnnotation;
+
+		public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;
+
+		private void InvokeAnnotationUpdated(TEventArgs<Annotation> e)
+		{
+			var handler = AnnotationUpdated;
+			if (handler != null) handler(this, e);
+		}
+
+		public event EventHandler<TEventArgs<Annotation>> AnnotationBeginUpdate;
+
+		public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
+
+		public event EventHandler LayerNameChanged;
+
+		public event EventHandler LayerDeleted;
+
+		public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
+
+		public event EventHandler<TEventArgs<string>> LockRequest;
+
+		public event EventHandler RemoveLockRequest;
+
+		/// <summary>
+		/// Handlers are stored on the annotation list itself. They therefore get the list's sender,
+		/// and Detach does not remove them.
+		/// </summary>
+		public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView
+		{
+			add { annotationList.NewAnnotationView += value; }
+			remove { annotationList.NewAnnotationView -= value; }
+		}
+
+		public void SuspendLayout()
+		{
+			annotationList.SuspendLayout();
+		}
+
+		public void ResumeLayout()
+		{
+			annotationList.ResumeLayout();
+		}
+	}
+}

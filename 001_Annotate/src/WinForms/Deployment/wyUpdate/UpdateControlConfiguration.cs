@@ -1,0 +1,34 @@
+using System.IO;
+using wyDay.Controls;
+using Annotate.WinForms.Content;
+using Annotate.WinForms.Activation.UI;
+
+namespace Annotate.WinForms.Deployment.wyUpdate
+{
+    public static class UpdateControlConfiguration
+    {
+        public static void ConfigureUpdater(AutomaticUpdater updater)
+        {
+            updater.BeforeChecking += automaticUpdater1_BeforeChecking;
+            ConfigureClientWycPath(updater);
+        }
+
+        static void ConfigureClientWycPath(AutomaticUpdater updater)
+        {
+            var file = GetUpdateFilePath();
+            updater.wyUpdateCommandline = "-cdata:\"" + file + "\"";
+        }
+
+        static string GetUpdateFilePath()
+        {
+            var appData = LocalFolders.GetApplicationBaseFolderPath();
+            var file = Path.Combine(appData, "Annotate.Client.bin");
+            return new FileInfo(file).FullName;
+        }
+
+        static void automaticUpdater1_BeforeChecking(object sender, BeforeArgs e)
+        {
+            e.Cancel = !TrialController.Instance.IsUpgradePeriodValid;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Runtime.InteropServices;
+using System.Drawing;
+
+using Microsoft.Test.Tools.WicCop.InteropServices.ComTypes;
+using Microsoft.Test.Tools.WicCop.InteropServices;
+
+namespace Annotate.WinForms.FileFormats.RAW
+{
+	public class RawLoader
+	{
+		/// <summary>
+		/// The nested class delays creating the instance until Instance is first used. The type
+		/// initializer makes that creation thread-safe.
+		/// </summary>
+		private class NestedRawLoader
+		{
+			internal static readonly RawLoader instance = new RawLoader();
+		}
+
+		public static RawLoader Instance
+		{
+			get { return NestedRawLoader.instance; }
+		}
+
+		public Bitmap Load(string path)
+		{
+			IWICImagingFactory imagingFactory = null;
+			try
+			{
+				// A fresh WIC factory is created for each load. It is released in finally even
+				// when decoding throws.
+				imagingFactory = (IWICImagingFactory)new WICImagingFactory();
+				return WicHelper.GetImage(imagingFactory, path);
+			}
+			finally
+			{
+				if (imagingFactory != null)
+				{
+					Marshal.ReleaseComObject(imagingFactory);
+					imagingFactory = null;
+				}
+			}
+		}
+	}
+}

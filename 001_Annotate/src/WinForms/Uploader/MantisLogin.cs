@@ -1,0 +1,36 @@
+using Annotate.Core.Util;
+using Annotate.Extensions.Mantis;
+using EvmeLio;
+using EvmeLio.UI;
+
+namespace Annotate.WinForms.Uploader
+{
+    public class MantisLogin : ILogin
+    {
+        private readonly Func<string> baseUrl;
+
+        public MantisLogin(Func<string> baseUrl)
+        {
+            this.baseUrl = baseUrl;
+        }
+
+        public MantisConnector Connector
+        {
+            // Builds a new connector on every access, so a changed base URL is picked up and no
+            // session is kept.
+            get { return new MantisConnector(baseUrl()); }
+        }
+
+        public LoginStatus EnsureLoggedIn(GarnolioCredentials credentials)
+        {
+            var success = Connector.Login(credentials.LoginName, credentials.Password);
+            // A false login result maps to Error.
+            return success ? LoginStatus.OK : LoginStatus.Error;
+        }
+
+        public string GetLoginCookie()
+        {
+            throw new System.NotImplementedException();
+        }
+    }
+}

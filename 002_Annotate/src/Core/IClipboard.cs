@@ -1,0 +1,8 @@
+namespace Annotate.Core {
+	using System.Drawing;
+
+	public interface IClipboard {
+		Bitmap GetBitmap();
+		bool HasBitmap { get; }
+	}
+}

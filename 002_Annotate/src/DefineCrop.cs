@@ -1,0 +1,28 @@
+namespace Annotate {
+	using System.Drawing;
+
+	using Annotate.Core.Domain;
+
+	public class DefineCrop : InputProcessor {
+		public DefineCrop() {
+			MinimalRectangleSize = 100;
+		}
+
+		protected override bool SupportsSingleClickAnnotations {
+			get {
+				return false;
+			}
+		}
+
+
+		public override Annotation DoCreateAnnotation(Rectangle rect) {
+			return new Annotation {
+				RelativeX = ToRelativeXCoordinate(rect.Location.X),
+				RelativeY = ToRelativeYCoordinate(rect.Location.Y),
+				RelativeWidth = ToRelativeWidth(rect.Size.Width),
+				RelativeHeight = ToRelativeHeight(rect.Size.Height),
+				Type = AnnotationType.Crop
+			};
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Annotate.WinForms.Controls {
+	public class MoveHandler : MouseInputHandler {
+		public MoveHandler(RectangleHandler moveHandler) : base(null, moveHandler, null) {
+		}
+	}
+}

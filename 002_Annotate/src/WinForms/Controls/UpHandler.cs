@@ -1,0 +1,6 @@
+namespace Annotate.WinForms.Controls {
+	public class UpHandler : MouseInputHandler {
+		public UpHandler(RectangleHandlerWithReturn upHandler) : base(null, null, upHandler) {
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.IO;
+
+namespace EvmeLio
+{
+    /// <summary>
+    /// Contains info after upload complete.
+    /// </summary>
+    public class UploadComplete
+    {
+        [DllImport("Shell32.dll", EntryPoint = "ShellExecute")]
+        private static extern int ShellExecute(
+              int hwnd,
+              string lpOperation,
+              string lpFile,
+              string lpParameters,
+              string lpDirectory,
+              int nShowCmd);
+
+        /// <summary>
+        /// Gets or sets the continuation URL.
+        /// </summary>
+        /// <value>The continuation URL.</value>
+        public Uri ContinuationUrl { get; set; }
+        /// <summary>
+        /// Gets or sets the uploaded bytes.
+        /// </summary>
+        /// <value>The uploaded bytes.</value>
+        public long UploadedBytes { get; set; }
+
+        public UploadComplete(Uri continuationUrl, long uploadedBytes)
+        {
+            ContinuationUrl = continuationUrl;
+            UploadedBytes = uploadedBytes;
+        }
+
+        /// <summary>
+        /// Handles the default continuation.
+        /// </summary>
+        /// <param name="uc">The uc.</param>
+        public static void HandleDefaultContinuation(UploadComplete uc, string browserPath)
+        {
+            if (uc == null) return;
+            
+            try
+            {
+                if (uc.ContinuationUrl != null)
+                {
+                    OpenUrl(uc.ContinuationUrl.ToString(), browserPath);
+                }
+            }
+            catch (Exception exception)
+            {
+                throw exception;
+            }
+        }
+
+        private static int OpenUrl(string url)
+        {
+            return OpenUrl(url, null);
+        }
+
+        static int OpenUrl(string url, string browserPath)
+        {
+            string dir = Path.GetTempPath();
+
+            if (string.IsNullOrEmpty(browserPath))
+            {
+                // Open default browser
+                int ret = ShellExecute(0, "OPEN", url, "", dir, 1);
+                return ret;
+            }
+            
+            // Open user specified browser
+            ProcessStartInfo psi = new ProcessStartInfo(browserPath, url);
+            psi.Verb = "OPEN";
+            Process.Start(psi);
+            return -1;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.Standard;
+
+namespace Annotate.Search
+{
+    public class AnalyzerConfiguration
+    {
+        /// <summary>
+        /// Returns a new analyzer on each call; indexing uses this, so queries must tokenize the
+        /// same way to match.
+        /// </summary>
+        public static Analyzer GetAnalyzer()
+        {
+            return new StandardAnalyzer();
+        }
+
+    }
+}

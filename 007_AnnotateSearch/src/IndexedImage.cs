@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Annotate.Core;
+using Lucene.Net.Documents;
+using Lucene.Net.Index;
+using Annotate.Core.Domain;
+using Field = Lucene.Net.Documents.Field;
+using Annotate.Core.Util;
+
+namespace Annotate.Search
+{
+    public class IndexedImage : IndexedEntity
+    {
+        internal IndexedImage(Document document) : base(document)
+        {
+        }
+
+        /// <summary>
+        /// The three fixed fields always come first; extra fields from the callback follow and may
+        /// repeat names already used.
+        /// </summary>
+        public static IndexedImage Create(Picture picture, bool isAnnotated, Func<Picture, IEnumerable<FieldEntry>> additionalFields)
+        {
+            var fullPath = picture.Location;
+            var document = new Document();
+            
+            var fullPathField = new Field("parentDocument", fullPath, Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
+            var fileNameField = new Field("fileName", Path.GetFileNameWithoutExtension(fullPath), Field.Store.YES, Field.Index.TOKENIZED, Field.TermVector.NO);
+            // Stored as bool.ToString(), "True" or "False", and GetSearchByIsAnnotated builds the
+            // same string, so both must keep that form.
+            var containsAnnotations = new Field("containsAnnotations", isAnnotated.ToString(), Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
+            
+            
+            document.Add(fullPathField);
+            document.Add(fileNameField);
+            document.Add(containsAnnotations);
+            
+            // The callback must not be null; it may return null for no extra fields.
+            var defaultTitle = additionalFields.Invoke(picture);
+            if (defaultTitle != null)
+            {
+                foreach (var pic in defaultTitle)
+                {
+                    var t = pic.Store ? Field.Store.YES : Field.Store.NO;
+                    Field.Index r;
+                    // Indexing off means Field.Index.NO and Tokenize is ignored; otherwise
+                    // Tokenize picks tokenized or untokenized.
+                    if (pic.Index)
+                    {
+                        if (pic.Tokenize)
+                        {
+                            r = Field.Index.TOKENIZED;
+                        }
+                        else
+                        {
+                            r = Field.Index.UN_TOKENIZED;
+                        }
+
+                    }
+                    else
+                    {
+                        r = Field.Index.NO;
+                    }
+
+                    var v = pic.TermVector ? Field.TermVector.YES : Field.TermVector.NO;
+                    document.Add(new Field(pic.Name, pic.Value, t, r, v));
+                }
+            }
+
+            return new IndexedImage(document);
+        }
+
+        /// <summary>
+        /// The file name is tokenized when indexed, so this term matches only one token of it.
+        /// </summary>
+        internal static Term GetSearchByFileName(string fileName)
+        {
+            return new Term("fileName", fileName);
+        }
+        public static Term GetSearchByIsAnnotated(bool isAnnotated)
+        {
+            return new Term("containsAnnotations", isAnnotated.ToString());
+        }
+    }
+}
