@@ -17,7 +17,7 @@ namespace Annotate.Tests
             data.AddImageFile("photo", @"C:\pictures\sunset.jpg".Replace('\\', System.IO.Path.DirectorySeparatorChar), picture);
 
             var body = data.GetBuffer();
-            var nl = Environment.NewLine;
+            var nl = "\r\n";
             var delimiter = "--" + PostData.boundary + nl;
 
             var head = Encoding.UTF8.GetBytes(
@@ -34,7 +34,7 @@ namespace Annotate.Tests
         public void EmptyPostDataHoldsOnlyTheClosingDelimiter()
         {
             var body = Encoding.UTF8.GetString(new PostData().GetBuffer());
-            Assert.Equal(Environment.NewLine + "--" + PostData.boundary + "--" + Environment.NewLine, body);
+            Assert.Equal("\r\n--" + PostData.boundary + "--\r\n", body);
         }
     }
 }

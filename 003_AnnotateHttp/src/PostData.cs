@@ -29,15 +29,15 @@ namespace Annotate.Http
             using (var ms = new MemoryStream()) {
                 using (var writer = new BinaryWriter(ms, encoding)) {
                     foreach (var p in Parameters) {
-                        // Every part begins with "--" plus the boundary on its own line;
-                        // Environment.NewLine is CR LF on Windows.
-                        writer.Write(encoding.GetBytes("--" + boundary + Environment.NewLine));
+                        // Every part begins with "--" plus the boundary on its own line, ended by
+                        // CR LF on every system as multipart requires.
+                        writer.Write(encoding.GetBytes("--" + boundary + "\r\n"));
                         var paramData = p.GetBytes(encoding);
                         writer.Write(paramData);
                     }
                     // The closing delimiter adds "--" after the boundary; with no parameters the
                     // body is only this line.
-                    writer.Write(encoding.GetBytes($"{Environment.NewLine}--{boundary}--{Environment.NewLine}"));
+                    writer.Write(encoding.GetBytes($"\r\n--{boundary}--\r\n"));
                 }
 
                 return ms.ToArray();

@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Annotate.Http
 {
@@ -99,8 +100,9 @@ namespace Annotate.Http
             }
 
             // The encoding applies to headers and text values only; RawValue goes into the body
-            // unchanged.
-            var buffer = encoding.GetBytes(sb.ToString());
+            // unchanged. AppendLine gives LF under Mono: every line end becomes CR LF, as a
+            // browser sends form data.
+            var buffer = encoding.GetBytes(Regex.Replace(sb.ToString(), "\r?\n", "\r\n"));
             if (rawFile)
             {
                 var conc = ByteUtil.ConcatArrays(buffer, RawValue);

@@ -21,7 +21,7 @@ namespace EvmeLio
 
         public void CreateAlbum(AlbumInfo info)
         {
-            var url = "http://images.photogallery.example/";
+            var url = baseUrl;
             var action = "/galleries/useralbums.php";
             var web = new WebClient();
             LoginStatus loginStatus = login.EnsureLoggedIn(credentials());

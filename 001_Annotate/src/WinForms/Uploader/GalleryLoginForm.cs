@@ -149,7 +149,7 @@ namespace Annotate.WinForms.Uploader
                 return;
             }
 
-            if(status == LoginStatus.Success)
+            if(status == LoginStatus.OK)
             {
                 labelFail.Visible = true;
                 labelFail.Text = Resources.LoginWasSuccessful;

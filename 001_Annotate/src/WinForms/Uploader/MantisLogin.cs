@@ -24,8 +24,8 @@ namespace Annotate.WinForms.Uploader
         public LoginStatus EnsureLoggedIn(GarnolioCredentials credentials)
         {
             var success = Connector.Login(credentials.LoginName, credentials.Password);
-            // A false login result maps to Error.
-            return success ? LoginStatus.OK : LoginStatus.Error;
+            // A false login result maps to Failed.
+            return success ? LoginStatus.OK : LoginStatus.Failed;
         }
 
         public string GetLoginCookie()
