@@ -299,6 +299,8 @@ namespace Annotate.Extensions.Mantis
 			req.Method = method;
 			req.AllowAutoRedirect = true; // for login, to get our cookie
 			req.CookieContainer = cookies;
+			// A POST without a body still states its length: Mono leaves the header out, and servers answer 411.
+			if (method == "POST") req.ContentLength = 0;
 
 			using (System.Net.WebResponse webResponse = req.GetResponse())
 			using (System.IO.Stream responseStream = webResponse.GetResponseStream())
