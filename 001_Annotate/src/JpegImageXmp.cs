@@ -1,4 +1,3 @@
-using ColorPicker;
 using Annotate.Core;
 using Annotate.WinForms.Export.XMP;
 using Annotate.Core.Export.MetadataExport;

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using Annotate.Core.Domain;
-using Annotate.Core.Util;
 
 namespace Annotate.Search
 {
+    using Annotate.Core.Util;
     public class AsyncIndexer
     {
         private readonly object runLock = new object();

@@ -6,10 +6,10 @@ using Lucene.Net.Documents;
 using Lucene.Net.Index;
 using Annotate.Core.Domain;
 using Field = Lucene.Net.Documents.Field;
-using Annotate.Core.Util;
 
 namespace Annotate.Search
 {
+    using Annotate.Core.Util;
     public class IndexedImage : IndexedEntity
     {
         internal IndexedImage(Document document) : base(document)

@@ -1,9 +1,9 @@
 using System;
 using Annotate.Core.Domain;
-using Annotate.Core.Util;
 
 namespace Annotate.Search
 {
+    using Annotate.Core.Util;
     /// <summary>
     /// A picture waiting to be reindexed while the indexer runs, with the action to call once done.
     /// </summary>

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.Instrumentation;
-using Annotate.Core.Util;
 using Annotate.Core.View;
 using Annotate.Extensions.Mantis;
 using Annotate.Installer;
@@ -41,6 +40,7 @@ using Image = System.Drawing.Image;
 
 namespace Annotate.WinForms
 {
+	using Annotate.Core.Util;
 	public class MainForm : Form, IView, IShowPasswordDialog, IShowDeleteDialog, Annotate.WinForms.Deployment.IUpdateView, IWorkflowView, IHost, ILoaderView
 	{
 		#region Actual Fields

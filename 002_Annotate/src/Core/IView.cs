@@ -14,7 +14,8 @@ namespace Annotate.Core
 		/// Values run clockwise from the top left, so casting an int index 0 to 3 gives the
 		/// matching corner.
 		/// </summary>
-		TopLeft=0, TopRight=1, LowerRight=2, LowerLeft=3
+		TopLeft=0, TopRight=1, LowerRight=2, LowerLeft=3,
+		BottomRight=LowerRight, BottomLeft=LowerLeft
 	}
 
 	public interface IView

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Annotate.Core.Domain;
-using Annotate.Core.Utility;
-using Annotate.Core.Render;
 using System.Drawing;
 
 namespace Annotate.Core.Export

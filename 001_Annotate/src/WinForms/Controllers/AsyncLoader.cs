@@ -4,11 +4,11 @@ using System.Diagnostics;
 using System.Threading;
 using Annotate.Core;
 using Annotate.Core.Domain;
-using Annotate.Core.Util;
 using Annotate.WinForms.Content.Thumbnails.Async;
 
 namespace Annotate.WinForms.Controllers
 {
+    using Annotate.Core.Util;
     /// <summary>
     /// Loads pictures one at a time, in queue order, on a single background thread. In sync mode it
     /// loads on the calling thread instead.

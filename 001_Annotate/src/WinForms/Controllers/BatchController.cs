@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Annotate.Core;
-using Annotate.Core.Util;
 using Annotate.WinForms.Controllers.ViewMode;
 using Annotate.WinForms.Controls;
 using Annotate.Core.Domain;
@@ -11,6 +10,7 @@ using System.Collections;
 
 namespace Annotate.WinForms.Controllers
 {
+    using Annotate.Core.Util;
     /// <summary>
     /// loadedPictures and views are keyed by location, and viewsT is the reverse of views. Every
     /// add, close and rename must update all three together.

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Annotate.Core.Domain;
-using Annotate.Core.Util;
 using Annotate.WinForms.Controls;
 using Annotate.WinForms.Controls.Util;
 using Annotate.WinForms.Dialogs;
@@ -12,6 +11,7 @@ using Annotate.Core.View;
 
 namespace Annotate.WinForms.Controllers
 {
+    using Annotate.Core.Util;
     /// <summary>
     /// Keeps the info form and info button at the top right of pictureBoxMain. The form is fetched
     /// through infoForm() on every use.

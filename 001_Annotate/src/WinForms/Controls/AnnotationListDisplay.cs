@@ -1,7 +1,6 @@
 using System;
 using Annotate.Core;
 using Annotate.Core.Domain;
-using Annotate.Core.EventArgs;
 using Annotate.Core.Util;
 using Annotate.Core.View;
 

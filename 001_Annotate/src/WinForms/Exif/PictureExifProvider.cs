@@ -1,4 +1,3 @@
-using Annotate.Core.Annotation;
 using Annotate.Core.Domain;
 using Annotate.Core.Util;
 using SE.Halligang.CsXmpToolkit.Schemas;

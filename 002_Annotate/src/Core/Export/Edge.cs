@@ -7,6 +7,11 @@ namespace Annotate.Core.Export
 		{
 			Upper,
 			Lower,
-			Inset
+			Inset,
+			Left,
+			Right,
+
+			Top = Upper, TOP = Upper,
+			Bottom = Lower, BOTTOM = Lower
 		}
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Drawing;
 using Annotate.WinForms.Controls;
-using Annotate.Core.Util;
 
 namespace Annotate.WinForms.Drawing.ControlElements
 {
+    using Annotate.Core.Util;
     public class ColorButton : InteractiveImageButton
     {
         public ColorButton(Color color, Func<Rectangle> parentRectangle, Size size)

@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using Annotate.Core;
 using Annotate.WinForms.Controls;
-using Annotate.Core.Util;
 
 namespace Annotate.WinForms.Drawing.ControlElements
 {
+    using Annotate.Core.Util;
     public class PositionDragger : Dragger
     {
         PositionHandler mover;

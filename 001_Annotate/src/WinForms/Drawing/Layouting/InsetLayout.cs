@@ -4,12 +4,12 @@ using System.Drawing;
 using Annotate.WinForms.Controls;
 using Annotate.Core;
 using Annotate.Core.Export;
-using Annotate.Core.Util;
 using Annotate.WinForms.Export.Rendering.Layout.Interactive.Elements;
 using Annotate.Core.Domain;
 
 namespace Annotate.WinForms.Drawing.Layouting
 {
+    using Annotate.Core.Util;
     public class InsetLayout : InteractiveLayoutBase
     {
         public InsetLayout(RenderOptions options, IAnnotationCoordinateTransform transform, IInvalidate invalidate, Func<Bitmap> image)

@@ -3,10 +3,10 @@ using System.Windows.Forms;
 using TagCloud;
 using Annotate.Search;
 using Annotate.WinForms.Dialogs.Keywords;
-using Annotate.Core.Util;
 
 namespace Annotate.WinForms.Controllers.Keywords.TagClouds
 {
+    using Annotate.Core.Util;
     public class TagCloudAdapter : ITagCloud
     {
         private Func<TagCloudForm> tagCloud;
