@@ -28,7 +28,8 @@ namespace Annotate.PTP.WIA {
         
         private static IGateway Auto() {
             // Major version below 6 means before Windows Vista, where WIA is used instead of WPD.
-            if (Environment.OSVersion.Version.Major < 6) {
+            // Off Windows (Mono) the version is the kernel's, and WPD is used.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major < 6) {
                 return new WiaGateway();
             } else {
                 return new WpdGateway();
