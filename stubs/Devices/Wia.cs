@@ -141,9 +141,7 @@ namespace WIA
                 switch (Convert.ToString(Index))
                 {
                     case "Name":
-                        return new Property(StandInCamera.Name);
-                    case "Manufacturer":
-                        return new Property(StandInCamera.Manufacturer);
+                        return new Property(StandInCamera.Manufacturer + " " + StandInCamera.Name);
                     default:
                         throw new System.Runtime.InteropServices.COMException("No such property: " + Index, unchecked((int)0x80210006));
                 }
