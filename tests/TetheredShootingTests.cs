@@ -70,8 +70,8 @@ namespace Annotate.Tests
         public void CapturedPictureArrivesInTheDropBox()
         {
             var gw = PtpGateway.Create(PtpLibrary.Auto);
-            if (gw.CheckPrerequisites(new GatewayUI()))
-                gw.Initialize();
+            Assert.True(gw.CheckPrerequisites(new GatewayUI()));
+            gw.Initialize();
             CaptureArrivesInDropBox(gw);
         }
 

@@ -1,6 +1,7 @@
 namespace Annotate.PTP {
 	using Annotate.PTP;
 	using Annotate.WIA2;
+	using System;
 	using System.Collections.Generic;
 
 	public class WpdGateway : IGateway {
@@ -27,11 +28,11 @@ namespace Annotate.PTP {
 		}
 
 		/// <summary>
-		/// WPD is unusable without PortableDeviceApi.dll in system32; the user is told, and false
-		/// is returned.
+		/// On Windows WPD is unusable without PortableDeviceApi.dll in system32; the user is told,
+		/// and false is returned. Off Windows (Mono) there is no system32 to look in.
 		/// </summary>
 		public bool CheckPrerequisites(IGatewayUI ui) {
-            if (!SystemHelper.ExistsSystem32Dll("PortableDeviceApi.dll")) {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && !SystemHelper.ExistsSystem32Dll("PortableDeviceApi.dll")) {
                 ui.Notify("Windows Portable Devices API was not found on your system. Tethered shooting via WPD is not available.", "Unsupported library");
                 return false;
             }

@@ -110,12 +110,18 @@ namespace Annotate.WinForms.TetheredShooting
                                                            {
                                                                DisplaySources(current);
                                                            }
-                                                           Thread.Sleep(500);
                                                        }
                                                        catch(COMException)
                                                        {
                                                            //ignored
                                                        }
+                                                       catch(Exception ex)
+                                                       {
+                                                           // Any other error would end the program from this thread.
+                                                           System.Diagnostics.Trace.WriteLine("Tethered refresh failed: " + ex);
+                                                       }
+                                                       // Also after an error, so a lasting one does not spin the loop.
+                                                       Thread.Sleep(500);
                                                    }
                                                });
             refreshThread.Priority = ThreadPriority.Lowest;
