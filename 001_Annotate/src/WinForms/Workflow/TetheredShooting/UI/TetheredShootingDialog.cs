@@ -8,7 +8,6 @@ using Annotate.WinForms.Controls;
 using Annotate.WinForms.Drawing.ListViewRendering;
 using Annotate.WinForms.TetheredShooting;
 using Annotate.WinForms.Util;
-using Annotate.WinForms.Util.Data;
 using Manina.Windows.Forms;
 using Av = System.Timers;
 
