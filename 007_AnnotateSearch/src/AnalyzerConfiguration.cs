@@ -1,5 +1,6 @@
 using Lucene.Net.Analysis;
 using Lucene.Net.Analysis.Standard;
+using Lucene.Net.Util;
 
 namespace Annotate.Search
 {
@@ -11,7 +12,7 @@ namespace Annotate.Search
         /// </summary>
         public static Analyzer GetAnalyzer()
         {
-            return new StandardAnalyzer();
+            return new StandardAnalyzer(LuceneVersion.LUCENE_48);
         }
 
     }

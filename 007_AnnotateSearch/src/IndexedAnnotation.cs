@@ -44,9 +44,9 @@ namespace Annotate.Search
             var fullPath = texture.Location;
             var document = new Document();
 
-            var contentField = new Field("content", annotation.Text, Field.Store.YES, Field.Index.TOKENIZED, Field.TermVector.YES);
-            var documentField = new Field("parentDocument", fullPath, Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
-            var idField = new Field("id", annotation.ID, Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
+            var contentField = new Field("content", annotation.Text, Field.Store.YES, Field.Index.ANALYZED, Field.TermVector.YES);
+            var documentField = new Field("parentDocument", fullPath, Field.Store.YES, Field.Index.NOT_ANALYZED, Field.TermVector.NO);
+            var idField = new Field("id", annotation.ID, Field.Store.YES, Field.Index.NOT_ANALYZED, Field.TermVector.NO);
             
             document.Add(contentField);
             document.Add(documentField);

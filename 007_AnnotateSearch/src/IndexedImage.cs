@@ -25,11 +25,11 @@ namespace Annotate.Search
             var fullPath = picture.Location;
             var document = new Document();
             
-            var fullPathField = new Field("parentDocument", fullPath, Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
-            var fileNameField = new Field("fileName", Path.GetFileNameWithoutExtension(fullPath), Field.Store.YES, Field.Index.TOKENIZED, Field.TermVector.NO);
+            var fullPathField = new Field("parentDocument", fullPath, Field.Store.YES, Field.Index.NOT_ANALYZED, Field.TermVector.NO);
+            var fileNameField = new Field("fileName", Path.GetFileNameWithoutExtension(fullPath), Field.Store.YES, Field.Index.ANALYZED, Field.TermVector.NO);
             // Stored as bool.ToString(), "True" or "False", and GetSearchByIsAnnotated builds the
             // same string, so both must keep that form.
-            var containsAnnotations = new Field("containsAnnotations", isAnnotated.ToString(), Field.Store.YES, Field.Index.UN_TOKENIZED, Field.TermVector.NO);
+            var containsAnnotations = new Field("containsAnnotations", isAnnotated.ToString(), Field.Store.YES, Field.Index.NOT_ANALYZED, Field.TermVector.NO);
             
             
             document.Add(fullPathField);
@@ -50,11 +50,11 @@ namespace Annotate.Search
                     {
                         if (pic.Tokenize)
                         {
-                            r = Field.Index.TOKENIZED;
+                            r = Field.Index.ANALYZED;
                         }
                         else
                         {
-                            r = Field.Index.UN_TOKENIZED;
+                            r = Field.Index.NOT_ANALYZED;
                         }
 
                     }

@@ -92,7 +92,7 @@ namespace Annotate.Search
                 // A writer left open by an earlier run is closed before a new one is opened on the
                 // same index location.
                 if (indexWriter != null)
-                    indexWriter.Close();
+                    indexWriter.Dispose();
 
                 indexWriter = GetIndexWriter();
                 annotationsIndexed = 0;
@@ -108,8 +108,8 @@ namespace Annotate.Search
                 // every entry written so far is kept.
                 if (indexWriter != null)
                 {
-                    indexWriter.Optimize();
-                    indexWriter.Close();
+                    indexWriter.ForceMerge(1);
+                    indexWriter.Dispose();
                 }
 
                 // This must be cleared before the queue is drained below, because Update throws
@@ -119,10 +119,14 @@ namespace Annotate.Search
                     isRunning = false;
                 }
 
-                // in case we are done, and still have documents queued, just index them
-                foreach(var w in toUpdate)
+                // in case we are done, and still have documents queued, just index them; each is
+                // taken off the queue and its continuation runs, as in ProcessDocuments
+                while (toUpdate.Count > 0)
                 {
+                    UpdateItem w;
+                    lock (toUpdateLock) w = toUpdate.Dequeue();
                     Update(w.Picture);
+                    w.Continue();
                 }
             }
         }
@@ -163,7 +167,8 @@ namespace Annotate.Search
 
         /// <summary>
         /// The picture's old entries are removed while the lock is still held, so the same item
-        /// cannot be dequeued and removed twice.
+        /// cannot be dequeued and removed twice. They are removed through the open writer, since the
+        /// write lock refuses a second one.
         /// </summary>
         private UpdateItem NextQueuedItem()
         {
@@ -173,7 +178,7 @@ namespace Annotate.Search
                 if (toUpdate.Count > 0)
                 {
                     updateWork = toUpdate.Dequeue();
-                    this.LuceneIndex.RemoveFromIndex(updateWork.Picture.Location);
+                    indexWriter.DeleteDocuments(IndexedEntity.GetSearchByParentDocumentTerm(updateWork.Picture.Location));
                 }
                 else
                 {
@@ -317,14 +322,8 @@ namespace Annotate.Search
 	    private IndexWriter GetIndexWriter()
 		{
 			// A new index is created only when none exists yet. Otherwise, entries are appended.
-			var createNew = !IndexReader.IndexExists(indexLocation);
-			
-			// The directory is created only when the folder is missing.
-			var directory = FSDirectory.GetDirectory(indexLocation, !System.IO.Directory.Exists(indexLocation));
-			
-			var analyzer = AnalyzerConfiguration.GetAnalyzer();
-			
-			return new IndexWriter(directory, analyzer, createNew);
+			// The folder is created when it is missing.
+			return LuceneIndex.OpenWriter(indexLocation, OpenMode.CREATE_OR_APPEND);
 		}       
         
 		public void SetIndexedLocations(IEnumerable<string> enumerable)
@@ -375,7 +374,7 @@ namespace Annotate.Search
 	    {
 	        get
 	        {
-	            return IndexReader.IndexExists(indexLocation);
+	            return DirectoryReader.IndexExists(FSDirectory.Open(indexLocation));
 	        }
 	    }
 

@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using Lucene.Net.Analysis;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Store;
 using Lucene.Net.Search;
+using Lucene.Net.Util;
 using Term = Lucene.Net.Index.Term;
 using Annotate.Core.Util;
 
@@ -40,74 +41,69 @@ namespace Annotate.Search
         /// </summary>
         public KeywordCloud GetAllTerms(string termName, int count)
         {
-            if (!IndexReader.IndexExists(indexLocation))
+            var directory = FSDirectory.Open(indexLocation);
+            if (!DirectoryReader.IndexExists(directory))
             {
                 return new KeywordCloud(new List<KeywordFreq>());
             }
 
-            var searcher = IndexReader.Open(indexLocation);
+            var searcher = DirectoryReader.Open(directory);
             var result = new List<KeywordFreq>();
             try
             {
-                var fieldTerms = searcher.Terms(new Term(termName, ""));
-                if (fieldTerms != null)
+                var terms = MultiFields.GetTerms(searcher, termName);
+                if (terms != null)
                 {
                     var n = 0;
                     var seen = new Set<string>();
-                    do
+                    // The terms of one field only, in sorted order.
+                    var fieldTerms = terms.GetEnumerator();
+                    while (n < count && fieldTerms.MoveNext())
                     {
-                        var term = fieldTerms.Term();
-                        // Terms are sorted by field then text, so the first term of another field
-                        // marks the end of this field.
-                        if (term == null || term.Field() != termName)
-                        {
-                            break;
-                        }
-
-                        var termText = term.text;
+                        var termText = fieldTerms.Term.Utf8ToString();
                         if (!seen.Contains(termText))
                         {
                             ++n;
                             seen.Add(termText);
-                            var df = fieldTerms.DocFreq();
+                            var df = fieldTerms.DocFreq;
                             result.Add(new KeywordFreq(termText, df));
                         }
-                    } while (fieldTerms.Next() && n < count);
+                    }
                 }
                 return new KeywordCloud(result);
 
             }
             finally
             {
-                searcher.Close();
+                searcher.Dispose();
             }
         }
 
         /// <summary>
-        /// Deletes through a reader; the deletions take effect when it is closed.
+        /// Deletes through a writer of its own; the deletions take effect when it is closed.
         /// </summary>
         public void RemoveFromIndex(string imagePath)
         {
-            if (!IndexReader.IndexExists(indexLocation))
+            if (!DirectoryReader.IndexExists(FSDirectory.Open(indexLocation)))
             {
                 return;
             }
-            var reader = IndexReader.Open(indexLocation);
+            var writer = OpenWriter(indexLocation, OpenMode.APPEND);
             try
             {
 
-                reader.DeleteDocuments(IndexedEntity.GetSearchByParentDocumentTerm(imagePath));
+                writer.DeleteDocuments(IndexedEntity.GetSearchByParentDocumentTerm(imagePath));
             }
             finally
             {
-                reader.Close();
+                writer.Dispose();
             }
 
         }
         public void AddToIndex(IEnumerable<IndexedEntity> enumerable)
         {
             // false opens an existing index, so the index must already exist at this location.
-            var writer = new IndexWriter(indexLocation, AnalyzerConfiguration.GetAnalyzer(), false);
+            var writer = OpenWriter(indexLocation, OpenMode.APPEND);
             try
             {
                 foreach (var indexedEntity in enumerable)
@@ -117,8 +113,17 @@ namespace Annotate.Search
             }
             finally
             {
-                writer.Close();
+                writer.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Lucene allows one open writer per index: a second one fails on the write lock.
+        /// </summary>
+        internal static IndexWriter OpenWriter(string location, OpenMode mode)
+        {
+            var config = new IndexWriterConfig(LuceneVersion.LUCENE_48, AnalyzerConfiguration.GetAnalyzer()) { OpenMode = mode };
+            return new IndexWriter(FSDirectory.Open(location), config);
         }
 
         public void GetNumberOfIndexedFiles(out int fileCount, out int annotationCount)
