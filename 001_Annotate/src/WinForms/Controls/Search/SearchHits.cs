@@ -35,8 +35,33 @@ namespace Annotate.WinForms.Controls.Search
 			if (handler != null) handler(this, new EventArgs());
 		}
 
+		/// <summary>
+		/// A picture is listed once, however many of its entries match.
+		/// </summary>
 		public void AddIncrementalHit(IndexedEntity document)
 		{
+			if (listView.InvokeRequired)
+			{
+				if (!listView.IsDisposed)
+					listView.Invoke(new Action<IndexedEntity>(AddIncrementalHit), document);
+				return;
+			}
+
+			if (FindItem(document.ParentDocumentPath) == null)
+			{
+				AddHit(document);
+				OnChanged();
+			}
+		}
+
+		private ImageListViewItem FindItem(string path)
+		{
+			foreach (ImageListViewItem item in listView.Items)
+			{
+				if (item.FileName == path)
+					return item;
+			}
+			return null;
 		}
 
 		private void AddHit(IndexedEntity document)
@@ -56,6 +81,19 @@ namespace Annotate.WinForms.Controls.Search
 
 		public void RemoveHit(IndexedEntity document)
 		{
+			if (listView.InvokeRequired)
+			{
+				if (!listView.IsDisposed)
+					listView.Invoke(new Action<IndexedEntity>(RemoveHit), document);
+				return;
+			}
+
+			var item = FindItem(document.ParentDocumentPath);
+			if (item != null)
+			{
+				listView.Items.Remove(item);
+				OnChanged();
+			}
 		}
 
 		public void IndicateQueryComplete(List<IndexedEntity> results)
