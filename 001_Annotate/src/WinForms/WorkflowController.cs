@@ -260,8 +260,8 @@ namespace Annotate.WinForms
 
                     if (dlg.Remember)
                     {
-                        Properties.AnnotateSettings.Default.CloseBehavior = closeBehavior;
-                        Properties.AnnotateSettings.Default.Save();
+                        AnnotateSettings.Default.CloseBehavior = closeBehavior;
+                        AnnotateSettings.Default.Save();
                     }
 
                     return closeBehavior;
