@@ -210,7 +210,7 @@ namespace Annotate.WinForms.Controls
 				// Keywords are bound for completion only when expert features are available.
 				if (TrialController.Instance.ExpertFeaturesAvailable)
 				{
-					string keywordsBase64 = Keywords.Instance.GetKeywords(value);
+					IEnumerable<string> keywordsBase64 = Keywords.Instance.GetKeywords(value);
 					syntaxHighlightingTextBox1.BindKeywords(keywordsBase64);
 				}
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Manina.Windows.Forms;
+using View = Manina.Windows.Forms.View;
 
 namespace Annotate.WinForms.Controls {
 	public partial class ViewSelector : UserControl {

@@ -13,11 +13,9 @@ namespace Annotate.WinForms.Drawing.Layouting
     using System.Drawing;
     using System.Windows.Forms;
     using Export.Rendering.Controls;
-    using DrawingEx.Extensions;
     using System.Diagnostics;
     using System.Threading;
     using DrawingEx;
-    using DrawingEx.ColorManagement;
 
     /// <summary>
     /// Holds the elements placed around a picture (crop, stamp, EXIF texts, author name, header
