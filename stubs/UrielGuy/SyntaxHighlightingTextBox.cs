@@ -24,7 +24,6 @@ namespace UrielGuy.SyntaxHighlightingTextBox
         public SyntaxHighlightingTextBox()
         {
             hint.AutoSize = true;
-            hint.ForeColor = SystemColors.GrayText;
             hint.Location = new Point(1, 1);
             hint.Visible = false;
             hint.Click += delegate { Focus(); };
@@ -33,6 +32,8 @@ namespace UrielGuy.SyntaxHighlightingTextBox
             completion.IntegralHeight = true;
             completion.Visible = false;
             completion.TabStop = false;
+            completion.BackColor = SystemColors.Window;
+            completion.ForeColor = SystemColors.WindowText;
             completion.DoubleClick += delegate { InsertCompletion(); };
         }
 
@@ -276,26 +277,27 @@ namespace UrielGuy.SyntaxHighlightingTextBox
             Colorize();
         }
 
+        /// <summary>
+        /// Shows the hint while the box is empty, in a colour halfway from the text's to the
+        /// background's.
+        /// </summary>
+        private void UpdateHint()
+        {
+            hint.BackColor = BackColor;
+            hint.ForeColor = Color.FromArgb((ForeColor.R + BackColor.R) / 2, (ForeColor.G + BackColor.G) / 2, (ForeColor.B + BackColor.B) / 2);
+            hint.Font = Font;
+            hint.Visible = TextLength == 0 && !string.IsNullOrEmpty(hint.Text);
+        }
+
         protected override void OnBackColorChanged(EventArgs e)
         {
             base.OnBackColorChanged(e);
-            hint.BackColor = BackColor;
-        }
-
-        protected override void OnFontChanged(EventArgs e)
-        {
-            base.OnFontChanged(e);
-            hint.Font = Font;
-        }
-
-        private void UpdateHint()
-        {
-            hint.Visible = Text.Length == 0 && !string.IsNullOrEmpty(hint.Text);
+            UpdateHint();
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && completion.Parent == null)
+            if (disposing)
                 completion.Dispose();
             base.Dispose(disposing);
         }

@@ -10,6 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Annotate.WinForms.Properties;
 using Manina.Windows.Forms;
+using View = Manina.Windows.Forms.View;
 using EvmeLio;
 using EvmeLio.UI;
 using MRG.Controls.UI;
