@@ -3,6 +3,7 @@ using System.IO;
 using Annotate.Core.Util;
 using Annotate.Search;
 using Annotate.WinForms.Content;
+using GhostscriptSharp;
 
 namespace Annotate.WinForms.ImageLoading.FileFormats.PDF
 {
@@ -26,6 +27,10 @@ namespace Annotate.WinForms.ImageLoading.FileFormats.PDF
 
         public static bool EnsureDll()
         {
+            // Elsewhere than on Windows the dllmap in Annotate.dll.config names the system's
+            // libgs, which loads from the system's library folders without a copy.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                return GhostscriptWrapper.IsLibraryAvailable();
             return EnsureDll(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), defaultMaxDepth);
         }
 
