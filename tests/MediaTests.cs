@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Annotate.WinForms.FileFormats.RAW;
 using GhostscriptSharp;
 using GhostscriptSharp.Settings;
 using Xunit;
@@ -39,6 +41,98 @@ namespace Annotate.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
             File.WriteAllText(path, pdf.ToString(), Encoding.ASCII);
             return path;
+        }
+
+        /// <summary>
+        /// A 64 x 48 camera RAW file: an uncompressed 12-bit DNG (a TIFF with the DNG tags) whose
+        /// RGGB Bayer mosaic has strong red and weak green and blue, i.e. a red picture.
+        /// </summary>
+        internal static string MakeDng()
+        {
+            const int width = 64, height = 48;
+            var tags = new SortedDictionary<ushort, KeyValuePair<ushort, byte[]>>();
+            Action<ushort, ushort, Array> tag = (id, type, values) =>
+            {
+                var bytes = new MemoryStream();
+                var w = new BinaryWriter(bytes);
+                foreach (object v in values)
+                {
+                    if (v is string) w.Write(Encoding.ASCII.GetBytes((string)v + "\0"));
+                    else if (type == 1) w.Write((byte)(int)v);
+                    else if (type == 3) w.Write((ushort)(int)v);
+                    else w.Write((int)v); // LONG, and RATIONAL/SRATIONAL as numerator, denominator pairs
+                }
+                tags[id] = new KeyValuePair<ushort, byte[]>(type, bytes.ToArray());
+            };
+            tag(254, 4, new[] { 0 });
+            tag(256, 4, new[] { width });
+            tag(257, 4, new[] { height });
+            tag(258, 3, new[] { 16 });
+            tag(259, 3, new[] { 1 });
+            tag(262, 3, new[] { 32803 }); // colour filter array
+            tag(271, 2, new[] { "Test" });
+            tag(273, 4, new[] { 0 }); // strip offset, set below
+            tag(277, 3, new[] { 1 });
+            tag(278, 4, new[] { height });
+            tag(279, 4, new[] { width * height * 2 });
+            tag(33421, 3, new[] { 2, 2 });
+            tag(33422, 1, new[] { 0, 1, 1, 2 }); // R G / G B
+            tag(50706, 1, new[] { 1, 4, 0, 0 }); // DNG version
+            tag(50708, 2, new[] { "Test Raw" });
+            tag(50717, 4, new[] { 4095 }); // white level
+            // ColorMatrix1: XYZ to linear sRGB, so camera colours are sRGB; neutral white balance.
+            tag(50721, 10, new[] { 32406, 10000, -15372, 10000, -4986, 10000, -9689, 10000, 18758, 10000, 415, 10000, 557, 10000, -2040, 10000, 10570, 10000 });
+            tag(50728, 5, new[] { 1, 1, 1, 1, 1, 1 });
+            tag(50778, 3, new[] { 21 });
+
+            int extra = 8 + 2 + 12 * tags.Count + 4;
+            var extraData = new MemoryStream();
+            var file = new MemoryStream();
+            var f = new BinaryWriter(file);
+            f.Write(new byte[] { (byte)'I', (byte)'I', 42, 0 });
+            f.Write(8);
+            f.Write((ushort)tags.Count);
+            int stripOffset = extra + tags.Values.Where(t => t.Value.Length > 4).Sum(t => (t.Value.Length + 1) & ~1);
+            foreach (var t in tags)
+            {
+                byte[] value = t.Key == 273 ? BitConverter.GetBytes(stripOffset) : t.Value.Value;
+                int size = t.Value.Key == 5 || t.Value.Key == 10 ? 8 : t.Value.Key == 3 ? 2 : t.Value.Key == 4 ? 4 : 1;
+                f.Write(t.Key);
+                f.Write(t.Value.Key);
+                f.Write(value.Length / size);
+                if (value.Length <= 4)
+                {
+                    f.Write(value);
+                    f.Write(new byte[4 - value.Length]);
+                }
+                else
+                {
+                    f.Write(extra + (int)extraData.Length);
+                    extraData.Write(value, 0, value.Length);
+                    if (value.Length % 2 == 1) extraData.WriteByte(0);
+                }
+            }
+            f.Write(0);
+            f.Write(extraData.ToArray());
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                    f.Write((ushort)(y % 2 == 0 && x % 2 == 0 ? 3000 : 200));
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dng");
+            File.WriteAllBytes(path, file.ToArray());
+            return path;
+        }
+
+        [Fact]
+        public void RawLoaderDecodesACameraRawFile()
+        {
+            string dng = MakeDng();
+
+            using (var image = RawLoader.Instance.Load(dng))
+            {
+                Assert.Equal(new Size(64, 48), image.Size);
+                Color c = image.GetPixel(32, 24);
+                Assert.True(c.R > 200 && c.G < 100 && c.B < 100, c.ToString());
+            }
         }
 
         [Fact]

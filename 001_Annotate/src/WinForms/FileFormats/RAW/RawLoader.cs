@@ -34,7 +34,8 @@ namespace Annotate.WinForms.FileFormats.RAW
 			}
 			finally
 			{
-				if (imagingFactory != null)
+				// Only a factory that came through COM is released; a managed one (Mono) is not.
+				if (imagingFactory != null && Marshal.IsComObject(imagingFactory))
 				{
 					Marshal.ReleaseComObject(imagingFactory);
 					imagingFactory = null;
