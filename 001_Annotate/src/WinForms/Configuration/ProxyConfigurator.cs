@@ -58,8 +58,13 @@ namespace Annotate.WinForms.Configuration
 		{
 			get
 			{
-				Microsoft.Win32.RegistryKey key = GetRegistryKey();
-				int value = Int32.Parse(key.GetValue("ProxyEnable").ToString());
+				// Without the Internet Settings key or its ProxyEnable value, as under Mono, no
+				// proxy is enabled.
+				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings");
+				object enabled = key == null ? null : key.GetValue("ProxyEnable");
+				if (enabled == null)
+					return false;
+				int value = Int32.Parse(enabled.ToString());
 				// Only the value 1 counts as enabled.
 				if (value != 1)
 					return false;
