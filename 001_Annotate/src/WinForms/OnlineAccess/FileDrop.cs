@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Annotate.WinForms.Config;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Controls.Util;
 using Annotate.WinForms.Drop;
