@@ -1,6 +1,7 @@
 // Stand-in servers for the web sites the program talks to, run as one program on 127.0.0.1:
-//   Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]]
-// "gallery" is the photo gallery (GalleryServer), "mantis" the bug tracker (MantisServer). A
+//   Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT]
+// "gallery" is the photo gallery (GalleryServer), "mantis" the bug tracker (MantisServer),
+// "metadata" the annotation web service of pictures annotated online (MetadataServer). A
 // user given on the command line is added to that server, with a gallery category or a Mantis
 // project and category to report into.
 using System;
@@ -19,7 +20,7 @@ namespace Stubs.Servers
                 var port = int.Parse(args[at + 1]);
                 at += 2;
                 string user = null, password = null;
-                if (at + 1 < args.Length && args[at] != "gallery" && args[at] != "mantis")
+                if (at + 1 < args.Length && args[at] != "gallery" && args[at] != "mantis" && args[at] != "metadata")
                 {
                     user = args[at];
                     password = args[at + 1];
@@ -45,6 +46,10 @@ namespace Stubs.Servers
                     }
                     mantis.Start();
                 }
+                else if (kind == "metadata")
+                {
+                    new MetadataServer(port).Start();
+                }
                 else
                 {
                     break;
@@ -53,7 +58,7 @@ namespace Stubs.Servers
             }
             if (at == 0 || at < args.Length)
             {
-                Console.Error.WriteLine("usage: Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]]");
+                Console.Error.WriteLine("usage: Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT]");
                 return 1;
             }
             Thread.Sleep(Timeout.Infinite);
