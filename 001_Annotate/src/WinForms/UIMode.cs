@@ -7,6 +7,7 @@ namespace Annotate.WinForms {
         Annotate,
         Export,
         Preferences,
-        Help
+        Help,
+        NoImage
     }
 }

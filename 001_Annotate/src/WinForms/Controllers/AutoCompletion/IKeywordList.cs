@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Annotate.WinForms.Controllers.AutoCompletion
+{
+	public interface IKeywordList
+	{
+		IEnumerable<string> GetKeywords();
+	}
+}

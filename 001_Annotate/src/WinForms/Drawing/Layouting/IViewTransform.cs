@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace Annotate.WinForms.Drawing.Layouting
+{
+	public interface IViewTransform
+	{
+		Size ViewPortSize { get; }
+	}
+}
