@@ -34,7 +34,6 @@ using Annotate.WinForms.Search;
 using Annotate.WinForms.TetheredShooting;
 using Annotate.WinForms.Uploader;
 using wyDay.Controls;
-using DeploymentUtilities = Annotate.WinForms.Deployment.Utilities;
 using FileNameConflict = Annotate.WinForms.Content.FileNameConflict;
 using Image = System.Drawing.Image;
 

@@ -2,16 +2,9 @@ using System.Windows.Forms;
 using System.Security.Policy;
 using Annotate.Core.Domain;
 using Annotate.Core;
-using Annotate.Core.Utility;
-using Annotate.Core.DB;
-using Annotate.Core.Json;
 using Annotate.WinForms.Properties;
-using Thread = Annotate.Core.Utility.Thread;
 using Annotate.Core.Export;
 using Annotate.WinForms.Content;
-using Annotate.WinForms.Exceptions;
-using Annotate.WinForms.Utilities;
-using Annotate.WinForms.SelectionManager;
 
 namespace Annotate.WinForms  
 {

@@ -49,6 +49,42 @@ namespace Annotate.WinForms.Controllers
 
         private Picture loadedPicture;
 
+        /// <summary>
+        /// Clicking a preview opens its picture in the export view while exporting, else in the
+        /// annotation view; closing follows the same choice.
+        /// </summary>
+        public BatchController(IBrowserView view, IController controller, IPictureFactory factory, WorkflowController workflow,
+                               ExportController exportController, ILoaderView loaderView)
+        {
+            this.view = view;
+            this.controller = controller;
+            this.factory = factory;
+            this.workflow = workflow;
+            this.exportController = exportController;
+            asyncLoader = new AsyncLoader(loaderView);
+            loadedPictures = new Dictionary<string, Picture>();
+            views = new Dictionary<string, IImagePreview>();
+            viewsT = new Dictionary<IImagePreview, string>();
+            loader = (picture, closeCurrent) =>
+                         {
+                             if (exportController.Active)
+                                 exporter_PictureLoaded(picture, closeCurrent);
+                             else
+                                 LoadPictureForAnnotation(picture, closeCurrent);
+                         };
+            closer = picture =>
+                         {
+                             if (exportController.Active)
+                                 exporter_PictureClosed(picture);
+                             else
+                                 controller.ClosePicture(picture);
+                         };
+            selector = controller.SelectAnnotationById;
+            controller.PictureClosed += controller_PictureClosed;
+            controller.HasUnsavedChangesChanged += controller_HasUnsavedChangesChanged;
+            view.ItemClicked += view_SelectionChanged;
+        }
+
         #region Public members
 
         public event EventHandler<TEventArgs<Picture>> PictureClosed;
