@@ -1,7 +1,8 @@
 // Stand-in servers for the web sites the program talks to, run as one program on 127.0.0.1:
-//   Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT]
+//   Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT] [licence PORT]
 // "gallery" is the photo gallery (GalleryServer), "mantis" the bug tracker (MantisServer),
-// "metadata" the annotation web service of pictures annotated online (MetadataServer). A
+// "metadata" the annotation web service of pictures annotated online (MetadataServer),
+// "licence" the licence server that key files are activated against (LicenceServer). A
 // user given on the command line is added to that server, with a gallery category or a Mantis
 // project and category to report into.
 using System;
@@ -20,7 +21,7 @@ namespace Stubs.Servers
                 var port = int.Parse(args[at + 1]);
                 at += 2;
                 string user = null, password = null;
-                if (at + 1 < args.Length && args[at] != "gallery" && args[at] != "mantis" && args[at] != "metadata")
+                if (at + 1 < args.Length && args[at] != "gallery" && args[at] != "mantis" && args[at] != "metadata" && args[at] != "licence")
                 {
                     user = args[at];
                     password = args[at + 1];
@@ -50,6 +51,10 @@ namespace Stubs.Servers
                 {
                     new MetadataServer(port).Start();
                 }
+                else if (kind == "licence")
+                {
+                    new LicenceServer(port).Start();
+                }
                 else
                 {
                     break;
@@ -58,7 +63,7 @@ namespace Stubs.Servers
             }
             if (at == 0 || at < args.Length)
             {
-                Console.Error.WriteLine("usage: Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT]");
+                Console.Error.WriteLine("usage: Servers.exe gallery PORT [USER PASSWORD] [mantis PORT [USER PASSWORD]] [metadata PORT] [licence PORT]");
                 return 1;
             }
             Thread.Sleep(Timeout.Infinite);

@@ -1,5 +1,5 @@
-// Stand-in, shared part of the stand-in servers (GalleryServer, MantisServer): an HttpListener on
-// 127.0.0.1 that hands each request, with its query, form fields, uploaded files and cookies, to
+// Stand-in, shared part of the stand-in servers (GalleryServer, MantisServer, …): an HttpListener on
+// 127.0.0.1 that hands each request, with its body, query, form fields, uploaded files and cookies, to
 // the server's Answer. Requests are answered one at a time, so the servers' state needs no locks.
 using System;
 using System.Collections.Generic;
@@ -26,6 +26,7 @@ namespace Stubs.Servers
         public NameValueCollection Form = new NameValueCollection();
         public Dictionary<string, UploadedFile> Files = new Dictionary<string, UploadedFile>();
         public Dictionary<string, string> Cookies = new Dictionary<string, string>();
+        public byte[] Body = new byte[0];
     }
 
     public abstract class StandInServer : IDisposable
@@ -127,6 +128,7 @@ namespace Stubs.Servers
                 http.InputStream.CopyTo(memory);
                 body = memory.ToArray();
             }
+            request.Body = body;
             var type = http.ContentType ?? "";
             if (type.StartsWith("multipart/form-data"))
                 ReadMultipart(latin1.GetString(body), type.Substring(type.IndexOf("boundary=") + 9).Trim('"'), request);

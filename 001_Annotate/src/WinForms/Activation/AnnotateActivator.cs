@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.IO;
-using Annotate.WinForms.ObjectFencing;
 using Annotate.WinForms.Util;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Security;

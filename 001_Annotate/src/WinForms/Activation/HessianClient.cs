@@ -1,6 +1,4 @@
 using System;
-using Annotate.WinForms.ApplicationProperties;
-using PelreNia.Model.Registration;
 using hessiancsharp.client;
 using hessiancsharp.io;
 using System.Diagnostics;

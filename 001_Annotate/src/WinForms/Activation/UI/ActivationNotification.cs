@@ -5,7 +5,6 @@ using Annotate.WinForms.Util;
 using Annotate.WinForms.Controls;
 using Annotate.WinForms.Deployment;
 using Annotate.Core.Util;
-using PelreNia.Model.Registration;
 
 
 namespace Annotate.WinForms.Activation.UI {

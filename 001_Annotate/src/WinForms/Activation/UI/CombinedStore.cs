@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using Annotate.Core.Util;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Security;
-using PelreNia.Model.Registration;
 
 namespace Annotate.WinForms.Activation.UI {
 	/// <summary>

@@ -1,9 +1,7 @@
 using System;
-using PelreNia.Model.Registration;
 using Annotate.WinForms.Security;
 using Annotate.Core.Util;
 using Annotate.Core.Export;
-using Annotate.WinForms.Extensions;
 
 namespace Annotate.WinForms.Activation.UI {
 	/// <summary>

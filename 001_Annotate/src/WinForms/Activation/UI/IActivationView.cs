@@ -1,5 +1,4 @@
 using System;
-using Annotate.Core.Update;
 using System.Windows.Forms;
 
 namespace Annotate.WinForms.Activation.UI {

@@ -1,5 +1,4 @@
 using System;
-using Annotate.Core.Update;
 
 namespace Annotate.WinForms.Activation.UI {
 	public interface ITrialView {

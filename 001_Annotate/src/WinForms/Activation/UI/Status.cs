@@ -1,4 +1,3 @@
-using Annotate.Core.Update;
 
 namespace Annotate.WinForms.Activation.UI {
 	/// <summary>

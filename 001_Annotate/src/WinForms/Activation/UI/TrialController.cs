@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using Annotate.WinForms.Security;
 using System.IO;
 using Annotate.Core.Util;
-using PelreNia.Model.Registration;
 using System.Globalization;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Properties;
