@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Imaging;
 using System.Text;
+using PropertyTagType = Annotate.Core.Export.MetadataExport.MetadataType;
 
 namespace Annotate.WinForms.Exif
 {
@@ -78,7 +79,7 @@ namespace Annotate.WinForms.Exif
 					}
 				}
 
-				case PropertyTagType.ASCII:
+				case PropertyTagType.Text:
 				{
 					if ( item.Value != null )
 					{
@@ -166,7 +167,7 @@ namespace Annotate.WinForms.Exif
                     }
                 }
 
-				case PropertyTagType.SLONG:
+				case PropertyTagType.Slong:
 				{
 					Int32[] values = new Int32[item.Len/4];
 					for( int index = 0; index < values.Length; index++ )
