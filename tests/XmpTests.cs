@@ -54,7 +54,7 @@ namespace Annotate.Tests
             first.Add(Note(AnnotationType.Box, "a box", 0.25, 0.5));
             first.Add(new Annotation { Type = AnnotationType.Metadata, Text = "general comment" });
             var second = new Layer { ID = "layer-2", Author = new Credentials("bob", "Bob Jones", "bob@example.org") };
-            second.Add(Note(AnnotationType.Pointer, "a pointer", 0.5, 0));
+            second.Add(Note(AnnotationType.Pointer, "a pointer to the Brücke", 0.5, 0));
             second.Add(Note(AnnotationType.Highlighted, "highlighted", 0, 0.25));
             metadata.AddLayer(first);
             metadata.AddLayer(second);
@@ -117,7 +117,7 @@ namespace Annotate.Tests
             Assert.Equal("a box", box.Text);
             Assert.Equal(new[] { 0.25, 0.5, 0.25, 0.5 }, new[] { box.RelativeX, box.RelativeY, box.RelativeWidth, box.RelativeHeight });
             var pointer = second.GetAnnotationByType(AnnotationType.Pointer);
-            Assert.Equal("a pointer", pointer.Text);
+            Assert.Equal("a pointer to the Brücke", pointer.Text);
             Assert.Equal(0.5, pointer.RelativeX);
             Assert.Equal("highlighted", second.GetAnnotationByType(AnnotationType.Highlighted).Text);
 
