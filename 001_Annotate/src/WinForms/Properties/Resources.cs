@@ -978,5 +978,52 @@ namespace Annotate.WinForms.Properties {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+        internal static string LinkUsersGuide {
+            get {
+                return ResourceManager.GetString("LinkUsersGuide", resourceCulture);
+            }
+        }
+        
+        internal static string LinkTutorials {
+            get {
+                return ResourceManager.GetString("LinkTutorials", resourceCulture);
+            }
+        }
+        
+        internal static string LinkDiscussion {
+            get {
+                return ResourceManager.GetString("LinkDiscussion", resourceCulture);
+            }
+        }
+        
+        internal static string LinkPurchasePro {
+            get {
+                return ResourceManager.GetString("LinkPurchasePro", resourceCulture);
+            }
+        }
+        
+        internal static string LinkUpgradeCounter {
+            get {
+                return ResourceManager.GetString("LinkUpgradeCounter", resourceCulture);
+            }
+        }
+        
+        internal static string ErrorReportRecipient {
+            get {
+                return ResourceManager.GetString("ErrorReportRecipient", resourceCulture);
+            }
+        }
+        
+        internal static string Question_ClearRecentData {
+            get {
+                return ResourceManager.GetString("Question_ClearRecentData", resourceCulture);
+            }
+        }
+        
+        internal static string LinkFirstRunCounter {
+            get {
+                return ResourceManager.GetString("LinkFirstRunCounter", resourceCulture);
+            }
+        }
     }
 }

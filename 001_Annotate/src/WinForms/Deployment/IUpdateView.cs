@@ -1,0 +1,10 @@
+namespace Annotate.WinForms.Deployment
+{
+	/// <summary>
+	/// Where UpdateChecker tells of a newer published version.
+	/// </summary>
+	public interface IUpdateView
+	{
+		void DisplayNewVersionNotification(ReleaseInfo releaseInfo);
+	}
+}
