@@ -941,6 +941,18 @@ namespace Annotate.WinForms.Properties {
             }
         }
         
+        internal static string UploadExportedJpegCaption {
+            get {
+                return ResourceManager.GetString("UploadExportedJpegCaption", resourceCulture);
+            }
+        }
+        
+        internal static string UploadExportedJpegDescription {
+            get {
+                return ResourceManager.GetString("UploadExportedJpegDescription", resourceCulture);
+            }
+        }
+        
         internal static string UploadToMantisCaption {
             get {
                 return ResourceManager.GetString("UploadToMantisCaption", resourceCulture);
