@@ -85,7 +85,7 @@ namespace Annotate.WinForms.Content
 		public static string GetAndCreateMantisDir()
 		{
 			// Nested path: CreateDirectory also creates Plugins if it is missing.
-			return GetAndCreateLocalContentDir(@"Plugins\Mantis");
+			return GetAndCreateLocalContentDir(Path.Combine("Plugins", "Mantis"));
 		}
 		public static string GetPluginsDir()
 		{

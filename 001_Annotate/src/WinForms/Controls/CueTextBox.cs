@@ -53,7 +53,8 @@ namespace Annotate.WinForms.Controls
 		private void UpdateCue()
 		{
 			// Before the handle exists the cue is only stored. A null or empty cue sends nothing.
-			if (!IsHandleCreated || string.IsNullOrEmpty(cue))
+			// Off Windows there is no user32 to send it to, and the box shows no cue.
+			if (!IsHandleCreated || string.IsNullOrEmpty(cue) || Environment.OSVersion.Platform != PlatformID.Win32NT)
 				return;
 
 			IntPtr ptr = Marshal.StringToHGlobalUni(cue);

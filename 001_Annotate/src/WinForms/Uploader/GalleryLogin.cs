@@ -60,7 +60,7 @@ namespace Annotate.WinForms.Uploader
     public class GalleryLogin : ILoginView
     {
         private readonly GalleryLoginForm form;
-        private readonly Dialogs.Shader shader;
+        private readonly Shader shader;
 
         private readonly System.Windows.Forms.IWin32Window parent;
 
@@ -85,7 +85,7 @@ namespace Annotate.WinForms.Uploader
             remove { form.Login -= value; }
         }
 
-        public GalleryLogin(GalleryLoginForm form, Dialogs.Shader shader, System.Windows.Forms.IWin32Window parent)
+        public GalleryLogin(GalleryLoginForm form, Shader shader, System.Windows.Forms.IWin32Window parent)
         {
             this.form = form;
             this.shader = shader;

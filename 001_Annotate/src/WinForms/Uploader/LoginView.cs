@@ -3,7 +3,6 @@ using EvmeLio.UI;
 using Annotate.WinForms.Export.Modules;
 using Annotate.Core.Instrumentation;
 using Annotate.WinForms.Controls.Util;
-using Annotate.WinForms.Extensions;
 using EvmeLio;
 using Annotate.WinForms.Export.Modules.Mantis;
 using Annotate.WinForms.Properties;

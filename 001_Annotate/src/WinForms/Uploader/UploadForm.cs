@@ -1,13 +1,8 @@
 using System;
 using Annotate.WinForms.Activation.UI;
-using Annotate.Activation;
-using Annotate.WinForms.Extensions;
 using Annotate.WinForms.Properties;
-using Annotate.WebServices;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Annotate.WinForms.Gui.Activation;
-using Annotate.Core.Extensions;
 using EvmeLio;
 using EvmeLio.UI;
 

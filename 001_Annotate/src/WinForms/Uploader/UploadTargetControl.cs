@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using EvmeLio;
 using EvmeLio.UI;
-using Annotate.WinForms.Gui;
 using Annotate.WinForms.Properties;
 using MRG.Controls.UI;
 

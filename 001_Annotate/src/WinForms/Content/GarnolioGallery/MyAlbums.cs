@@ -67,12 +67,14 @@ namespace Annotate.WinForms.Content.GarnolioGallery {
 public class ThumbnailUrlExtractor {
     WebClient client = new WebClient();
 
+    static string baseUrl = Annotate.WinForms.Properties.Settings.Default.GalleriesBaseUrl;
+
     /// <summary>
     /// Matches the exact gallery markup, including the two spaces before src. If that markup
     /// changes, the album simply yields no thumbnails and raises no error.
     /// </summary>
     static Regex indexItemRegex = new Regex(
-        @"<img border=""0""  src=""(?<link>http://images.photogallery.example/galleries/data/\d+/thumbs/[^""]+)"" alt=""(?<alt>[^""]+)"" />"
+        @"<img border=""0""  src=""(?<link>" + Regex.Escape(baseUrl) + @"/galleries/data/\d+/thumbs/[^""]+)"" alt=""(?<alt>[^""]+)"" />"
         , RegexOptions.Compiled | RegexOptions.Singleline
         );
 
@@ -81,7 +83,7 @@ public class ThumbnailUrlExtractor {
     /// but only link is used.
     /// </summary>
     static Regex indexNextPageRegex = new Regex(
-        @"<a href=""(?<link>http://images\.photogallery\.example/galleries/showgallery\.php/cat/(?<catId>\d+)/page/(?<pageIndex>\d+))"">&raquo;</a>"
+        @"<a href=""(?<link>" + Regex.Escape(baseUrl) + @"/galleries/showgallery\.php/cat/(?<catId>\d+)/page/(?<pageIndex>\d+))"">&raquo;</a>"
         , RegexOptions.Compiled | RegexOptions.Singleline
         );
 
@@ -91,7 +93,7 @@ public class ThumbnailUrlExtractor {
     /// without a next link.
     /// </summary>
     public IEnumerable<string> ListThumbnailUrls(int albumId) {
-        string indexUrlFormat = "http://images.photogallery.example/galleries/showgallery.php/cat/{0}";
+        string indexUrlFormat = baseUrl + "/galleries/showgallery.php/cat/{0}";
         string navigationUrl = string.Format(indexUrlFormat, albumId);
 
         while (true) {

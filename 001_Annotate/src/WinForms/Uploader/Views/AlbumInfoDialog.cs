@@ -1,6 +1,7 @@
 using System;
 
 using System.Windows.Forms;
+using Annotate.WinForms.Controls;
 using EvmeLio;
 
 namespace Annotate.WinForms.Uploader.Views {
