@@ -40,6 +40,15 @@ namespace Manina.Windows.Forms
 
         public object Tag { get; set; }
 
+        /// <summary>
+        /// The picture drawn for the item: its loaded thumbnail, else the owner's ErrorImage or
+        /// DefaultImage.
+        /// </summary>
+        public Image ThumbnailImage
+        {
+            get { return Owner == null ? Thumbnail : Owner.ImageOf(this); }
+        }
+
         internal ImageListView Owner;
 
         // Filled by the thumbnail loader of the owning list.

@@ -3,17 +3,13 @@ using System.Windows.Forms;
 
 
 using Annotate.Core;
-using Annotate.Core.Drawing;
 using Annotate.Search;
 using Annotate.WinForms.Drawing;
 using Annotate.Core.Util;
-using Annotate.Search.UI.Stacks;
 using System.Drawing.Imaging;
-using Annotate.WinForms.Browse;
 using Annotate.WinForms.Activation.UI;
 using Annotate.Search.UI;
 using Annotate.WinForms.Search;
-using Annotate.WinForms.Indexing;
 
 namespace Annotate.WinForms.Content
 {

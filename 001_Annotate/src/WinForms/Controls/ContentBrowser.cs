@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Annotate.WinForms.Controllers.Keywords;
 using Annotate.Search.UI;
-using Annotate.WinForms.Keywords;
 using Annotate.WinForms.Content;
 using Annotate.Core.Util;
 using Annotate.Search;
@@ -13,7 +12,6 @@ using Annotate.WinForms.Dialogs;
 using Annotate.WinForms.Controllers.Keywords.TagClouds;
 using Annotate.WinForms.Dialogs.Keywords;
 using Annotate.WinForms.Drawing.ListViewRendering;
-using Annotate.WinForms.Browse;
 
 
 namespace Annotate.WinForms.Controls

@@ -95,8 +95,33 @@ namespace Annotate.WinForms.Controls.ViewMode
 			overlay.Add(button);
 		}
 
+		/// <summary>
+		/// Shows the navigator's next picture, after the last one the first.
+		/// </summary>
 		public void Next()
 		{
+			if (navigator == null) return;
+			SyncNavigator();
+			ShowFile(navigator.Next());
+		}
+
+		/// <summary>
+		/// The picture shown may have been picked in the strip since the last step, so the
+		/// navigator continues from it.
+		/// </summary>
+		private void SyncNavigator()
+		{
+			if (LoadedPicture != null)
+				navigator.CurrentFile = LoadedPicture.Location;
+		}
+
+		private void ShowFile(string file)
+		{
+			if (file == null) return;
+			imageListView1.Items.FocusedItem = GetCurrentItem(navigator);
+			Picture picture = Mapping(file);
+			navigator.CurrentPicture = picture;
+			BindPicture(picture);
 		}
 
 		/// <summary>
@@ -122,8 +147,14 @@ namespace Annotate.WinForms.Controls.ViewMode
 			return null;
 		}
 
+		/// <summary>
+		/// Shows the navigator's previous picture, before the first one the last.
+		/// </summary>
 		public void Previous()
 		{
+			if (navigator == null) return;
+			SyncNavigator();
+			ShowFile(navigator.Previous());
 		}
 
 		public void PreviousAnnotation()
@@ -167,8 +198,57 @@ namespace Annotate.WinForms.Controls.ViewMode
 			}
 		}
 
+		/// <summary>
+		/// Shows this view alone on the whole screen until Escape is pressed, then puts it back
+		/// where it was. Page Down, Space and Return step forward, Page Up back.
+		/// </summary>
 		public void ShowDialog()
 		{
+			Control host = Parent;
+			Form owner = host == null ? null : host.FindForm();
+			using (var form = new Form())
+			{
+				form.Text = Text;
+				form.FormBorderStyle = FormBorderStyle.None;
+				form.WindowState = FormWindowState.Maximized;
+				form.BackColor = Color.Black;
+				form.KeyPreview = true;
+				form.ShowInTaskbar = false;
+				form.KeyDown += dialog_KeyDown;
+				DockStyle dock = Dock;
+				if (host != null)
+					host.Controls.Remove(this);
+				Dock = DockStyle.Fill;
+				form.Controls.Add(this);
+				BeforeShow();
+				form.ShowDialog(owner);
+				BeforeHide();
+				form.Controls.Remove(this);
+				Dock = dock;
+				if (host != null)
+					host.Controls.Add(this);
+			}
+		}
+
+		private void dialog_KeyDown(object sender, KeyEventArgs e)
+		{
+			switch (e.KeyCode)
+			{
+			case Keys.Escape:
+				((Form)sender).Close();
+				break;
+			case Keys.Return:
+			case Keys.Space:
+			case Keys.Next:
+				Next();
+				break;
+			case Keys.Prior:
+				Previous();
+				break;
+			default:
+				return;
+			}
+			e.Handled = true;
 		}
 
 		public void SetNavigator(Navigator navigator)

@@ -1,5 +1,4 @@
 using Annotate.Core.Export.MetadataExport;
-using Annotate.Core.SidecarFiles;
 using Annotate.WinForms.Controls;
 
 namespace Annotate.WinForms.Content.Thumbnails.Async {
