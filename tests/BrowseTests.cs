@@ -53,9 +53,9 @@ namespace Annotate.Tests
         [Fact]
         public void ThumbnailsAre128PixelsAndKeptOnDisk()
         {
+            // The cache is the program's own thumbnail folder: the data folder is left as it is,
+            // since other tests point the process's data folder elsewhere while they run.
             string folder = MakeFolder();
-            string old = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(folder, "data"));
             ThumbnailGenerator generator = null;
             try
             {
@@ -83,7 +83,6 @@ namespace Annotate.Tests
                         .GetField("persistence", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(generator);
                     worker.Stop();
                 }
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", old);
             }
         }
     }
