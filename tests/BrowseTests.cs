@@ -4,8 +4,10 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Collections.Generic;
 using Annotate.WinForms.Content.Local;
 using Annotate.WinForms.Content.Thumbnails.Persistence;
+using Annotate.WinForms.Controllers.Import;
 using Annotate.WinForms.Controllers.ViewMode;
 using Xunit;
 
@@ -84,6 +86,64 @@ namespace Annotate.Tests
                     worker.Stop();
                 }
             }
+        }
+        class ImportView : IImportView, IRunningImports, IRunningImport
+        {
+            public event EventHandler Import;
+            public ImportMethod ImportMethod { get; set; }
+            public List<string> SourceFiles { get; set; }
+            public string TargetDirectory { get; set; }
+            public readonly List<double> Progress = new List<double>();
+            public readonly ManualResetEvent Finished = new ManualResetEvent(false);
+            public string Description;
+
+            public IRunningImport Add(string description) { Description = description; return this; }
+            public void SetProgress(double percentage) { lock (Progress) Progress.Add(percentage); }
+            public void SetFinished() { Finished.Set(); }
+            public void Start() { Import(this, EventArgs.Empty); }
+        }
+
+        /// <summary>
+        /// Imports a.jpg, b.jpg and c.jpg; b.jpg is already in the target, so that one file fails
+        /// and the other two arrive.
+        /// </summary>
+        private static ImportView RunImport(ImportMethod method, out string source, out string target)
+        {
+            source = MakeFolder();
+            target = MakeFolder();
+            var files = new List<string>();
+            foreach (string name in new[] { "a.jpg", "b.jpg", "c.jpg" })
+                files.Add(MakeJpeg(source, name, 40, 30));
+            File.WriteAllText(Path.Combine(target, "b.jpg"), "already there");
+            var view = new ImportView { ImportMethod = method, SourceFiles = files, TargetDirectory = target };
+            new ImportController(view, view);
+            view.Start();
+            Assert.True(view.Finished.WaitOne(10000));
+            Assert.Equal(new[] { 1 / 3.0, 2 / 3.0, 1.0 }, view.Progress);
+            Assert.Equal("already there", File.ReadAllText(Path.Combine(target, "b.jpg")));
+            Assert.True(File.Exists(Path.Combine(target, "a.jpg")));
+            Assert.True(File.Exists(Path.Combine(target, "c.jpg")));
+            Assert.True(File.Exists(Path.Combine(source, "b.jpg")));
+            return view;
+        }
+
+        [Fact]
+        public void CopyImportCopiesTheFilesPastOneThatFails()
+        {
+            string source, target;
+            var view = RunImport(ImportMethod.Copy, out source, out target);
+            Assert.Equal("Copy 3 files to " + target, view.Description);
+            Assert.True(File.Exists(Path.Combine(source, "a.jpg")));
+            Assert.True(File.Exists(Path.Combine(source, "c.jpg")));
+        }
+
+        [Fact]
+        public void MoveImportMovesTheFilesPastOneThatFails()
+        {
+            string source, target;
+            RunImport(ImportMethod.Move, out source, out target);
+            Assert.False(File.Exists(Path.Combine(source, "a.jpg")));
+            Assert.False(File.Exists(Path.Combine(source, "c.jpg")));
         }
     }
 }
