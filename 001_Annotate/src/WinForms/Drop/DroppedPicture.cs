@@ -1,22 +1,21 @@
 using Annotate.Core.Domain;
-using Annotate.Core.Util;
 
 namespace Annotate.WinForms.Drop
 {
     /// <summary>
-    /// One dropped picture: where it lies now, and how it is loaded when the batch opens it.
+    /// A dropped picture: where it lies, and how to load it when it is opened.
     /// </summary>
     public class DroppedPicture
     {
-        private readonly Func<Picture> createPicture;
+        private readonly Core.Util.Func<Picture> createPicture;
 
-        public DroppedPicture(string location, Func<Picture> createPicture)
+        public string Location { get; private set; }
+
+        public DroppedPicture(string location, Core.Util.Func<Picture> createPicture)
         {
             Location = location;
             this.createPicture = createPicture;
         }
-
-        public string Location { get; private set; }
 
         public Picture CreatePicture()
         {
