@@ -4,8 +4,17 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
-using Annotate.WinForms.Controls.Util;
+using System.Windows.Forms;
+using Annotate.Core.Domain;
+using Annotate.Core.View;
+using Annotate.WinForms.Content;
+using Annotate.WinForms.Controllers;
+using Annotate.WinForms.Controls;
+using Annotate.WinForms.Dialogs;
+using Annotate.WinForms.Drop;
 using Annotate.WinForms.Exif;
+using SE.Halligang.CsXmpToolkit;
+using SE.Halligang.CsXmpToolkit.Schemas;
 using Xunit;
 
 namespace Annotate.Tests
@@ -18,7 +27,7 @@ namespace Annotate.Tests
     {
         /// <summary>
         /// A small JPEG whose EXIF APP1 segment holds camera model, copyright, exposure time 1/250,
-        /// f/2.8, ISO 400 and focal length 50 mm. libgdiplus writes no EXIF when it saves, so the
+        /// f/2.8, ISO 400, focal length 50 mm and the copyright again as an ASCII user comment. libgdiplus writes no EXIF when it saves, so the
         /// segment is put together here, little-endian.
         /// </summary>
         internal static string MakeJpegWithExif(string model, string copyright)
@@ -39,16 +48,20 @@ namespace Annotate.Tests
             w.Write(0u);
             w.Write(modelBytes);
             w.Write(copyrightBytes);
-            // EXIF IFD: exposure time, f-number, ISO, focal length; the rationals follow it.
-            uint rationals = exifIfd + 2 + 4 * 12 + 4;
-            w.Write((ushort)4);
+            // EXIF IFD: exposure time, f-number, ISO, focal length, user comment; the rationals
+            // and the comment follow it.
+            byte[] comment = Encoding.ASCII.GetBytes("ASCII\0\0\0" + copyright);
+            uint rationals = exifIfd + 2 + 5 * 12 + 4;
+            w.Write((ushort)5);
             WriteEntry(w, 0x829A, 5, 1, rationals);
             WriteEntry(w, 0x829D, 5, 1, rationals + 8);
             WriteEntry(w, 0x8827, 3, 1, 400);
             WriteEntry(w, 0x920A, 5, 1, rationals + 16);
+            WriteEntry(w, 0x9286, 7, (uint)comment.Length, rationals + 24);
             w.Write(0u);
             foreach (uint v in new uint[] { 1, 250, 28, 10, 50, 1 })
                 w.Write(v);
+            w.Write(comment);
 
             var jpeg = new MemoryStream();
             using (var bitmap = new Bitmap(32, 24))
@@ -74,24 +87,110 @@ namespace Annotate.Tests
             w.Write(value);
         }
 
+        private static IEnumerable<string> ShownTexts(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is Label && child.Text != "")
+                    yield return child.Text;
+                foreach (string text in ShownTexts(child))
+                    yield return text;
+            }
+        }
+
         [Fact]
-        public void ExifOfAJpegIsReadAndFormatted()
+        public void InfoWindowShowsTheExifAndKeywordsOfAJpeg()
         {
             string path = MakeJpegWithExif("NIKON D70", "(c) Jane Roe");
             try
             {
-                IExifInfo exif = new ExifReader().ReadExifFast(path);
+                using (var xmp = Xmp.FromFile(path, XmpFileMode.ReadWriteUpdateOnly))
+                {
+                    var keywords = new Iptc(xmp).Keywords;
+                    keywords.Add("harbour");
+                    keywords.Add("boats");
+                    xmp.Save();
+                }
+                using (var picture = new JpegImage(path))
+                using (var form = new ImageInfoForm())
+                using (var pictureBox = new SmartPictureBox())
+                {
+                    var controller = new ImageInfoController(null, () => picture, () => form, pictureBox);
+                    var author = new List<Credentials> { new Credentials("jane", "Jane Roe", "jane@example.org") };
+                    controller.SetPictureInfo(new PictureInfo(author, true, null), true);
 
-                Assert.Equal("NIKON D70", exif.EquipModel);
-                Assert.Equal("(c) Jane Roe", exif.Copyright);
-                Assert.Equal(400, exif.ISOSpeed);
-                Assert.Equal("Nikon D70", ExifWrapper.GetCameraModel(exif));
-                Assert.Equal("ISO 400  50 mm  f/2.8  1/250 s", ExifWrapper.FormatShortExifText(exif));
+                    var shown = new List<string>(ShownTexts(form));
+                    Assert.Contains("Nikon D70", shown);
+                    Assert.Contains("ISO 400  50 mm  f/2.8  1/250 s", shown);
+                    Assert.Contains("(c) Jane Roe", shown);
+                    Assert.Contains("Keywords: harbour, boats", shown);
+                    Assert.Contains("Annotated by Jane Roe", shown);
+                    Assert.Equal("(c) Jane Roe", ExifProvider.Instance.GetPictureMetadata(picture).Exif.Copyright);
+                }
             }
             finally
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void NameClashOfAStoredWebPictureAppliesTheChoice()
+        {
+            string host = Guid.NewGuid().ToString("N") + ".example.org";
+            var store = new WebContent(host);
+            string folder = Path.GetDirectoryName(store.StoreFile(MakeFile("pic.jpg", "old"), null));
+            try
+            {
+                string stored = Path.Combine(folder, "pic.jpg");
+                string askedFor = null;
+                FileNameConflict choose(OverwriteAction action)
+                {
+                    return (file, hostName) => { askedFor = file + " " + hostName; return action; };
+                }
+
+                Assert.Equal(stored, store.StoreFile(MakeFile("pic.jpg", "new"), choose(OverwriteAction.KeepAndOpenOriginal)));
+                Assert.Equal(stored + " " + host, askedFor);
+                Assert.Equal("old", File.ReadAllText(stored));
+
+                string second = store.StoreFile(MakeFile("pic.jpg", "new"), choose(OverwriteAction.KeepBoth));
+                Assert.Equal(Path.Combine(folder, "pic (2).jpg"), second);
+                Assert.Equal("old", File.ReadAllText(stored));
+                Assert.Equal("new", File.ReadAllText(second));
+
+                Assert.Equal(stored, store.StoreFile(MakeFile("pic.jpg", "newer"), choose(OverwriteAction.Overwrite)));
+                Assert.Equal("newer", File.ReadAllText(stored));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void NameClashDialogNamesTheSiteOverTheStoredPicture()
+        {
+            string path = MakeJpegWithExif("X", "Y");
+            try
+            {
+                using (var dialog = new FileNameConflictDialog(path, "example.org"))
+                {
+                    Assert.Contains(ShownTexts(dialog), text => text.Contains("example.org") && !text.Contains("{0}"));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        private static string MakeFile(string name, string contents)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, contents);
+            return path;
         }
     }
 }

@@ -28,8 +28,9 @@ namespace Annotate.WinForms.Content
         }
 
         /// <summary>
-        /// Returns the path to open. On an existing file, Overwrite replaces it and
-        /// KeepAndOpenOriginal keeps it. Unknown actions throw.
+        /// Returns the path to open. On an existing file, Overwrite replaces it,
+        /// KeepAndOpenOriginal keeps it and KeepBoth stores the new file under a free name.
+        /// Unknown actions throw.
         /// </summary>
         private string ImportFileToWebContentsFolder(string sourceFilePath, FileNameConflict conflict)
         {
@@ -44,6 +45,8 @@ namespace Annotate.WinForms.Content
                     switch (action)
                     {
                         case OverwriteAction.KeepBoth:
+                            destinationFilePath = GetFreeFilePath(destinationFilePath);
+                            File.Copy(sourceFilePath, destinationFilePath);
                             break;
                         case OverwriteAction.Overwrite:
                             File.Copy(sourceFilePath, destinationFilePath, overwrite: true);
@@ -60,6 +63,22 @@ namespace Annotate.WinForms.Content
                 File.Copy(sourceFilePath, destinationFilePath);
             }
             return destinationFilePath;
+        }
+
+        /// <summary>
+        /// E.g. "pic.jpg" becomes "pic (2).jpg", or "pic (3).jpg" when that is taken too.
+        /// </summary>
+        private static string GetFreeFilePath(string path)
+        {
+            string folder = Path.GetDirectoryName(path);
+            string name = Path.GetFileNameWithoutExtension(path);
+            string extension = Path.GetExtension(path);
+            for (int i = 2; ; i++)
+            {
+                string freePath = Path.Combine(folder, string.Format("{0} ({1}){2}", name, i, extension));
+                if (!File.Exists(freePath))
+                    return freePath;
+            }
         }
 
         private string GetPathInWebContentsDirectoryForThisHost(string fileName)

@@ -62,9 +62,10 @@ namespace Annotate.WinForms.Dialogs
 			{
 				components.Dispose();
 			}
-			base.Dispose( disposing );
-			// Releases the image and the file it was loaded from.
+			// Releases the image and the file it was loaded from. Done first, as Mono's PictureBox
+			// lets go of its image when it is disposed.
 			pictureBox1.Image.Dispose();
+			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()
