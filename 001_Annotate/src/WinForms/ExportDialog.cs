@@ -7,18 +7,14 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
-using Annotate.Core.Colorspace;
 using Annotate.Core.Domain;
 using Annotate.Core.Export;
-using Annotate.Core.Export.Patternize;
-using Annotate.Core.TypeExtensions;
 using Annotate.WinForms.Controllers;
 using Annotate.WinForms.Controls;
 using Annotate.WinForms.Controls.Util;
 using Annotate.WinForms.Drawing;
 using Annotate.WinForms.Drawing.Layouting;
 using Annotate.WinForms.Exif;
-using Annotate.WinForms.FileBrowser;
 using Annotate.WinForms.Properties;
 
 using Annotate.Core;

@@ -4,7 +4,6 @@ using System.Drawing;
 using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.Export;
-using Annotate.Core.Export.Drawables;
 using Annotate.Core.Util;
 using Annotate.WinForms.Controls;
 using Annotate.WinForms.Drawing.Layouting;

@@ -1,5 +1,4 @@
 using System;
-using Annotate.Core.Drawing;
 using System.Drawing;
 using Annotate.WinForms.Controls;
 using Annotate.Core;

@@ -12,7 +12,6 @@ namespace Annotate.WinForms.Drawing.Layouting
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using Export.Rendering.Controls;
     using System.Diagnostics;
     using System.Threading;
     using DrawingEx;

@@ -4,7 +4,6 @@ using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.Export;
 using Annotate.Core.Util;
-using Annotate.WinForms.Drawing.Connectors;
 
 namespace Annotate.WinForms.Drawing.Layouting
 {

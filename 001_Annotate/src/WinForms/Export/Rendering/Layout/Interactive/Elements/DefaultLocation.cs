@@ -1,7 +1,6 @@
 using Annotate.Core.Export;
 using Annotate.Core.Domain;
 using Annotate.WinForms.Controls;
-using Annotate.WinForms.Export.Rendering.Layout.Interactive.LeaderLines;
 
 namespace Annotate.WinForms.Export.Rendering.Layout.Interactive.Elements
 {
