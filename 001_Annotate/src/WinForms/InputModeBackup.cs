@@ -1,4 +1,3 @@
-using Annotate.Core.Objects;
 using Annotate.Core.Util;
 using Annotate.WinForms.Activation.UI;
 using Annotate.WinForms.Controls;

@@ -15,7 +15,7 @@ using Annotate.WinForms.Controllers.AutoCompletion;
 using Annotate.WinForms.Dialogs;
 using Annotate.WinForms.Drawing;
 using Annotate.WinForms.Drawing.ControlElements;
-using Annotate.WinForms.Drawing.Helpers;
+using Annotate.WinForms.Plugins;
 using Annotate.WinForms.Properties;
 using MRG.Controls.UI;
 using EvmeLio;

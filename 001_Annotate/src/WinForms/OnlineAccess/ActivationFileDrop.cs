@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Annotate.Core.Util;
-using Annotate.WinForms.ImageLoading.Drop.Activation.UI;
+using Annotate.WinForms.Activation.UI;
 
 namespace Annotate.WinForms.OnlineAccess
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ImageProcessing;
 using Annotate.Core;
 using Annotate.WinForms;
 

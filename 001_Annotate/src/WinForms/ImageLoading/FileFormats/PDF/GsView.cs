@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Annotate.Core.Util;
-using Annotate.WinForms.ImageLoading.FileFormats.PDF.GhostScript.View;
 
 namespace Annotate.WinForms.ImageLoading.FileFormats.PDF
 {
