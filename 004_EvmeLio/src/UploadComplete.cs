@@ -68,6 +68,12 @@ namespace EvmeLio
 
             if (string.IsNullOrEmpty(browserPath))
             {
+                // Off Windows there is no Shell32: the desktop's URL opener starts the browser.
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    Process.Start(url);
+                    return -1;
+                }
                 // Open default browser
                 int ret = ShellExecute(0, "OPEN", url, "", dir, 1);
                 return ret;
