@@ -569,8 +569,8 @@ namespace Annotate.WinForms
 		private void EnableControls()
 		{
 			menuButtonAddAnnotation.Enabled = true;
-			// Saving depends on the EXIF-writing capability, not just on a loaded picture.
-			SaveEnabled = ApplicationCapabilities.ManipulateExifHeader.Available;
+			// The annotations are saved as XMP, which needs no EXIF writing: a loaded picture is enough.
+			SaveEnabled = true;
 			menuButtonExport.IsEnabled = true;
 			menuButtonAddAnnotation.IsEnabled = true;
 		}

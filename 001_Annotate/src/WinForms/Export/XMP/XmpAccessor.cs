@@ -5,6 +5,7 @@ using System.IO;
 
 using Annotate.Core.Domain;
 using Annotate.Core.Export.MetadataExport;
+using Annotate.Core.Instrumentation;
 using Annotate.Core.Util;
 
 using SE.Halligang.CsXmpToolkit.Schemas;
@@ -37,7 +38,7 @@ namespace Annotate.WinForms.Export.XMP
 		public override void WriteMetadata(Metadata metadata, string path)
 		{
 			// The XMP is saved and the file released before the EXIF step below, which rewrites
-			// the same file from a separate copy.
+			// the same file from a separate copy through GDI+.
 			using (var xmp = Xmp.FromFile(path, XmpFileMode.ReadWriteUpdateOnly))
 			{
 				var imageMap = Converter.ConvertToImageMap(metadata, xmp);
@@ -66,8 +67,9 @@ namespace Annotate.WinForms.Export.XMP
 				xmp.Save();
 			}
 
-			// Formats without EXIF support, such as RawImage, skip the presence flag.
-			if (metadata.SupportsExif)
+			// Formats without EXIF support, such as RawImage, skip the presence flag, and so does a
+			// GDI+ that writes no EXIF (libgdiplus): its re-save would only drop the XMP packet.
+			if (metadata.SupportsExif && ApplicationCapabilities.ManipulateExifHeader.Available)
 			{
 				IndicateXmpPresentInExif(path, metadata.ContainsAnnotations);
 			}
