@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Annotate.Core;
+using Annotate.Core.Domain;
+using Annotate.Core.Util;
+using Annotate.Core.View;
+using Annotate.WinForms;
+using Xunit;
+
+namespace Annotate.Tests
+{
+    /// <summary>
+    /// Saving annotations into the JPEG and the .amx export, through Controller, PictureFactory
+    /// and WorkflowController joined as the main window joins them.
+    /// </summary>
+    public class SaveTests : IDisposable
+    {
+        #region Test helpers: a window that records the layers it is told to show
+
+        class Window : Form, IView, IWorkflowView
+        {
+            public readonly List<LayerView> Layers = new List<LayerView>();
+
+            public void DisplayPicture(Picture picture, PictureInfo info) { }
+            public new void Clear() { }
+            public void Clear(bool showLoadView) { }
+            public string AskForPassword(Layer layer) { return ""; }
+            public IViewLayer AddLayer(Layer layer) { return CreateLayer(layer); }
+            public IViewLayer CreateLayer(Layer layer)
+            {
+                var view = new LayerView { LayerID = layer.ID, LayerName = layer.Name };
+                Layers.Add(view);
+                return view;
+            }
+            public void NewLayerNamed(string name) { NewLayer(this, new TEventArgs<string>(name)); }
+            public event EventHandler<TEventArgs<string>> NewLayer;
+            public void LockUIUpdate(bool lockedByCurrentUser) { }
+            public void UnlockUIUpdate(bool hasLock) { }
+            public void DeleteLayer(string layerID) { }
+            public bool IndicateUnsupportedMetadataVersion() { return false; }
+
+            public bool AskIfUpdateToCommunityVersion(out bool mayAskAgain) { mayAskAgain = false; return false; }
+            public void ShowLastReinstallInfo(ReinstallInstructions obj) { }
+            public void Invoke(MethodInvoker invoker) { invoker(); }
+            public void Resume() { }
+            public void SwitchToAnnotateMode() { }
+            public void SwitchToExportMode() { }
+        }
+
+        class LayerView : IViewLayer
+        {
+            public readonly List<Annotation> Shown = new List<Annotation>();
+
+            public string LayerName { get; set; }
+            public string LayerID { get; set; }
+
+            public void Add(Annotation annotation)
+            {
+                NewAnnotation(this, new TEventArgs<CreateAnnotation>(new CreateAnnotation(annotation, false)));
+            }
+
+            public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded) { Shown.Add(ann); return null; }
+            public IViewMetadata DisplayMetadata(Annotation annotation) { return null; }
+            public IViewAnnotation DisplayCrop(Annotation annotation) { Shown.Add(annotation); return null; }
+            public void DeleteAnnotation(Annotation value) { }
+            public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList) { }
+            public event EventHandler<TEventArgs<CreateAnnotation>> NewAnnotation;
+            public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;
+            public event EventHandler<TEventArgs<Annotation>> AnnotationBeginUpdate;
+            public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
+            public event EventHandler LayerNameChanged;
+            public event EventHandler LayerDeleted;
+            public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
+            public event EventHandler<TEventArgs<string>> LockRequest;
+            public event EventHandler RemoveLockRequest;
+            public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView;
+            public void ForeachAnnotation(System.Action<Annotation> action) { }
+            public void SetPictureInfo(PictureInfo info) { }
+            public void SetLayerInfo(LayerInfo layerInfo) { }
+            public void Clear() { }
+            public void UpdatePictureInfo(PictureInfo info) { }
+            public void SuspendLayout() { }
+            public void ResumeLayout() { }
+        }
+
+        /// <summary>The parts MainForm makes in its constructor, around one window.</summary>
+        class Program : IDisposable
+        {
+            public readonly Window Window = new Window();
+            public readonly Controller Controller;
+            public readonly PictureFactory Factory;
+            public readonly WorkflowController Workflow;
+            readonly Shader shader;
+
+            public Program()
+            {
+                shader = new Shader(Window);
+                Controller = new Controller(Window);
+                Factory = new PictureFactory((file, uri) => null);
+                Workflow = new WorkflowController(Controller, Factory, Window, shader);
+            }
+
+            public Picture Open(string path)
+            {
+                // As AsyncLoader loads it for the batch.
+                var picture = Factory.CreatePictureRepresentation(path);
+                picture.PreLoad();
+                Controller.LoadPicture(picture);
+                return picture;
+            }
+
+            public void Dispose()
+            {
+                shader.Dispose();
+                Window.Dispose();
+            }
+        }
+
+        #endregion
+
+        readonly string dir = Path.Combine(Path.GetTempPath(), "annotate-save-" + Guid.NewGuid().ToString("N"));
+        readonly string jpeg;
+
+        public SaveTests()
+        {
+            Directory.CreateDirectory(dir);
+            jpeg = Path.Combine(dir, "beach.jpg");
+            using (var bitmap = new Bitmap(400, 200))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    g.Clear(Color.SkyBlue);
+                bitmap.Save(jpeg, ImageFormat.Jpeg);
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (var file in Directory.GetFiles(dir))
+                File.SetAttributes(file, FileAttributes.Normal);
+            Directory.Delete(dir, true);
+        }
+
+        static Annotation Note(string text, double x)
+        {
+            return new Annotation
+            {
+                RelativeX = x, RelativeY = 0.2, RelativeWidth = 0.25, RelativeHeight = 0.5,
+                Type = AnnotationType.NoteWithCoordinates, Text = text
+            };
+        }
+
+        static Annotation Crop()
+        {
+            return new Annotation
+            {
+                RelativeX = 0.25, RelativeY = 0.25, RelativeWidth = 0.5, RelativeHeight = 0.5,
+                Type = AnnotationType.Crop
+            };
+        }
+
+        /// <summary>Notes on two layers and a crop, as the user adds them.</summary>
+        static void Annotate(Program program)
+        {
+            program.Window.Layers[0].Add(Note("the sea", 0.1));
+            program.Window.Layers[0].Add(Crop());
+            program.Window.NewLayerNamed("people");
+            program.Window.Layers[1].Add(Note("the lifeguard", 0.6));
+        }
+
+        /// <summary>
+        /// The XMP areas hold notes, boxes and pointers only (Converter.ConvertToImageMap), so a
+        /// crop comes back from the .amx file alone.
+        /// </summary>
+        static void AssertAnnotated(Metadata metadata, bool withCrop)
+        {
+            Assert.Equal(2, metadata.Layers.Count);
+            Assert.Equal(new[] { "the sea" }, metadata.Layers[0].NotesWithCoordinates.Select(a => a.Text));
+            if (withCrop)
+                Assert.Equal(0.5, metadata.Layers[0].GetCrop().RelativeWidth, 2);
+            Assert.Equal(new[] { "the lifeguard" }, metadata.Layers[1].NotesWithCoordinates.Select(a => a.Text));
+            Assert.Equal(0.6, metadata.Layers[1].NotesWithCoordinates.First().RelativeX, 2);
+        }
+
+        [Fact]
+        public void NotesOnTwoLayersAreSavedIntoTheJpegAndOpenAgainFromIt()
+        {
+            using (var program = new Program())
+            {
+                var picture = program.Open(jpeg);
+                Annotate(program);
+                Assert.Null(program.Workflow.Save(picture));
+                Assert.False(program.Controller.HasUnsavedChanges);
+            }
+
+            using (var program = new Program())
+            {
+                var picture = program.Open(jpeg);
+                AssertAnnotated(picture.Metadata, false);
+                Assert.Equal(2, program.Window.Layers.Count);
+                Assert.Contains(program.Window.Layers[1].Shown, a => a.Text == "the lifeguard");
+                using (var image = Image.FromFile(jpeg))
+                    Assert.Equal(new Size(400, 200), image.Size);
+            }
+        }
+
+        [Fact]
+        public void AReadOnlyFileThatTheUserKeepsReadOnlyIsNotWritten()
+        {
+            File.SetAttributes(jpeg, FileAttributes.ReadOnly);
+            byte[] before = File.ReadAllBytes(jpeg);
+            var asked = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            // Each dialog that comes up is answered No or Cancel: keep the file read-only, and
+            // choose no other name.
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.Modal)
+                    {
+                        asked.Add(form.GetType().Name);
+                        form.DialogResult = form.CancelButton != null && ((Control)form.CancelButton).Text == "No"
+                            ? DialogResult.No : DialogResult.Cancel;
+                    }
+                }
+            };
+
+            int ignoreReadOnly = AnnotateSettings.Default.IgnoreReadOnly;
+            AnnotateSettings.Default.IgnoreReadOnly = 2;
+            try
+            {
+                using (var program = new Program())
+                {
+                    var picture = program.Open(jpeg);
+                    program.Window.Layers[0].Add(Note("the sea", 0.1));
+                    timer.Start();
+                    Assert.Null(program.Workflow.Save(picture));
+                    timer.Stop();
+                    Assert.True(program.Controller.HasUnsavedChanges);
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+                AnnotateSettings.Default.IgnoreReadOnly = ignoreReadOnly;
+            }
+
+            // First the question whether to make the file writable, then the save-as dialog.
+            Assert.Equal(2, asked.Count);
+            Assert.True(FileUtil.IsReadOnly(jpeg));
+            Assert.Equal(before, File.ReadAllBytes(jpeg));
+        }
+
+        [Fact]
+        public void AnnotationsExportedToAnAmxFileAreImportedIntoAnotherPicture()
+        {
+            string amx = Path.Combine(dir, "beach.amx");
+            string other = Path.Combine(dir, "other.jpg");
+            File.Copy(jpeg, other);
+
+            using (var program = new Program())
+            {
+                program.Open(jpeg);
+                Annotate(program);
+                program.Controller.ExportMetadataToFile(amx);
+            }
+
+            using (var program = new Program())
+            {
+                var picture = program.Open(other);
+                Assert.False(picture.Metadata.ContainsAnnotations);
+                program.Controller.ImportMetadataFromFile(amx);
+                AssertAnnotated(picture.Metadata, true);
+                Assert.Contains(program.Window.Layers.Last().Shown, a => a.Text == "the lifeguard");
+            }
+        }
+    }
+}
