@@ -8,6 +8,10 @@ using EvmeLio.UI;
 using Stubs.Servers;
 using Xunit;
 
+// Mono's WinForms drives one UI thread at a time: test classes that open windows must not run
+// side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Annotate.Tests
 {
     /// <summary>
