@@ -2,12 +2,11 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using Annotate.WinForms.Activation.UI;
 using Annotate.WinForms.Dialogs;
 using Annotate.WinForms.Properties;
 using MRG.Controls.UI;
 
-namespace Annotate.WinForms.ImageLoading.Drop.Activation.UI
+namespace Annotate.WinForms.Activation.UI
 {
 	/// <summary>
 	/// The small window shown while a dropped or given key file is activated: a spinner while it
