@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
+using Annotate.Core.Export;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Deployment;
 using Annotate.WinForms.Dialogs;

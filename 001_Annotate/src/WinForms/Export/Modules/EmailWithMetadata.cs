@@ -1,9 +1,7 @@
 using Annotate.Core.Domain;
 using Annotate.Core.Export;
-using Annotate.WinForms.Api;
 using Annotate.WinForms.Properties;
 using Annotate.WinForms.Export.XMP;
-using Annotate.Core.Net.Mail;
 
 namespace Annotate.WinForms.Export.Modules
 {
