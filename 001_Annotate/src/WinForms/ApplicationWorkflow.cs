@@ -48,6 +48,11 @@ namespace Annotate.WinForms
 				details, new string[0], () => completed(null, new AsyncCompletedEventArgs(null, false, null)));
 		}
 
+		public static void OpenUrl(Uri url)
+		{
+			OpenUrl(url.ToString());
+		}
+
 		/// <summary>
 		/// Opens the address in the browser the user chose in the preferences, else in the
 		/// system's default one.

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Annotate.Core;
-using Annotate.Core.NewXmpLib;
 using Annotate.Core.Util;
 using Annotate.Search;
 using Annotate.Search.UI;
@@ -82,7 +81,7 @@ namespace Annotate.WinForms.Controllers
 
 		public void CheckIfIndexExists(CancelEventArgs args)
 		{
-			if(Settings.IndexedFolders.AreEmpty || !FileIndexer.Instance.IndexExists)
+			if(IndexedFolders.AreEmpty || !FileIndexer.Instance.IndexExists)
 			{
 				// While indexing runs, no prompt is shown and the query goes ahead uncancelled.
 				if(FileIndexer.Instance.IsRunning)

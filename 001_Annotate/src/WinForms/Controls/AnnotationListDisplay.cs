@@ -55,6 +55,47 @@ namespace Annotate.WinForms.Controls
 			return null;
 		}
 
+		public void DeleteAnnotation(Annotation value)
+		{
+			annotationList.Remove(value);
+		}
+
+		public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList)
+		{
+			annotationList.BeginUpdate(annotation);
+		}
+
+		public void ForeachAnnotation(System.Action<Annotation> action)
+		{
+			var annotations = new AnnotationIteration();
+			var handler = AnnotationIterationRequest;
+			if (handler != null) handler(this, annotations);
+			foreach (var a in annotations.Annotations)
+			{
+				action.Invoke(a);
+			}
+		}
+
+		/// <summary>
+		/// The list shows no picture or layer information.
+		/// </summary>
+		public void SetPictureInfo(PictureInfo info)
+		{
+		}
+
+		public void UpdatePictureInfo(PictureInfo info)
+		{
+		}
+
+		public void SetLayerInfo(LayerInfo layerInfo)
+		{
+		}
+
+		public void Clear()
+		{
+			annotationList.Clear();
+		}
+
 		public event EventHandler<TEventArgs<CreateAnnotation>> NewAnnotation;
 
 		public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;

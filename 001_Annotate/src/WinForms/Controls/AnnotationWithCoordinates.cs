@@ -28,7 +28,7 @@ namespace Annotate.WinForms.Controls {
                 // Without an annotation no dragger is added.
                 if (value != null) {
                     ControlElement controlElement =
-                        new RectangleDragger(() => value.GetRectangle(transform), this, transform);
+                        new RectangleDragger(() => value.GetRectangle(transform), this, transform, inputMode);
                     AddControl(controlElement);
             }
         }

@@ -35,7 +35,7 @@ namespace Annotate.WinForms.Controls
             this.panel1 = new System.Windows.Forms.Panel();
             this.splitter1 = new System.Windows.Forms.Splitter();
             this.panelLeft = new System.Windows.Forms.Panel();
-            this.searchBar1 = new Annotate.WinForms.Controls.Search.SearchBar();
+            this.searchBar1 = new Annotate.WinForms.Controls.Search.QuickSearchBar();
             this.folderBrowser1 = new Annotate.WinForms.Controls.FolderBrowser();
             this.imageListView1 = new Manina.Windows.Forms.ImageListView();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -172,7 +172,7 @@ namespace Annotate.WinForms.Controls
         private FolderBrowser folderBrowser1;
         private System.Windows.Forms.Splitter splitter1;
         private Manina.Windows.Forms.ImageListView imageListView1;
-        private Search.SearchBar searchBar1;
+        private Search.QuickSearchBar searchBar1;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem uploadToGarnolioGalleriesToolStripMenuItem;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Annotate.WinForms.Controllers.Keywords;
+using Annotate.Core;
 using Annotate.Search.UI;
 using Annotate.WinForms.Content;
 using Annotate.Core.Util;

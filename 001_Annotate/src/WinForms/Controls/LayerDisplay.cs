@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.View;
-using Annotate.Core.Services;
 using System.Runtime.CompilerServices;
 
 namespace Annotate.WinForms.Controls

@@ -30,9 +30,16 @@ namespace Annotate.WinForms.Controls.Search
 			}
 		}
 
+		private readonly Button buttonKeywords;
+
 		public QuickSearchBar()
 		{
 			InitializeComponent();
+			// The keywords button asks for the tag cloud of the indexed keywords.
+			buttonKeywords = new Button { Text = "Keywords", Location = new System.Drawing.Point(300, 2), Size = new System.Drawing.Size(70, 24) };
+			buttonKeywords.Click += (s, e) => { var h = KeywordsQuery; if (h != null) h(this, EventArgs.Empty); };
+			Controls.Add(buttonKeywords);
+			Width += buttonKeywords.Width + 4;
 			// Typed text is queried through this delayer. Enter and the search button query at
 			// once.
 			delayer = new ActionDelayer(this, 250);
@@ -79,6 +86,20 @@ namespace Annotate.WinForms.Controls.Search
 
 			loadingCircle1.Visible = false;
 			loadingCircle1.Active = false;
+		}
+
+		public bool KeywordsVisible
+		{
+			get { return buttonKeywords.Visible; }
+			set { buttonKeywords.Visible = value; }
+		}
+
+		/// <summary>
+		/// No index to search yet: the query waits no longer.
+		/// </summary>
+		public void IndicateIndexNotReady()
+		{
+			IndicateQueryComplete();
 		}
 
 		private void SearchBar_Enter(object sender, EventArgs e)

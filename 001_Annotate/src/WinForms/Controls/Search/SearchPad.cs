@@ -147,7 +147,7 @@ namespace Annotate.WinForms.Controls.Search
 
 		private System.ComponentModel.IContainer components;
 
-		private SearchBar searchBar1;
+		private QuickSearchBar searchBar1;
 		private SearchResults searchResults1;
 		private System.Windows.Forms.Panel panel1;
 		private ViewSelector viewSelector1;
@@ -161,8 +161,8 @@ namespace Annotate.WinForms.Controls.Search
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SearchPad));
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.searchResults1 = new Annotate.WinForms.Controls.Search.SearchResults();
-			this.searchBar1 = new Annotate.WinForms.Controls.Search.SearchBar();
-			this.viewSelector1 = new Annotate.WinForms.Controls.Search.ViewSelector();
+			this.searchBar1 = new Annotate.WinForms.Controls.Search.QuickSearchBar();
+			this.viewSelector1 = new Annotate.WinForms.Controls.ViewSelector();
 			this.panel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

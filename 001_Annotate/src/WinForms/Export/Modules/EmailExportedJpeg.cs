@@ -1,7 +1,6 @@
 using Annotate.Core.Domain;
 using Annotate.Core.Export;
 using Annotate.Core.Util;
-using Annotate.WinForms.Api;
 using Annotate.WinForms.Controllers;
 using Annotate.WinForms.Dialogs;
 using Annotate.WinForms.Email;

@@ -1,0 +1,10 @@
+namespace Annotate.WinForms.Controllers
+{
+	/// <summary>
+	/// One open file that can be brought up for annotation.
+	/// </summary>
+	public interface IBatchFile
+	{
+		void Annotate();
+	}
+}
