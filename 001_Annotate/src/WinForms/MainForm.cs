@@ -832,6 +832,8 @@ namespace Annotate.WinForms
 			}
 			this.Text = Resources.ApplicationTitle;
 
+			// Mono docks the children only after Load, and the layer list is placed beside them.
+			PerformLayout();
 			imgMetadataLock.Visible = ApplicationCapabilities.LocksEnabled.Available;
 			this.LayerList.Visible = ApplicationCapabilities.LayersEnabled.Available;
 

@@ -30,12 +30,17 @@ namespace Annotate.WinForms.Deployment.Updates
 
         public UpdateStatus CheckUpdateStatus(bool persist)
         {
-            UpdateCheckInfo info = null;
-
             if (!ApplicationInstance.Instance.IsClickOnceDeployed)
             {
                 return UpdateStatus.NotDeployedViaClickOnce;
             }
+            return CheckDeploymentStatus(persist);
+        }
+
+        // Apart, so that Mono (no System.Deployment types) never compiles it.
+        private UpdateStatus CheckDeploymentStatus(bool persist)
+        {
+            UpdateCheckInfo info = null;
             var deployment = ApplicationDeployment.CurrentDeployment;
             try
             {
