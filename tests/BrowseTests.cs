@@ -5,7 +5,12 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Annotate.WinForms.Content.Local;
+using Annotate.WinForms.Controllers;
+using Annotate.WinForms.Controls;
+using Manina.Windows.Forms;
 using Annotate.WinForms.Content.Thumbnails.Persistence;
 using Annotate.WinForms.Controllers.Import;
 using Annotate.WinForms.Controllers.ViewMode;
@@ -32,6 +37,33 @@ namespace Annotate.Tests
             string folder = Path.Combine(Path.GetTempPath(), "browse-" + Guid.NewGuid());
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        [Fact]
+        public void OpeningAFolderInTheTreeListsItsPicturesAndItsSubfolders()
+        {
+            string folder = MakeFolder();
+            MakeJpeg(folder, "b.jpg", 40, 30);
+            MakeJpeg(folder, "a.jpg", 40, 30);
+            File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a picture");
+            Directory.CreateDirectory(Path.Combine(folder, "zeta"));
+            Directory.CreateDirectory(Path.Combine(folder, "alpha"));
+            Directory.CreateDirectory(Path.Combine(folder, "$RECYCLE.BIN"));
+
+            // As ContentBrowser joins them: the tree opens a node, the controller fills the list.
+            var tree = new FolderBrowser();
+            var list = new ImageListView();
+            new BrowseController(tree, new ImageListViewBrowser(list));
+            tree.Initialize(new FolderContent(new DirectoryInfo(folder)));
+            var treeView = tree.Controls.OfType<TreeView>().Single();
+            // Mono's tree raises AfterSelect only once it has a window.
+            Assert.NotEqual(IntPtr.Zero, treeView.Handle);
+            treeView.SelectedNode = treeView.Nodes[0];
+
+            Assert.Equal(new[] { "a.jpg", "b.jpg" },
+                list.Items.Cast<ImageListViewItem>().Select(i => Path.GetFileName(i.FileName)).OrderBy(n => n));
+            Assert.Equal(new[] { "alpha", "zeta" },
+                treeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
         [Fact]
@@ -99,6 +131,8 @@ namespace Annotate.Tests
 
             public IRunningImport Add(string description) { Description = description; return this; }
             public void SetProgress(double percentage) { lock (Progress) Progress.Add(percentage); }
+            public List<string> Failed;
+            public void SetFailed(List<string> failedFiles) { Failed = failedFiles; }
             public void SetFinished() { Finished.Set(); }
             public void Start() { Import(this, EventArgs.Empty); }
         }
@@ -124,6 +158,7 @@ namespace Annotate.Tests
             Assert.True(File.Exists(Path.Combine(target, "a.jpg")));
             Assert.True(File.Exists(Path.Combine(target, "c.jpg")));
             Assert.True(File.Exists(Path.Combine(source, "b.jpg")));
+            Assert.Equal(new[] { files[1] }, view.Failed);
             return view;
         }
 

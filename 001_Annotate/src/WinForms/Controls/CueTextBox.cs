@@ -90,7 +90,8 @@ namespace Annotate.WinForms.Controls
 
 		private void UpdateCue()
 		{
-			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue))
+			// Off Windows there is no user32 to send it to, and the box shows no cue.
+			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue) || Environment.OSVersion.Platform != PlatformID.Win32NT)
 				return;
 
 			IntPtr ptr = Marshal.StringToHGlobalUni(cue);

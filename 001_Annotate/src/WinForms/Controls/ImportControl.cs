@@ -148,6 +148,12 @@ namespace Annotate.WinForms.Controls
 				Run(() => progress.Value = value);
 			}
 
+			public void SetFailed(List<string> failedFiles)
+			{
+				string names = string.Join(", ", failedFiles.ConvertAll(Path.GetFileName).ToArray());
+				Run(() => label.Text += " - " + failedFiles.Count + " failed: " + names);
+			}
+
 			public void SetFinished()
 			{
 				Run(() =>

@@ -19,6 +19,7 @@ namespace Annotate.WinForms.Import
 
 
 		public double ProgressPercentage { get; private set; }
+		public List<string> FailedFiles { get { return failedFiles; } }
 		/// <summary>
 		/// Synchronized accessors lock the instance, so subscriptions from several threads do not
 		/// lose handlers.

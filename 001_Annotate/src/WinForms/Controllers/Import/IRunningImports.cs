@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Annotate.WinForms.Controllers.Import
 {
 	/// <summary>
@@ -14,6 +16,7 @@ namespace Annotate.WinForms.Controllers.Import
 	public interface IRunningImport
 	{
 		void SetProgress(double percentage);
+		void SetFailed(List<string> failedFiles);
 		void SetFinished();
 	}
 }

@@ -33,7 +33,11 @@ namespace Annotate.WinForms.Controllers.Import
             Annotate.WinForms.Import.Import import = importer.ImportAsync(files, destination, method);
             IRunningImport importView = imports.Add(GetDescription(method, files, destination));
             import.Progress += delegate(object a, EventArgs b) { importView.SetProgress(import.ProgressPercentage); };
-            import.Finished += delegate(object a, EventArgs b) { importView.SetFinished(); };
+            import.Finished += delegate(object a, EventArgs b)
+            {
+                if (import.FailedFiles.Count > 0) importView.SetFailed(import.FailedFiles);
+                importView.SetFinished();
+            };
 
             import.Start();
         }
