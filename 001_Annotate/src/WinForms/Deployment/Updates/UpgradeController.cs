@@ -16,14 +16,20 @@ namespace Annotate.WinForms.Deployment.Updates
 
             try
             {
-                if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
-                {
-                    System.Deployment.Application.ApplicationDeployment.CurrentDeployment.UpdateCompleted
-                        += CurrentDeployment_UpdateCompleted;
-                }
+                HookUpdateCompleted();
             }
             catch (Exception)
             {
+            }
+        }
+
+        // Apart from the constructor so that a runtime without ClickOnce (Mono) fails inside the try.
+        private void HookUpdateCompleted()
+        {
+            if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
+            {
+                System.Deployment.Application.ApplicationDeployment.CurrentDeployment.UpdateCompleted
+                    += CurrentDeployment_UpdateCompleted;
             }
         }
         
