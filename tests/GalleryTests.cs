@@ -83,7 +83,7 @@ namespace Annotate.Tests
             Assert.Equal(landscapes.ID.ToString(), category.ID);
             Assert.Equal("Landscapes & sea", category.Label);
             Assert.Equal(TargetType.Category, category.Type);
-            Assert.Empty(targets.Albums);
+            Assert.Equal("0", Assert.Single(targets.Albums).ID);
         }
 
         [Fact]
@@ -124,7 +124,9 @@ namespace Annotate.Tests
 
             view.RaiseCreateAlbum(new AlbumInfo("Summer", "By the sea", true));
 
-            var album = Assert.Single(view.WaitForTargets().Albums);
+            var albums = view.WaitForTargets().Albums;
+            Assert.Equal(2, albums.Count);
+            var album = albums[1];
             Assert.Equal("Summer", album.Label);
             Assert.Equal(TargetType.Album, album.Type);
             var stored = Assert.Single(server.Albums);

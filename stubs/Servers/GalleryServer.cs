@@ -115,6 +115,8 @@ namespace Stubs.Servers
             foreach (var category in Categories)
                 page.Append("<option value=\"" + category.ID + "\" >" + Encode(category.Name) + "</option>");
             page.Append("</select>\n<select name=\"albumsel\">");
+            // The first entry stands for no album: the uploader takes index 0 as no choice.
+            page.Append("<option value=\"0\" >No album</option>");
             foreach (var album in Albums.Where(a => a.Owner == user))
                 page.Append("<option value=\"" + album.ID + "\" >" + Encode(album.Name) + "</option>");
             page.Append("</select>\n");
