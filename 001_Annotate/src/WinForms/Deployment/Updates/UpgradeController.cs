@@ -16,14 +16,20 @@ namespace Annotate.WinForms.Deployment.Updates
 
             try
             {
-                if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
-                {
-                    System.Deployment.Application.ApplicationDeployment.CurrentDeployment.UpdateCompleted
-                        += CurrentDeployment_UpdateCompleted;
-                }
+                ListenToUpdateCompleted();
             }
             catch (Exception)
             {
+            }
+        }
+
+        // Apart from the constructor: where System.Deployment is missing (Mono) the type fails to load when this is compiled, inside the try above.
+        void ListenToUpdateCompleted()
+        {
+            if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
+            {
+                System.Deployment.Application.ApplicationDeployment.CurrentDeployment.UpdateCompleted
+                    += CurrentDeployment_UpdateCompleted;
             }
         }
         
