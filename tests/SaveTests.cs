@@ -172,16 +172,11 @@ namespace Annotate.Tests
             program.Window.Layers[1].Add(Note("the lifeguard", 0.6));
         }
 
-        /// <summary>
-        /// The XMP areas hold notes, boxes and pointers only (Converter.ConvertToImageMap), so a
-        /// crop comes back from the .amx file alone.
-        /// </summary>
-        static void AssertAnnotated(Metadata metadata, bool withCrop)
+        static void AssertAnnotated(Metadata metadata)
         {
             Assert.Equal(2, metadata.Layers.Count);
             Assert.Equal(new[] { "the sea" }, metadata.Layers[0].NotesWithCoordinates.Select(a => a.Text));
-            if (withCrop)
-                Assert.Equal(0.5, metadata.Layers[0].GetCrop().RelativeWidth, 2);
+            Assert.Equal(0.5, metadata.Layers[0].GetCrop().RelativeWidth, 2);
             Assert.Equal(new[] { "the lifeguard" }, metadata.Layers[1].NotesWithCoordinates.Select(a => a.Text));
             Assert.Equal(0.6, metadata.Layers[1].NotesWithCoordinates.First().RelativeX, 2);
         }
@@ -200,7 +195,7 @@ namespace Annotate.Tests
             using (var program = new Program())
             {
                 var picture = program.Open(jpeg);
-                AssertAnnotated(picture.Metadata, false);
+                AssertAnnotated(picture.Metadata);
                 Assert.Equal(2, program.Window.Layers.Count);
                 Assert.Contains(program.Window.Layers[1].Shown, a => a.Text == "the lifeguard");
                 using (var image = Image.FromFile(jpeg))
@@ -275,7 +270,7 @@ namespace Annotate.Tests
                 var picture = program.Open(other);
                 Assert.False(picture.Metadata.ContainsAnnotations);
                 program.Controller.ImportMetadataFromFile(amx);
-                AssertAnnotated(picture.Metadata, true);
+                AssertAnnotated(picture.Metadata);
                 Assert.Contains(program.Window.Layers.Last().Shown, a => a.Text == "the lifeguard");
             }
         }

@@ -19,7 +19,7 @@ namespace Annotate.WinForms.Controls
     public class LayerDisplay : IViewLayer, IDisposable
     {
         #region Private fields
-        State state;
+        State state = State.Idle;
         GraphicalController graphicalController;
         List<MouseInputHandler> registeredHandlers = new List<MouseInputHandler>();
         List<MouseInputHandler> registeredGlobalHandlers = new List<MouseInputHandler>();
@@ -683,8 +683,8 @@ namespace Annotate.WinForms.Controls
         #region Drawing
         public void Paint(Graphics graphics)
         {
-            // A layer in any other state, including Selected, draws nothing here.
-            if (State == State.Idle || State == State.Highlight)
+            // A hidden (Unselected) layer draws nothing; a new layer is Idle, Select() makes it Selected.
+            if (State == State.Idle || State == State.Highlight || State == State.Selected)
                 graphicalController.Draw(graphics);
         }
 

@@ -97,12 +97,12 @@ namespace Annotate.WinForms.Export.XMP
             // Cords are read as x, y, width, height in pixels, the order GetAbsoluteCoords writes
             // them, so at least four entries are required.
             var coords = a.Cords;
-            // Only the first description entry becomes the text, so an area without a description
-            // fails here.
-            LangEntry titleEntry = a.Description[0];
+            // Only the first description entry becomes the text. An empty text (a crop's) is not
+            // kept by the XMP toolkit, so such an area has no description.
             string layerID = a.LayerID;
-            string text = titleEntry.Value;
-            AnnotationType? type = ConvertAnnType(a.AnnotationType);
+            string text = a.Description.Length > 0 ? a.Description[0].Value : "";
+            // A crop is the one area written as a rectangle (see GetArea).
+            AnnotationType? type = a.Shape == ShapeType.Rectangle ? AnnotationType.Crop : ConvertAnnType(a.AnnotationType);
             if (type == null) { targetLayer = null; return null; /* ignore this annotation */ }
             // The layer is looked up only after the type check, so an ignored area never creates
             // an empty layer.
@@ -182,10 +182,13 @@ namespace Annotate.WinForms.Export.XMP
                     res.GeneralComments = generalComments.Text;
                 foreach (var ann in layer.Annotations)
                 {
-                    // Only these three types become areas. The Metadata annotation travels
-                    // separately through GeneralComments.
+                    // Only these three types and a crop smaller than the picture become areas.
+                    // The Metadata annotation travels separately through GeneralComments.
                     switch (ann.Type)
                     {
+                        case AnnotationType.Crop:
+                            if (!Annotation.IsFullCrop(ann)) res.Areas.Add(GetArea(layer, ann, transform));
+                            break;
                         case AnnotationType.Highlighted:
                         case AnnotationType.Box:
                         case AnnotationType.Pointer:
@@ -220,7 +223,7 @@ namespace Annotate.WinForms.Export.XMP
                     semantics = ShapeSemantics.Pointer;
                     break;
             }
-            var area = new Area(ShapeType.Polygon, absoluteCoords, new LangEntry[] { location }, new LangEntry[] { description }, "", semantics, ann.ID, layer.ID);
+            var area = new Area(ann.Type == AnnotationType.Crop ? ShapeType.Rectangle : ShapeType.Polygon, absoluteCoords, new LangEntry[] { location }, new LangEntry[] { description }, "", semantics, ann.ID, layer.ID);
             return area;
         }
 
