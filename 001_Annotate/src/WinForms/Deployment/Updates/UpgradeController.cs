@@ -16,15 +16,15 @@ namespace Annotate.WinForms.Deployment.Updates
 
             try
             {
-                ListenToUpdateCompleted();
+                HookUpdateCompleted();
             }
             catch (Exception)
             {
             }
         }
 
-        // Apart from the constructor: where System.Deployment is missing (Mono) the type fails to load when this is compiled, inside the try above.
-        void ListenToUpdateCompleted()
+        // Apart from the constructor so that a runtime without ClickOnce (Mono) fails inside the try.
+        private void HookUpdateCompleted()
         {
             if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
             {
