@@ -90,7 +90,7 @@ namespace Annotate.WinForms.Controls
 
 		private void UpdateCue()
 		{
-			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue))
+			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue) || Environment.OSVersion.Platform != PlatformID.Win32NT)
 				return;
 
 			IntPtr ptr = Marshal.StringToHGlobalUni(cue);
