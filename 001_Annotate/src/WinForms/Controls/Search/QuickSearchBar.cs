@@ -36,7 +36,7 @@ namespace Annotate.WinForms.Controls.Search
 		{
 			InitializeComponent();
 			// The keywords button asks for the tag cloud of the indexed keywords.
-			buttonKeywords = new Button { Text = "Keywords", Location = new System.Drawing.Point(300, 2), Size = new System.Drawing.Size(70, 24) };
+			buttonKeywords = new Button { Text = "Keywords", Location = new System.Drawing.Point(300, 2), Size = new System.Drawing.Size(70, 24), ForeColor = buttonSearch.ForeColor };
 			buttonKeywords.Click += (s, e) => { var h = KeywordsQuery; if (h != null) h(this, EventArgs.Empty); };
 			Controls.Add(buttonKeywords);
 			Width += buttonKeywords.Width + 4;
