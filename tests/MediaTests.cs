@@ -4,9 +4,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Annotate.WinForms.FileFormats.RAW;
-using GhostscriptSharp;
-using GhostscriptSharp.Settings;
+using Annotate.Core.Domain;
+using Annotate.WinForms;
+using Annotate.WinForms.Activation.UI;
+using Annotate.WinForms.FileFormats;
+using Annotate.WinForms.ImageLoading.FileFormats.PDF;
 using Xunit;
 
 namespace Annotate.Tests
@@ -15,16 +17,21 @@ namespace Annotate.Tests
     {
         /// <summary>
         /// A one-page PDF (A4) whose page is filled with red: a plain PDF 1.4 file with a correct
-        /// cross-reference table.
+        /// cross-reference table and, as PDF writers give it, a metadata stream holding an XMP
+        /// packet with room to grow (XMP is written into a PDF in place of that packet).
         /// </summary>
         internal static string MakePdf()
         {
+            string xmp = "<?xpacket begin=\"\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?><x:xmpmeta xmlns:x=\"adobe:ns:meta/\">" +
+                "<rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\"><rdf:Description rdf:about=\"\"/></rdf:RDF></x:xmpmeta>\n" +
+                new string(' ', 8000) + "\n<?xpacket end=\"w\"?>";
             var objects = new[]
             {
-                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Catalog /Pages 2 0 R /Metadata 5 0 R >>",
                 "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R >>",
                 "<< /Length 30 >>\nstream\n1 0 0 rg 0 0 595 842 re f\nendstream",
+                "<< /Type /Metadata /Subtype /XML /Length " + xmp.Length + " >>\nstream\n" + xmp + "\nendstream",
             };
             var pdf = new StringBuilder("%PDF-1.4\n");
             var offsets = new List<int>();
@@ -122,42 +129,82 @@ namespace Annotate.Tests
             return path;
         }
 
-        [Fact]
-        public void RawLoaderDecodesACameraRawFile()
+        /// <summary>
+        /// A 60 x 40 Photoshop file (8-bit RGB, uncompressed) whose merged image is blue.
+        /// </summary>
+        internal static string MakePsd()
         {
-            string dng = MakeDng();
+            const int width = 60, height = 40;
+            var file = new MemoryStream();
+            var f = new BinaryWriter(file);
+            Action<int, int> bigEndian = (value, bytes) => { for (int i = bytes - 1; i >= 0; i--) f.Write((byte)(value >> (8 * i))); };
+            f.Write(Encoding.ASCII.GetBytes("8BPS"));
+            bigEndian(1, 2);
+            f.Write(new byte[6]);
+            bigEndian(3, 2);
+            bigEndian(height, 4);
+            bigEndian(width, 4);
+            bigEndian(8, 2);
+            bigEndian(3, 2); // RGB
+            bigEndian(0, 4); // colour mode data, image resources, layers: empty
+            bigEndian(0, 4);
+            bigEndian(0, 4);
+            bigEndian(0, 2); // raw data, one plane a channel
+            foreach (byte value in new byte[] { 20, 40, 230 })
+                for (int i = 0; i < width * height; i++)
+                    f.Write(value);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".psd");
+            File.WriteAllBytes(path, file.ToArray());
+            return path;
+        }
 
-            using (var image = RawLoader.Instance.Load(dng))
-            {
-                Assert.Equal(new Size(64, 48), image.Size);
-                Color c = image.GetPixel(32, 24);
-                Assert.True(c.R > 200 && c.G < 100 && c.B < 100, c.ToString());
-            }
+        public MediaTests()
+        {
+            // As the main window does at each start: expert features are open during the trial.
+            TrialController.Instance.StartTrial();
         }
 
         [Fact]
-        public void GhostscriptRendersPageOneOfAPdfAsA300DpiJpeg()
+        public void PdfOpensAsItsFirstPageAt300DpiAndKeepsItsAnnotationsInThePdf()
         {
             string pdf = MakePdf();
-            string jpeg = Path.ChangeExtension(pdf, ".jpg");
-            var settings = new GhostscriptSettings
-            {
-                Device = GhostscriptDevices.jpeg,
-                Page = new GhostscriptPages { Start = 1, End = 1 },
-                Resolution = new Size(300, 300),
-                Size = new GhostscriptPageSize { Native = GhostscriptPageSizes.a4 }
-            };
 
-            GhostscriptWrapper.GenerateOutput(pdf, jpeg, settings);
+            var picture = PictureFactory.Default.CreatePictureRepresentation(pdf);
+            Assert.IsType<PdfImage>(picture);
+            picture.PreLoad();
+            // 595 x 842 points at 300 dpi.
+            Assert.Equal(new Size(2479, 3508), picture.Contents.Size);
+            Color c = ((Bitmap)picture.Contents).GetPixel(1240, 1754);
+            Assert.True(c.R > 200 && c.G < 60 && c.B < 60, c.ToString());
 
-            using (var image = new Bitmap(jpeg))
-            {
-                // 595 x 842 points at 300 dpi.
-                Assert.Equal(new Size(2479, 3508), image.Size);
-                Assert.Equal(300, (int)image.HorizontalResolution);
-                Color c = image.GetPixel(1240, 1754);
-                Assert.True(c.R > 200 && c.G < 60 && c.B < 60, c.ToString());
-            }
+            var layer = new Layer { ID = "layer-1", Name = "Review", Author = new Credentials("ann", "Ann Smith", "ann@example.org") };
+            layer.Add(new Annotation { Type = AnnotationType.Box, Text = "page corner", RelativeX = 0.1, RelativeY = 0.1, RelativeWidth = 0.2, RelativeHeight = 0.2 });
+            picture.Metadata.AddLayer(layer);
+            picture.Save();
+
+            var reopened = PictureFactory.Default.CreatePictureRepresentation(pdf);
+            Assert.Contains("page corner", reopened.Metadata.Layers.Single(l => l.ID == "layer-1").Annotations.Select(a => a.Text));
+        }
+
+        [Fact]
+        public void PsdOpensAsItsMergedImage()
+        {
+            var picture = PictureFactory.Default.CreatePictureRepresentation(MakePsd());
+
+            Assert.IsType<PsdImage>(picture);
+            Assert.Equal(new Size(60, 40), picture.Contents.Size);
+            Assert.Equal(Color.FromArgb(20, 40, 230), ((Bitmap)picture.Contents).GetPixel(30, 20));
+        }
+
+        [Fact]
+        public void CameraRawFileOpensDecoded()
+        {
+            var picture = PictureFactory.Default.CreatePictureRepresentation(MakeDng());
+
+            Assert.IsType<RawImage>(picture);
+            Assert.Equal(new Size(64, 48), picture.Contents.Size);
+            Color c = ((Bitmap)picture.Contents).GetPixel(32, 24);
+            Assert.True(c.R > 200 && c.G < 100 && c.B < 100, c.ToString());
         }
     }
 }

@@ -124,6 +124,8 @@ namespace Annotate.Tests
             public readonly KeywordParser Parser = new KeywordParser();
             public string Lake, Boat;
 
+            private readonly string oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
             public IndexedFolder()
             {
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
@@ -146,6 +148,7 @@ namespace Annotate.Tests
 
             public void Dispose()
             {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldDataHome);
                 Directory.Delete(Root, true);
             }
         }

@@ -44,9 +44,12 @@ namespace Annotate
             get { return new WebMetadataAccessor(WebServiceUrl, imageUrl); }
         }
 
+        /// <summary>
+        /// Kept as the picture's contents too, which Save needs before it writes.
+        /// </summary>
         public override Image Contents
         {
-            get { return image.Contents; }
+            get { return contents = image.Contents; }
         }
     }
 }

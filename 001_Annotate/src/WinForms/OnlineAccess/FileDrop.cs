@@ -227,7 +227,10 @@ namespace Annotate.WinForms.OnlineAccess
             string uri = GetDroppedUrl(e);
             string temp = downloader.LoadPictureFromHtml(uri, out url);
             if (temp == null)
-                return downloader.LoadPictureFromUrl(new Uri(uri));
+            {
+                url = new Uri(uri);
+                return downloader.LoadPictureFromUrl(url);
+            }
             return temp;
         }
 
