@@ -205,6 +205,8 @@ namespace Annotate.Tests
             Assert.Equal(new Size(64, 48), picture.Contents.Size);
             Color c = ((Bitmap)picture.Contents).GetPixel(32, 24);
             Assert.True(c.R > 200 && c.G < 100 && c.B < 100, c.ToString());
+            // Hasselblad's RAW files are .3fr, as the codec registers them.
+            Assert.True(PictureFactory.Default.IsSupportedFileType(".3fr"));
         }
     }
 }

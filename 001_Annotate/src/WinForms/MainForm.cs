@@ -373,7 +373,9 @@ namespace Annotate.WinForms
 		{
 			using (var dlg = new OpenFileDialog())
 			{
-				dlg.Filter = Resources.JpegFilenameFilter;
+				// Every type the factory opens (PDF, PSD, RAW too) is offered first, then JPEG alone.
+				var patterns = "*" + string.Join(";*", new List<string>(pictureFactory.SupportedExtensions).ToArray());
+				dlg.Filter = Resources.AllImages + "|" + patterns + "|" + Resources.JpegFilenameFilter;
 				if (shader.ShowDialog(dlg, this) == DialogResult.OK)
 				{
 					var file = dlg.FileName;

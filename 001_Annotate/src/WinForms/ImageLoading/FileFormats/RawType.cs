@@ -18,7 +18,7 @@ namespace Annotate.WinForms.ImageLoading.FileFormats
 		                                                     		".cr2",
 		                                                     		".crw",
 		                                                     		".raf",
-		                                                     		".3pr",
+		                                                     		".3fr",
 		                                                     		".fff",
 		                                                     		".dcr",
 		                                                     		".kdc",
