@@ -373,8 +373,11 @@ namespace Annotate.WinForms
 		{
 			using (var dlg = new OpenFileDialog())
 			{
-				// Every type the factory opens (PDF, PSD, RAW too) is offered first, then JPEG alone.
-				var patterns = "*" + string.Join(";*", new List<string>(pictureFactory.SupportedExtensions).ToArray());
+				// Every type the factory opens (PDF, PSD, RAW too) is offered first, then JPEG alone;
+				// upper case too, as cameras name their files so and Mono's dialog matches case.
+				var extensions = new List<string>(pictureFactory.SupportedExtensions);
+				extensions.AddRange(extensions.ConvertAll(x => x.ToUpperInvariant()));
+				var patterns = "*" + string.Join(";*", extensions.ToArray());
 				dlg.Filter = Resources.AllImages + "|" + patterns + "|" + Resources.JpegFilenameFilter;
 				if (shader.ShowDialog(dlg, this) == DialogResult.OK)
 				{
