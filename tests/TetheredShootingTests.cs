@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Annotate.PTP;
 using Annotate.PTP.WIA;
 using Annotate.WinForms.TetheredShooting;
+using Annotate.WinForms.Workflow.TetheredShooting.UI;
+using Manina.Windows.Forms;
 using Xunit;
 
 namespace Annotate.Tests
@@ -35,12 +38,6 @@ namespace Annotate.Tests
             Directory.Delete(root, true);
         }
 
-        private class GatewayUI : IGatewayUI
-        {
-            public bool ShowQuestion(string message) { return false; }
-            public void Notify(string message, string title) { }
-        }
-
         /// <summary>One poll of TetheredController.GetSources: the available cameras.</summary>
         private List<ISourceView> Cameras(IGateway gw)
         {
@@ -67,12 +64,38 @@ namespace Annotate.Tests
         }
 
         [Fact]
-        public void CapturedPictureArrivesInTheDropBox()
+        public void CaptureButtonBringsTheCameraPictureIntoTheDropBoxAndTheList()
         {
-            var gw = PtpGateway.Create(PtpLibrary.Auto);
-            Assert.True(gw.CheckPrerequisites(new GatewayUI()));
-            gw.Initialize();
-            CaptureArrivesInDropBox(gw);
+            // The drop box is %LOCALAPPDATA%/Annotate/Tethered Dropbox; no Eye-Fi folder there.
+            var local = Path.Combine(root, "local");
+            var oldData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", local);
+            var dialog = new TetheredShootingDialog();
+            var controller = new TetheredController(null);
+            try
+            {
+                dialog.Show();
+                controller.Show(dialog);
+                var combo = dialog.Controls.OfType<ComboBox>().Single();
+                var deadline = DateTime.UtcNow.AddSeconds(10);
+                while (combo.Items.Count == 0 && DateTime.UtcNow < deadline)
+                    Application.DoEvents();
+                Assert.Equal("Stand-in Camera", Assert.Single(combo.Items).ToString());
+
+                dialog.Controls.OfType<Button>().Single(b => b.Name == "buttonCapture").PerformClick();
+
+                var file = Assert.Single(Directory.GetFiles(Path.Combine(local, "Annotate", "Tethered Dropbox")));
+                Assert.Equal(picture, File.ReadAllBytes(file));
+                Assert.True(new FileInfo(file).IsReadOnly);
+                Assert.Equal(file, Assert.Single(dialog.Controls.OfType<ImageListView>().Single().Items).FileName);
+            }
+            finally
+            {
+                controller.Stop();
+                controller.Dispose();
+                dialog.Dispose();
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldData);
+            }
         }
 
         [Fact]

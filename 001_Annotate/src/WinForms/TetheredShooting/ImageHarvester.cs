@@ -24,7 +24,17 @@ namespace Annotate.WinForms.TetheredShooting
 			watcher.IncludeSubdirectories = true;
 			// Watching starts at construction. Events that arrive while Enabled is false are
 			// dropped, not queued.
-			watcher.EnableRaisingEvents = true;
+			try
+			{
+				watcher.EnableRaisingEvents = true;
+			}
+			catch (InvalidOperationException)
+			{
+				// Mono's watcher fails on a subfolder it may not read (such as /proc under "/"),
+				// where Windows skips it: the folder is then watched without its subfolders.
+				watcher.IncludeSubdirectories = false;
+				watcher.EnableRaisingEvents = true;
+			}
 		}
 
 		public void InvokeNextPicture(TEventArgs<string> e)

@@ -125,7 +125,6 @@ namespace Annotate.WinForms.Workflow.TetheredShooting.UI
             resources.ApplyResources(this.comboBoxSource, "comboBoxSource");
             this.comboBoxSource.Name = "comboBoxSource";
             this.comboBoxSource.SelectedIndexChanged += new System.EventHandler(this.comboBoxSource_SelectedIndexChanged);
-            this.comboBoxSource.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxPath_KeyPress);
 
             resources.ApplyResources(this.radioButtonCamera, "radioButtonCamera");
             this.radioButtonCamera.Name = "radioButtonCamera";
@@ -141,6 +140,7 @@ namespace Annotate.WinForms.Workflow.TetheredShooting.UI
 
             resources.ApplyResources(this.textBoxFolder, "textBoxFolder");
             this.textBoxFolder.Name = "textBoxFolder";
+            this.textBoxFolder.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBoxPath_KeyPress);
 
             this.buttonCapture.BackColor = System.Drawing.Color.DarkGray;
             resources.ApplyResources(this.buttonCapture, "buttonCapture");
