@@ -3,14 +3,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.View;
+using Annotate.WinForms;
 using Annotate.WinForms.Content;
 using Annotate.WinForms.Controllers;
 using Annotate.WinForms.Controls;
 using Annotate.WinForms.Dialogs;
+using Annotate.WinForms.OnlineAccess;
 using Annotate.WinForms.Drop;
 using Annotate.WinForms.Exif;
 using SE.Halligang.CsXmpToolkit;
@@ -132,6 +136,135 @@ namespace Annotate.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        #region A window for the drop: the batch strip and the picture it opens
+
+        class Window : Form, IView, IWorkflowView, ILoaderView
+        {
+            public void DisplayPicture(Picture picture, PictureInfo info) { }
+            public new void Clear() { }
+            public void Clear(bool showLoadView) { }
+            public string AskForPassword(Layer layer) { return ""; }
+            public IViewLayer AddLayer(Layer layer) { return new LayerView(); }
+            public IViewLayer CreateLayer(Layer layer) { return new LayerView(); }
+            public event EventHandler<Annotate.Core.Util.TEventArgs<string>> NewLayer;
+            public void LockUIUpdate(bool lockedByCurrentUser) { }
+            public void UnlockUIUpdate(bool hasLock) { }
+            public void DeleteLayer(string layerID) { }
+            public bool IndicateUnsupportedMetadataVersion() { return false; }
+            public bool AskIfUpdateToCommunityVersion(out bool mayAskAgain) { mayAskAgain = false; return false; }
+            public void ShowLastReinstallInfo(ReinstallInstructions obj) { }
+            public void Invoke(MethodInvoker invoker) { invoker(); }
+            public void Resume() { }
+            public void SwitchToAnnotateMode() { }
+            public void SwitchToExportMode() { }
+            public void ShowLoadProgress() { }
+            public void ShowLoadFailed(string location, Exception exception) { throw exception; }
+            public void ShowLoadFailed(string location) { throw new IOException(location); }
+        }
+
+        class LayerView : IViewLayer
+        {
+            public string LayerName { get; set; }
+            public string LayerID { get; set; }
+            public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded) { return null; }
+            public IViewMetadata DisplayMetadata(Annotation annotation) { return null; }
+            public IViewAnnotation DisplayCrop(Annotation annotation) { return null; }
+            public void DeleteAnnotation(Annotation value) { }
+            public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList) { }
+            public event EventHandler<Annotate.Core.Util.TEventArgs<CreateAnnotation>> NewAnnotation;
+            public event EventHandler<Annotate.Core.Util.TEventArgs<Annotation>> AnnotationUpdated;
+            public event EventHandler<Annotate.Core.Util.TEventArgs<Annotation>> AnnotationBeginUpdate;
+            public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
+            public event EventHandler LayerNameChanged;
+            public event EventHandler LayerDeleted;
+            public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
+            public event EventHandler<Annotate.Core.Util.TEventArgs<string>> LockRequest;
+            public event EventHandler RemoveLockRequest;
+            public event EventHandler<Annotate.Core.Util.TEventArgs<IViewAnnotation>> NewAnnotationView;
+            public void ForeachAnnotation(System.Action<Annotation> action) { }
+            public void SetPictureInfo(PictureInfo info) { }
+            public void SetLayerInfo(LayerInfo layerInfo) { }
+            public void Clear() { }
+            public void UpdatePictureInfo(PictureInfo info) { }
+            public void SuspendLayout() { }
+            public void ResumeLayout() { }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Three files dropped as the window's DragDrop hands them on (MainForm.AddDroppedFiles):
+        /// all three join the batch strip and the last one opens for annotation.
+        /// </summary>
+        [Fact]
+        public void DroppedFilesJoinTheBatchAndTheLastOpens()
+        {
+            var files = new[] { MakeJpegWithExif("A", "a"), MakeJpegWithExif("B", "b"), MakeJpegWithExif("C", "c") };
+            using (var window = new Window())
+            using (var shader = new Shader(window))
+            using (var strip = new PictureBrowser())
+            {
+                window.Controls.Add(strip);
+                strip.SetControlCreator(ControlFactory.CreateThumbnail);
+                var handle = window.Handle;
+                var controller = new Controller(window);
+                var factory = new PictureFactory((file, uri) => null);
+                var workflow = new WorkflowController(controller, factory, window, shader);
+                var batch = new BatchController(strip, controller, factory, workflow, new ExportController(new ExportDialog(), new PreferencesControl()), window);
+                var fileDrop = new FileDrop(factory);
+
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 10, 10, DragDropEffects.All, DragDropEffects.None);
+                var dropped = new List<DroppedPicture>(fileDrop.HandleDrop(drop));
+                for (int i = 0; i < dropped.Count; i++)
+                {
+                    if (i + 1 == dropped.Count)
+                        batch.AddFileAnnotate(dropped[i].CreatePicture, dropped[i].Location);
+                    else
+                        batch.AddFile(dropped[i].CreatePicture, dropped[i].Location);
+                }
+                var until = DateTime.Now.AddSeconds(20);
+                while ((batch.GetOpenedFiles().Length < 3 || !controller.IsPictureLoaded()) && DateTime.Now < until)
+                    Application.DoEvents();
+
+                Assert.Equal(files.OrderBy(f => f), batch.GetOpenedFiles().OrderBy(f => f));
+                Assert.Equal(3, strip.Controls[0].Controls.Count);
+                Assert.Equal(files[2], controller.LoadedFilePath);
+                controller.ClosePicture(controller.LoadedPicture);
+            }
+            foreach (string file in files)
+                File.Delete(file);
+        }
+
+        /// <summary>
+        /// Ctrl+V in the window: the picture another program put on the X11 clipboard becomes a
+        /// temporary JPEG; once that program has gone, the clipboard holds no picture.
+        /// </summary>
+        [Fact]
+        public void PastedPictureComesFromTheClipboardOfAnotherProgram()
+        {
+            string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            using (var bitmap = new Bitmap(40, 30))
+                bitmap.Save(png, ImageFormat.Png);
+            var owner = System.Diagnostics.Process.Start("xclip", "-quiet -selection clipboard -t image/png -i " + png);
+            try
+            {
+                var clipboard = new WinClipboard();
+                var until = DateTime.Now.AddSeconds(5);
+                while (!clipboard.HasBitmap && DateTime.Now < until)
+                    System.Threading.Thread.Sleep(100);
+                Picture picture = ClipboardHelper.GetClipboardPicture(new PictureFactory((file, uri) => null).CreatePictureRepresentationFromClipboard, clipboard);
+                using (var pasted = new Bitmap(picture.Location))
+                    Assert.Equal(new Size(40, 30), pasted.Size);
+            }
+            finally
+            {
+                owner.Kill();
+                owner.WaitForExit();
+                File.Delete(png);
+            }
+            Assert.False(new WinClipboard().HasBitmap);
         }
 
         [Fact]

@@ -1,3 +1,7 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
 using Annotate.Core;
 
 namespace Annotate.WinForms
@@ -6,6 +10,11 @@ namespace Annotate.WinForms
 	{
 		public System.Drawing.Bitmap GetBitmap()
 		{
+			if (OnX11)
+			{
+				byte[] png = ReadX11Clipboard("image/png");
+				return png == null ? null : new System.Drawing.Bitmap(new MemoryStream(png));
+			}
 			System.Drawing.Image image = System.Windows.Forms.Clipboard.GetImage();
 			if (image == null)
 				return null;
@@ -15,7 +24,51 @@ namespace Annotate.WinForms
 
 		public bool HasBitmap
 		{
-			get { return System.Windows.Forms.Clipboard.ContainsImage(); }
+			get
+			{
+				if (OnX11)
+				{
+					byte[] targets = ReadX11Clipboard("TARGETS");
+					return targets != null && Array.IndexOf(System.Text.Encoding.ASCII.GetString(targets).Split('\n'), "image/png") >= 0;
+				}
+				return System.Windows.Forms.Clipboard.ContainsImage();
+			}
+		}
+
+		/// <summary>
+		/// Mono's Windows Forms takes no picture from the X11 clipboard of another program, so
+		/// there the picture is read through xclip (Debian's xclip).
+		/// </summary>
+		private static bool OnX11
+		{
+			get { return Environment.OSVersion.Platform == PlatformID.Unix; }
+		}
+
+		/// <summary>
+		/// Null when the clipboard holds nothing of that type, or xclip is missing.
+		/// </summary>
+		private static byte[] ReadX11Clipboard(string target)
+		{
+			var info = new ProcessStartInfo("xclip", "-selection clipboard -o -t " + target)
+			{
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true
+			};
+			try
+			{
+				using (var process = Process.Start(info))
+				using (var output = new MemoryStream())
+				{
+					process.StandardOutput.BaseStream.CopyTo(output);
+					process.WaitForExit();
+					return process.ExitCode == 0 ? output.ToArray() : null;
+				}
+			}
+			catch (Win32Exception)
+			{
+				return null;
+			}
 		}
 	}
 }
