@@ -208,7 +208,9 @@ namespace Annotate.Tests
             {
                 window.Controls.Add(strip);
                 strip.SetControlCreator(ControlFactory.CreateThumbnail);
-                var handle = window.Handle;
+                // A strip with a window handle, as in the shown window, takes the loaded pictures
+                // on this thread.
+                var handle = strip.Handle;
                 var controller = new Controller(window);
                 var factory = new PictureFactory((file, uri) => null);
                 var workflow = new WorkflowController(controller, factory, window, shader);
@@ -231,7 +233,9 @@ namespace Annotate.Tests
                 Assert.Equal(files.OrderBy(f => f), batch.GetOpenedFiles().OrderBy(f => f));
                 Assert.Equal(3, strip.Controls[0].Controls.Count);
                 Assert.Equal(files[2], controller.LoadedFilePath);
-                controller.ClosePicture(controller.LoadedPicture);
+                Assert.False(batch.CloseAllFiles());
+                // Its loader stops, as the closing window stops it (AsyncOperations.StopAll).
+                ((Annotate.WinForms.Content.Thumbnails.Async.IStop)typeof(BatchController).GetField("asyncLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(batch)).Stop();
             }
             foreach (string file in files)
                 File.Delete(file);
