@@ -216,7 +216,7 @@ namespace Annotate.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (form.Modal)
+                    if (form.Modal && form.DialogResult == DialogResult.None)
                     {
                         asked.Add(form.GetType().Name);
                         form.DialogResult = form.CancelButton != null && ((Control)form.CancelButton).Text == "No"
