@@ -284,8 +284,12 @@ namespace Annotate.WinForms.Controls
 
             if (display != null)
             {
-                display.Dispose();
                 flowLayoutPanel1.Controls.Remove(display);
+                // Under Mono the focus would stay on the removed note's text box, and no key (Ctrl+Z)
+                // would reach the form any more.
+                if (display.ContainsFocus)
+                    Focus();
+                display.Dispose();
                 displays.Remove(display);
             }
         }
