@@ -1,6 +1,18 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using Annotate.Core.Domain;
+using Annotate.Core.Export;
+using Annotate.WinForms;
+using Annotate.WinForms.Activation.UI;
+using Annotate.WinForms.Content;
+using Annotate.WinForms.Export.Modules;
+using Annotate.WinForms.Export.Modules.Mantis;
 using Annotate.WinForms.Properties;
 using Annotate.WinForms.Uploader;
 using EvmeLio;
@@ -38,6 +50,120 @@ namespace Annotate.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
+        /// <summary>
+        /// A picture whose title holds the enabling code, loaded through the factory with the
+        /// main window's plug-in loader, turns the Mantis export on; its export files a report
+        /// with the rendered JPEG in the project and category chosen in the upload window, and
+        /// the new issue's page goes to the browser chosen in the preferences.
+        /// </summary>
+        [Fact]
+        public void EnablingPictureExportsAReportWithItsJpegAndOpensTheIssuePage()
+        {
+            string data = LocalFolders.GetAndCreateMantisDir();
+            string optionsFile = Path.Combine(data, "options.xml");
+            string modulesFile = Path.Combine(LocalFolders.GetPluginsDir(), "exportmodules.xml");
+            var saved = new[] { optionsFile, modulesFile }.ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            string browserBefore = AnnotateSettings.Default.BrowserPath;
+            string opened = Path.GetTempFileName(), browser = Path.GetTempFileName();
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            string jpeg = Path.Combine(Path.GetTempPath(), "bug-" + Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bmp = new Bitmap(64, 48))
+            {
+                using (var g = Graphics.FromImage(bmp)) g.Clear(Color.SkyBlue);
+                bmp.Save(jpeg, ImageFormat.Jpeg);
+            }
+            try
+            {
+                File.Delete(optionsFile);
+                File.Delete(modulesFile);
+                AnnotateSettings.Default.BrowserPath = browser;
+                TrialController.Instance.StartTrial();
+                var written = PictureFactory.Default.CreatePictureRepresentation(jpeg);
+                written.PreLoad();
+                var first = written.Metadata.Layers[0];
+                first.GetAnnotationByType(AnnotationType.TitleAnnotation).Text = MantisModule.EnablingCode;
+                first.Add(new Annotation { Type = AnnotationType.Note, Text = "Cut off", RelativeWidth = 0.2, RelativeHeight = 0.2 });
+                written.Save();
+                new MantisOptions { BaseUrl = baseUrl }.Save();
+
+                var factory = new PictureFactory(null);
+                new PluginLoader(factory).Add(MantisModule.InspectPicture);
+                Assert.False(MantisModule.IsEnabled);
+                var picture = factory.CreatePictureRepresentation(jpeg);
+                Assert.True(MantisModule.IsEnabled);
+
+                picture.PreLoad();
+                var options = RenderOptions.Create(SystemFonts.DefaultFont, 14, picture);
+                options.LoadedFileName = Path.GetFileName(jpeg);
+                options.FileSizeLimit = -1;
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                int ticks = 0;
+                bool loggedIn = false, projectChosen = false, categoryChosen = false, sent = false;
+                timer.Tick += (s, e) =>
+                {
+                    var login = Application.OpenForms.OfType<GalleryLoginForm>().FirstOrDefault();
+                    var upload = Application.OpenForms.OfType<MantisUploadForm>().FirstOrDefault();
+                    if (login != null && !loggedIn)
+                    {
+                        Find<TextBox>(login, "textBoxLogin").Text = "reporter";
+                        Find<TextBox>(login, "textBoxPass").Text = "secret";
+                        Find<Button>(login, "buttonLogin").PerformClick();
+                        loggedIn = true;
+                    }
+                    else if (upload != null)
+                    {
+                        var projects = Find<ComboBox>(upload, "comboBoxProjects");
+                        var categories = Find<ComboBox>(upload, "comboBoxCategories");
+                        var button = Find<Button>(upload, "buttonUpload");
+                        if (!projectChosen && projects.Enabled && projects.Items.Count > 0)
+                        {
+                            projects.SelectedIndex = 0;
+                            projectChosen = true;
+                        }
+                        else if (projectChosen && !categoryChosen && categories.Enabled && categories.Items.Count > 0)
+                        {
+                            categories.SelectedIndex = 0;
+                            categoryChosen = true;
+                        }
+                        else if (categoryChosen && !sent && button.Enabled)
+                        {
+                            button.PerformClick();
+                            sent = true;
+                        }
+                        else if (sent && button.Enabled && button.Text == Resources.OKText)
+                            button.PerformClick();
+                    }
+                    if (++ticks > 300)
+                        foreach (var f in Application.OpenForms.OfType<Form>().ToList()) f.Close();
+                };
+                timer.Start();
+                new UploadExportedJpegToMantis(o => picture).Export(picture, options);
+                timer.Dispose();
+
+                var issue = Assert.Single(server.Issues);
+                Assert.Equal("Website", issue.Project.Name);
+                Assert.Equal("Layout", issue.Category.Name);
+                Assert.Equal(MantisModule.EnablingCode, issue.Summary);
+                Assert.Equal("- Cut off", issue.Description.Trim());
+                var attachment = Assert.Single(issue.Attachments);
+                Assert.Equal(Path.GetFileName(jpeg), attachment.FileName);
+                using (var received = new Bitmap(new MemoryStream(attachment.Contents)))
+                    Assert.Equal(new Size(64, 48), received.Size);
+                for (int i = 0; i < 50 && new FileInfo(opened).Length == 0; i++) Thread.Sleep(100);
+                Assert.Equal(baseUrl + "view.php?id=" + issue.ID, File.ReadAllText(opened).Trim());
+            }
+            finally
+            {
+                AnnotateSettings.Default.BrowserPath = browserBefore;
+                foreach (var f in saved)
+                    if (f.Value != null) File.WriteAllBytes(f.Key, f.Value); else File.Delete(f.Key);
+                File.Delete(jpeg);
+                File.Delete(browser);
+                File.Delete(opened);
+            }
+        }
+
         [Fact]
         public void WrongPasswordIsRefusedInTheLoginWindowAndTheRightOneIsRemembered()
         {
@@ -48,7 +174,7 @@ namespace Annotate.Tests
             using (var form = new GalleryLoginForm { HeaderText = string.Format(Resources.LoginTo, "Mantis") })
             {
                 var controller = new LoginController(Login.GetMantisLogin(() => baseUrl), form, () => null, c => remembered = c);
-                var timer = new Timer { Interval = 100 };
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 int step = 0, ticks = 0;
                 form.Shown += (s, e) =>
                 {

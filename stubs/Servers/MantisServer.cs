@@ -1,7 +1,7 @@
 // Stand-in for a Mantis bug tracker as MantisConnector (006_AnnotateExtensionsMantis/src/test.cs)
 // uses it: login.php, my_view_page.php, set_project.php, bug_report_page.php, bug_report.php and
 // the view.php link it hands back. It keeps users, projects with their categories, and reported
-// issues with their attachments in memory; sessions go by a cookie.
+// issues with their attachments in memory; sessions go by a cookie, the chosen project by another.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,8 @@ namespace Stubs.Servers
     public class MantisServer : StandInServer
     {
         const string SessionCookie = "MANTIS_STRING_COOKIE";
+        // The chosen project is kept in a cookie of its own, so it outlasts a new login.
+        const string ProjectCookie = "MANTIS_PROJECT_COOKIE";
 
         public class User
         {
@@ -86,6 +88,9 @@ namespace Stubs.Servers
             Session session;
             request.Cookies.TryGetValue(SessionCookie, out cookie);
             sessions.TryGetValue(cookie ?? "", out session);
+            string project;
+            if (session != null && session.Project == null && request.Cookies.TryGetValue(ProjectCookie, out project))
+                session.Project = Projects.FirstOrDefault(p => p.ID.ToString() == project);
             if (request.Path == "/login.php")
                 return Login(request, response);
             if (request.Path == "/view.php")
@@ -98,6 +103,7 @@ namespace Stubs.Servers
                     return MyView(response);
                 case "/set_project.php":
                     session.Project = Projects.FirstOrDefault(p => p.ID.ToString() == request.Query["project_id"]);
+                    response.AppendHeader("Set-Cookie", ProjectCookie + "=" + request.Query["project_id"] + "; path=/");
                     return Html(response, session.Project == null ? "Project not found." : "Operation successful.");
                 case "/bug_report_page.php":
                     return ReportPage(session, response);
