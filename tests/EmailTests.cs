@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+using Annotate.WinForms;
 using Annotate.WinForms.Controllers;
 using Annotate.WinForms.Dialogs;
 using Annotate.WinForms.Email;
@@ -99,6 +100,44 @@ namespace Annotate.Tests
             Assert.Contains(Path.GetFileName(jpeg), mail);
             // The attachment's base64 lines, joined, are the JPEG's bytes.
             Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(jpeg)), mail.Replace("\r", "").Replace("\n", ""));
+        }
+
+        /// <summary>
+        /// An error reaches the report dialog as the program's error handlers hand it on: its
+        /// details are shown, Details opens them wider, and Send mails them.
+        /// </summary>
+        [Fact]
+        public void ErrorReportShowsItsDetailsAndIsMailed()
+        {
+            var error = new Exception("The settings could not be loaded", new FormatException("Unexpected end of file"));
+            string details = null;
+            int heightBefore = 0, heightAfter = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            int ticks = 0;
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<ErrorReportingDialog>().FirstOrDefault();
+                if (dialog != null && details == null)
+                {
+                    details = Find<TextBox>(dialog, "textBoxErrorDetails").Text;
+                    heightBefore = dialog.Height;
+                    Find<Button>(dialog, "leftPaneButtonShowReport").PerformClick();
+                    heightAfter = dialog.Height;
+                    Find<Button>(dialog, "leftPaneButtonSend").PerformClick();
+                }
+                if (++ticks > 200 && dialog != null)
+                    dialog.Close();
+            };
+            timer.Start();
+            ApplicationWorkflow.ShowErrorReportingDialog(error);
+            timer.Dispose();
+
+            Assert.Equal(error.ToString(), details);
+            Assert.True(heightAfter > heightBefore);
+            for (int i = 0; i < 50 && ReceivedMails().Length == 0; i++) Thread.Sleep(100);
+            string mail = File.ReadAllText(Assert.Single(ReceivedMails()));
+            Assert.Contains("To: " + Resources.ErrorReportRecipient, mail);
+            Assert.Contains("FormatException: Unexpected end of file", mail);
         }
 
         [Fact]
