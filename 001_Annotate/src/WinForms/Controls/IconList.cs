@@ -5,12 +5,13 @@ using System.Windows.Forms;
 namespace Annotate.WinForms.Controls
 {
 	/// <summary>
-	/// A row or column of PictureItems, each shown as a picture with its caption; a click selects
-	/// the item.
+	/// A row or column of PictureItems, each shown as its picture scaled to 32 by 32 pixels so the
+	/// row fits the tool bar, with its caption as the tooltip; a click selects the item.
 	/// </summary>
 	public class IconList : FlowLayoutPanel
 	{
 		private List<PictureItem> items;
+		private readonly ToolTip toolTip = new ToolTip();
 
 		public List<PictureItem> Items
 		{
@@ -26,14 +27,13 @@ namespace Annotate.WinForms.Controls
 					var current = item;
 					var button = new Button
 					             	{
-					             		Text = item.Text,
-					             		Image = item.Image,
-					             		TextImageRelation = TextImageRelation.ImageBeforeText,
-					             		AutoSize = true,
+					             		Image = item.Image == null ? null : new Bitmap(item.Image, 32, 32),
+					             		Size = new Size(40, 40),
 					             		FlatStyle = FlatStyle.Flat,
 					             		ForeColor = Color.White
 					             	};
 					button.Click += (sender, e) => current.Select();
+					toolTip.SetToolTip(button, item.Text);
 					Controls.Add(button);
 				}
 			}

@@ -535,7 +535,7 @@ namespace Annotate.WinForms.Drawing.Layouting
         private Stamp CreateStamp(Image image)
         {
             // Watermark's stamp ratio is inverted before it reaches Stamp.
-            double ratio = 1 / Watermark.GetStampRatio();
+            double ratio = 1d / Watermark.GetStampRatio();
             if (image != null)
             {
                 var stamp = new Stamp(image, ratio, transform, invalidate, HandleMoving);

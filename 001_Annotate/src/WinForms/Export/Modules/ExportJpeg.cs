@@ -5,6 +5,7 @@ using Annotate.Core.Domain;
 using Annotate.Core.Export;
 using Annotate.Core.Export.MetadataExport;
 using Annotate.Core.Util;
+using Annotate.WinForms.Content;
 using Annotate.WinForms.Export.XMP;
 using Annotate.WinForms.Properties;
 
@@ -34,6 +35,7 @@ namespace Annotate.WinForms.Export.Modules
 				// The JPEG has to exist at path before metadata is written into that file.
 				JpegRenderer.SaveToJpegWithMaxSize((Bitmap)contents.Contents, path, options.FileSizeLimit);
 				contents.WriteMetadata(path);
+				RecentlyExportedFiles.Load().Add(path);
 			}
 		}
 	}
