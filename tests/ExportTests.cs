@@ -36,6 +36,10 @@ namespace Annotate.Tests
                 // The window lends the export dialog its annotation list on entering export mode.
                 Dialog.AnnotationList = new AnnotationList();
                 Controller = new ExportController(Dialog, new PreferencesControl());
+                // Saving as a file was the module picked last; of the modules registered in the
+                // program-wide list (other tests' windows register theirs too) the chooser takes
+                // the latest with that ID, this controller's.
+                AnnotateSettings.Default.RecentExportModuleID = "ExportJPEG";
                 Dialog.Init(() => new IconListExportSelection(new IconList()));
                 Window.Show();
             }
