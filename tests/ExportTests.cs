@@ -119,8 +119,14 @@ namespace Annotate.Tests
                 }
             };
             timer.Start();
-            Find<Button>(dialog, "buttonExport").PerformClick();
-            timer.Dispose();
+            try
+            {
+                Find<Button>(dialog, "buttonExport").PerformClick();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
         }
 
         [Fact]
