@@ -137,6 +137,20 @@ namespace Annotate.Tests
         }
 
         [Fact]
+        public void AComment_OnTheWholePictureWithoutNotes_IsReadBack()
+        {
+            var metadata = TwoLayers();
+            foreach (var layer in metadata.Layers)
+                layer.Annotations.RemoveAll(a => a.Type != AnnotationType.Metadata);
+            Write(metadata);
+
+            ImageMap map;
+            AnnotateExportInfo info;
+            var layer0 = Assert.Single(Read(out map, out info));
+            Assert.Equal("general comment", layer0.GetAnnotationByType(AnnotationType.Metadata).Text);
+        }
+
+        [Fact]
         public void Reading_AFileWithoutSizeGivesNoLayers_AndAreasWithoutSemanticsAreSkipped()
         {
             ImageMap map;

@@ -61,6 +61,9 @@ namespace Annotate.WinForms.Export.XMP
                     targetLayer.Add(ann);
             }
 
+            // A comment on the whole picture without areas still needs a layer to be kept on.
+            if (layers.Count == 0 && !string.IsNullOrEmpty(generalComments))
+                GetTargetLayer(Guid.NewGuid().ToString());
             // Dictionary order decides which layer is first in AddGeneralComments, not the order
             // of the areas.
             var result = new List<Layer>(this.layers.Values);
@@ -70,8 +73,7 @@ namespace Annotate.WinForms.Export.XMP
 
         /// <summary>
         /// General comments are kept as a single Metadata annotation on the first layer. An
-        /// existing one is overwritten, not duplicated, and with no layers the comments are
-        /// dropped.
+        /// existing one is overwritten, not duplicated.
         /// </summary>
         private void AddGeneralComments(List<Layer> result)
         {
