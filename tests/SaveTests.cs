@@ -238,6 +238,8 @@ namespace Annotate.Tests
                     timer.Stop();
                     Assert.True(program.Controller.HasUnsavedChanges);
                 }
+                // "Do not ask again" was left unticked, so the next save asks again.
+                Assert.Equal(2, AnnotateSettings.Default.IgnoreReadOnly);
             }
             finally
             {

@@ -21,8 +21,8 @@ namespace Annotate.WinForms.Dialogs
 		}
 
 		/// <summary>
-		/// With showRemember, a "Do not ask again" box is offered and its state handed to remember
-		/// after the answer.
+		/// With showRemember, a "Do not ask again" box is offered; when it is ticked, remember is
+		/// handed the answer.
 		/// </summary>
 		public static bool Show(string question, Shader shader, IWin32Window parent, bool showRemember, Action<bool> remember)
 		{
@@ -39,8 +39,8 @@ namespace Annotate.WinForms.Dialogs
 				dialog.AcceptButton = yes;
 				dialog.CancelButton = no;
 				bool answer = shader.ShowDialog(dialog, parent) == DialogResult.Yes;
-				if (showRemember && remember != null)
-					remember(check.Checked);
+				if (showRemember && remember != null && check.Checked)
+					remember(answer);
 				return answer;
 			}
 		}
