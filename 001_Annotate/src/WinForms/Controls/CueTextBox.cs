@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Annotate.Core.Instrumentation;
 
 namespace Annotate.WinForms.Controls
 {
@@ -54,7 +55,7 @@ namespace Annotate.WinForms.Controls
 		{
 			// Before the handle exists the cue is only stored. A null or empty cue sends nothing.
 			// Off Windows there is no user32 to send it to, and the box shows no cue.
-			if (!IsHandleCreated || string.IsNullOrEmpty(cue) || Environment.OSVersion.Platform != PlatformID.Win32NT)
+			if (!IsHandleCreated || string.IsNullOrEmpty(cue) || !ApplicationCapabilities.Win32API.Available)
 				return;
 
 			IntPtr ptr = Marshal.StringToHGlobalUni(cue);
@@ -90,7 +91,7 @@ namespace Annotate.WinForms.Controls
 
 		private void UpdateCue()
 		{
-			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue) || Environment.OSVersion.Platform != PlatformID.Win32NT)
+			if (!this.IsHandleCreated || string.IsNullOrEmpty(cue) || !ApplicationCapabilities.Win32API.Available)
 				return;
 
 			IntPtr ptr = Marshal.StringToHGlobalUni(cue);
