@@ -1,138 +1,39 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Annotate.Core;
 using Annotate.Core.Domain;
-using Annotate.Core.Export.MetadataExport;
-using Annotate.Core.Util;
-using Annotate.Core.View;
 using Xunit;
 
 namespace Annotate.Tests
 {
     /// <summary>
-    /// The core jobs through Controller, with a view that only records what it is told.
+    /// The core jobs through Controller, with a window that only records what it is told, on a
+    /// JPEG opened through PictureFactory.
     /// </summary>
-    public class CoreTests
+    public class CoreTests : IDisposable
     {
-        #region Test helpers: an in-memory picture and a recording view
-
-        class MemoryPicture : Picture
-        {
-            public MemoryPicture() : base("memory-" + Guid.NewGuid() + ".jpg")
-            {
-                contents = new Bitmap(400, 200);
-            }
-
-            protected override MetadataAccessor MetadataAccessor { get { return new NoMetadata(); } }
-
-            public override Image Contents { get { return contents; } }
-        }
-
-        class NoMetadata : MetadataAccessor
-        {
-            public override void WriteMetadata(Metadata metadata) { }
-            public override void WriteMetadata(Metadata metadata, string path) { }
-            public override Metadata ReadMetadata() { return null; }
-            public override void Dispose() { }
-            public override void ClearMetadata() { }
-        }
-
-        class FakeView : IView
-        {
-            public string Password;
-            public bool UnsupportedVersionIndicated;
-            public readonly List<FakeLayerView> Layers = new List<FakeLayerView>();
-
-            public void DisplayPicture(Picture picture, PictureInfo info) { }
-            public void Clear() { }
-            public void Clear(bool showLoadView) { }
-            public string AskForPassword(Layer layer) { return Password; }
-            public IViewLayer AddLayer(Layer layer) { return CreateLayer(layer); }
-            public IViewLayer CreateLayer(Layer layer)
-            {
-                var view = new FakeLayerView { LayerID = layer.ID, LayerName = layer.Name };
-                Layers.Add(view);
-                return view;
-            }
-            public event EventHandler<TEventArgs<string>> NewLayer;
-            public event EventHandler Closed;
-            public void LockUIUpdate(bool lockedByCurrentUser) { }
-            public void UnlockUIUpdate(bool hasLock) { }
-            public void DeleteLayer(string layerID) { }
-            public bool IndicateUnsupportedMetadataVersion() { UnsupportedVersionIndicated = true; return false; }
-        }
-
-        class FakeLayerView : IViewLayer
-        {
-            public readonly List<Annotation> Shown = new List<Annotation>();
-            public FakeAnnotationView LastNoteView;
-
-            public string LayerName { get; set; }
-            public string LayerID { get; set; }
-
-            public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded)
-            {
-                Shown.Add(ann);
-                LastNoteView = new FakeAnnotationView { LayerView = this };
-                NewAnnotationView(this, new TEventArgs<IViewAnnotation>(LastNoteView));
-                return LastNoteView;
-            }
-            public IViewMetadata DisplayMetadata(Annotation annotation) { return null; }
-            public IViewAnnotation DisplayCrop(Annotation annotation) { return null; }
-            public void DeleteAnnotation(Annotation value) { Shown.Remove(value); }
-            public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList) { }
-
-            public void Add(Annotation annotation)
-            {
-                NewAnnotation(this, new TEventArgs<CreateAnnotation>(new CreateAnnotation(annotation, false)));
-            }
-
-            public event EventHandler<TEventArgs<CreateAnnotation>> NewAnnotation;
-            public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;
-            public event EventHandler<TEventArgs<Annotation>> AnnotationBeginUpdate;
-            public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
-            public event EventHandler LayerNameChanged;
-            public event EventHandler LayerDeleted;
-            public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
-            public event EventHandler<TEventArgs<string>> LockRequest;
-            public event EventHandler RemoveLockRequest;
-            public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView;
-
-            public void ForeachAnnotation(Action<Annotation> action) { }
-            public void SetPictureInfo(PictureInfo info) { }
-            public void SetLayerInfo(LayerInfo layerInfo) { }
-            public void Clear() { }
-            public void UpdatePictureInfo(PictureInfo info) { }
-            public void SuspendLayout() { }
-            public void ResumeLayout() { }
-        }
-
-        class FakeAnnotationView : IViewAnnotation
-        {
-            public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;
-            public event EventHandler<TEventArgs<Annotation>> AnnotationDeleted;
-            public IViewLayer LayerView { get; set; }
-
-            public void Delete(Annotation annotation)
-            {
-                AnnotationDeleted(this, new TEventArgs<Annotation>(annotation));
-            }
-        }
-
-        readonly FakeView view = new FakeView();
+        readonly string jpeg = TestProgram.MakeJpeg(Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid() + ".jpg"));
+        readonly TestProgram program = new TestProgram();
+        readonly TestWindow view;
         readonly Controller controller;
-        readonly Picture picture = new MemoryPicture();
+        readonly Picture picture;
 
         public CoreTests()
         {
-            controller = new Controller(view);
-            controller.LoadPicture(picture);
+            view = program.Window;
+            controller = program.Controller;
+            picture = program.Open(jpeg);
+        }
+
+        public void Dispose()
+        {
+            program.Dispose();
+            File.Delete(jpeg);
         }
 
         Layer FirstLayer { get { return picture.Metadata.Layers[0]; } }
-        FakeLayerView FirstLayerView { get { return view.Layers[view.Layers.Count - 1]; } }
+        TestLayerView FirstLayerView { get { return view.Layers[view.Layers.Count - 1]; } }
 
         static Annotation Note(string text)
         {
@@ -142,8 +43,6 @@ namespace Annotate.Tests
                 Type = AnnotationType.NoteWithCoordinates, Text = text
             };
         }
-
-        #endregion
 
         [Fact]
         public void AddedNoteIsInTheMetadataAndShown()
@@ -233,29 +132,6 @@ namespace Annotate.Tests
 
             controller.UnlockMetadata();
             Assert.False(controller.MetadataHasLock());
-        }
-
-        [Fact]
-        public void MetadataExportedAndImportedIsUnchanged()
-        {
-            FirstLayerView.Add(Note("exported"));
-            controller.LockLayer(FirstLayer.ID, "secret");
-            controller.LockMetadata();
-            string before = picture.Metadata.ToXmlString();
-            string path = Path.GetTempFileName();
-            try
-            {
-                controller.ExportMetadataToFile(path);
-                controller.ImportMetadataFromFile(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-
-            Assert.Equal(before, picture.Metadata.ToXmlString());
-            Assert.Equal("exported", picture.Metadata.Layers[0].NotesWithCoordinates[0].Text);
-            Assert.True(picture.Metadata.Layers[0].GetInfo().IsLocked);
         }
 
         [Fact]

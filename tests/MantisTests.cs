@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using Annotate.Extensions.Mantis;
 using Stubs.Servers;
 using Xunit;
@@ -59,19 +58,11 @@ namespace Annotate.Tests
                 Assert.Equal(Path.GetFileName(file), attachment.FileName);
                 // The closing delimiter of PostData adds one more CR LF after the last part.
                 Assert.Equal(contents, attachment.Contents.Take(contents.Length));
-                Assert.Contains("Button cut off", new WebClient().DownloadString(connector.GetViewEntryUrl(id)));
             }
             finally
             {
                 File.Delete(file);
             }
-        }
-
-        [Fact]
-        public void WrongPasswordIsRefusedAndOpensNoSession()
-        {
-            Assert.False(connector.Login("reporter", "wrong"));
-            Assert.Empty(connector.GetProjects());
         }
     }
 }

@@ -138,62 +138,6 @@ namespace Annotate.Tests
             }
         }
 
-        #region A window for the drop: the batch strip and the picture it opens
-
-        class Window : Form, IView, IWorkflowView, ILoaderView
-        {
-            public void DisplayPicture(Picture picture, PictureInfo info) { }
-            public new void Clear() { }
-            public void Clear(bool showLoadView) { }
-            public string AskForPassword(Layer layer) { return ""; }
-            public IViewLayer AddLayer(Layer layer) { return new LayerView(); }
-            public IViewLayer CreateLayer(Layer layer) { return new LayerView(); }
-            public event EventHandler<Annotate.Core.Util.TEventArgs<string>> NewLayer;
-            public void LockUIUpdate(bool lockedByCurrentUser) { }
-            public void UnlockUIUpdate(bool hasLock) { }
-            public void DeleteLayer(string layerID) { }
-            public bool IndicateUnsupportedMetadataVersion() { return false; }
-            public bool AskIfUpdateToCommunityVersion(out bool mayAskAgain) { mayAskAgain = false; return false; }
-            public void ShowLastReinstallInfo(ReinstallInstructions obj) { }
-            public void Invoke(MethodInvoker invoker) { invoker(); }
-            public void Resume() { }
-            public void SwitchToAnnotateMode() { }
-            public void SwitchToExportMode() { }
-            public void ShowLoadProgress() { }
-            public void ShowLoadFailed(string location, Exception exception) { throw exception; }
-            public void ShowLoadFailed(string location) { throw new IOException(location); }
-        }
-
-        class LayerView : IViewLayer
-        {
-            public string LayerName { get; set; }
-            public string LayerID { get; set; }
-            public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded) { return null; }
-            public IViewMetadata DisplayMetadata(Annotation annotation) { return null; }
-            public IViewAnnotation DisplayCrop(Annotation annotation) { return null; }
-            public void DeleteAnnotation(Annotation value) { }
-            public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList) { }
-            public event EventHandler<Annotate.Core.Util.TEventArgs<CreateAnnotation>> NewAnnotation;
-            public event EventHandler<Annotate.Core.Util.TEventArgs<Annotation>> AnnotationUpdated;
-            public event EventHandler<Annotate.Core.Util.TEventArgs<Annotation>> AnnotationBeginUpdate;
-            public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
-            public event EventHandler LayerNameChanged;
-            public event EventHandler LayerDeleted;
-            public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
-            public event EventHandler<Annotate.Core.Util.TEventArgs<string>> LockRequest;
-            public event EventHandler RemoveLockRequest;
-            public event EventHandler<Annotate.Core.Util.TEventArgs<IViewAnnotation>> NewAnnotationView;
-            public void ForeachAnnotation(System.Action<Annotation> action) { }
-            public void SetPictureInfo(PictureInfo info) { }
-            public void SetLayerInfo(LayerInfo layerInfo) { }
-            public void Clear() { }
-            public void UpdatePictureInfo(PictureInfo info) { }
-            public void SuspendLayout() { }
-            public void ResumeLayout() { }
-        }
-
-        #endregion
-
         /// <summary>
         /// Three files dropped as the window's DragDrop hands them on (MainForm.AddDroppedFiles):
         /// all three join the batch strip and the last one opens for annotation.
@@ -202,20 +146,17 @@ namespace Annotate.Tests
         public void DroppedFilesJoinTheBatchAndTheLastOpens()
         {
             var files = new[] { MakeJpegWithExif("A", "a"), MakeJpegWithExif("B", "b"), MakeJpegWithExif("C", "c") };
-            using (var window = new Window())
-            using (var shader = new Shader(window))
+            using (var program = new TestProgram())
             using (var strip = new PictureBrowser())
             {
-                window.Controls.Add(strip);
+                program.Window.Controls.Add(strip);
                 strip.SetControlCreator(ControlFactory.CreateThumbnail);
                 // A strip with a window handle, as in the shown window, takes the loaded pictures
                 // on this thread.
                 var handle = strip.Handle;
-                var controller = new Controller(window);
-                var factory = new PictureFactory((file, uri) => null);
-                var workflow = new WorkflowController(controller, factory, window, shader);
-                var batch = new BatchController(strip, controller, factory, workflow, new ExportController(new ExportDialog(), new PreferencesControl()), window);
-                var fileDrop = new FileDrop(factory);
+                var controller = program.Controller;
+                var batch = new BatchController(strip, controller, program.Factory, program.Workflow, new ExportController(new ExportDialog(), new PreferencesControl()), program.Window);
+                var fileDrop = new FileDrop(program.Factory);
 
                 var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 10, 10, DragDropEffects.All, DragDropEffects.None);
                 var dropped = new List<DroppedPicture>(fileDrop.HandleDrop(drop));

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.Util;
-using Annotate.Core.View;
 using Annotate.WinForms;
 using Xunit;
 
@@ -20,122 +17,13 @@ namespace Annotate.Tests
     /// </summary>
     public class SaveTests : IDisposable
     {
-        #region Test helpers: a window that records the layers it is told to show
-
-        class Window : Form, IView, IWorkflowView
-        {
-            public readonly List<LayerView> Layers = new List<LayerView>();
-
-            public void DisplayPicture(Picture picture, PictureInfo info) { }
-            public new void Clear() { }
-            public void Clear(bool showLoadView) { }
-            public string AskForPassword(Layer layer) { return ""; }
-            public IViewLayer AddLayer(Layer layer) { return CreateLayer(layer); }
-            public IViewLayer CreateLayer(Layer layer)
-            {
-                var view = new LayerView { LayerID = layer.ID, LayerName = layer.Name };
-                Layers.Add(view);
-                return view;
-            }
-            public void NewLayerNamed(string name) { NewLayer(this, new TEventArgs<string>(name)); }
-            public event EventHandler<TEventArgs<string>> NewLayer;
-            public void LockUIUpdate(bool lockedByCurrentUser) { }
-            public void UnlockUIUpdate(bool hasLock) { }
-            public void DeleteLayer(string layerID) { }
-            public bool IndicateUnsupportedMetadataVersion() { return false; }
-
-            public bool AskIfUpdateToCommunityVersion(out bool mayAskAgain) { mayAskAgain = false; return false; }
-            public void ShowLastReinstallInfo(ReinstallInstructions obj) { }
-            public void Invoke(MethodInvoker invoker) { invoker(); }
-            public void Resume() { }
-            public void SwitchToAnnotateMode() { }
-            public void SwitchToExportMode() { }
-        }
-
-        class LayerView : IViewLayer
-        {
-            public readonly List<Annotation> Shown = new List<Annotation>();
-
-            public string LayerName { get; set; }
-            public string LayerID { get; set; }
-
-            public void Add(Annotation annotation)
-            {
-                NewAnnotation(this, new TEventArgs<CreateAnnotation>(new CreateAnnotation(annotation, false)));
-            }
-
-            public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded) { Shown.Add(ann); return null; }
-            public IViewMetadata DisplayMetadata(Annotation annotation) { return null; }
-            public IViewAnnotation DisplayCrop(Annotation annotation) { Shown.Add(annotation); return null; }
-            public void DeleteAnnotation(Annotation value) { }
-            public void BeginAnnotationUpdate(Annotation annotation, bool shouldSelectInList) { }
-            public event EventHandler<TEventArgs<CreateAnnotation>> NewAnnotation;
-            public event EventHandler<TEventArgs<Annotation>> AnnotationUpdated;
-            public event EventHandler<TEventArgs<Annotation>> AnnotationBeginUpdate;
-            public event EventHandler<AnnotationIteration> AnnotationIterationRequest;
-            public event EventHandler LayerNameChanged;
-            public event EventHandler LayerDeleted;
-            public event EventHandler<UnlockRequestEventArgs> UnlockRequest;
-            public event EventHandler<TEventArgs<string>> LockRequest;
-            public event EventHandler RemoveLockRequest;
-            public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView;
-            public void ForeachAnnotation(System.Action<Annotation> action) { }
-            public void SetPictureInfo(PictureInfo info) { }
-            public void SetLayerInfo(LayerInfo layerInfo) { }
-            public void Clear() { }
-            public void UpdatePictureInfo(PictureInfo info) { }
-            public void SuspendLayout() { }
-            public void ResumeLayout() { }
-        }
-
-        /// <summary>The parts MainForm makes in its constructor, around one window.</summary>
-        class Program : IDisposable
-        {
-            public readonly Window Window = new Window();
-            public readonly Controller Controller;
-            public readonly PictureFactory Factory;
-            public readonly WorkflowController Workflow;
-            readonly Shader shader;
-
-            public Program()
-            {
-                shader = new Shader(Window);
-                Controller = new Controller(Window);
-                Factory = new PictureFactory((file, uri) => null);
-                Workflow = new WorkflowController(Controller, Factory, Window, shader);
-            }
-
-            public Picture Open(string path)
-            {
-                // As AsyncLoader loads it for the batch.
-                var picture = Factory.CreatePictureRepresentation(path);
-                picture.PreLoad();
-                Controller.LoadPicture(picture);
-                return picture;
-            }
-
-            public void Dispose()
-            {
-                shader.Dispose();
-                Window.Dispose();
-            }
-        }
-
-        #endregion
-
         readonly string dir = Path.Combine(Path.GetTempPath(), "annotate-save-" + Guid.NewGuid().ToString("N"));
         readonly string jpeg;
 
         public SaveTests()
         {
             Directory.CreateDirectory(dir);
-            jpeg = Path.Combine(dir, "beach.jpg");
-            using (var bitmap = new Bitmap(400, 200))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                    g.Clear(Color.SkyBlue);
-                bitmap.Save(jpeg, ImageFormat.Jpeg);
-            }
+            jpeg = TestProgram.MakeJpeg(Path.Combine(dir, "beach.jpg"));
         }
 
         public void Dispose()
@@ -164,7 +52,7 @@ namespace Annotate.Tests
         }
 
         /// <summary>Notes on two layers and a crop, as the user adds them.</summary>
-        static void Annotate(Program program)
+        static void Annotate(TestProgram program)
         {
             program.Window.Layers[0].Add(Note("the sea", 0.1));
             program.Window.Layers[0].Add(Crop());
@@ -184,7 +72,7 @@ namespace Annotate.Tests
         [Fact]
         public void NotesOnTwoLayersAreSavedIntoTheJpegAndOpenAgainFromIt()
         {
-            using (var program = new Program())
+            using (var program = new TestProgram())
             {
                 var picture = program.Open(jpeg);
                 Annotate(program);
@@ -192,7 +80,7 @@ namespace Annotate.Tests
                 Assert.False(program.Controller.HasUnsavedChanges);
             }
 
-            using (var program = new Program())
+            using (var program = new TestProgram())
             {
                 var picture = program.Open(jpeg);
                 AssertAnnotated(picture.Metadata);
@@ -229,7 +117,7 @@ namespace Annotate.Tests
             AnnotateSettings.Default.IgnoreReadOnly = 2;
             try
             {
-                using (var program = new Program())
+                using (var program = new TestProgram())
                 {
                     var picture = program.Open(jpeg);
                     program.Window.Layers[0].Add(Note("the sea", 0.1));
@@ -260,19 +148,21 @@ namespace Annotate.Tests
             string other = Path.Combine(dir, "other.jpg");
             File.Copy(jpeg, other);
 
-            using (var program = new Program())
+            using (var program = new TestProgram())
             {
-                program.Open(jpeg);
+                var picture = program.Open(jpeg);
                 Annotate(program);
+                program.Controller.LockLayer(picture.Metadata.Layers[1].ID, "secret");
                 program.Controller.ExportMetadataToFile(amx);
             }
 
-            using (var program = new Program())
+            using (var program = new TestProgram())
             {
                 var picture = program.Open(other);
                 Assert.False(picture.Metadata.ContainsAnnotations);
                 program.Controller.ImportMetadataFromFile(amx);
                 AssertAnnotated(picture.Metadata);
+                Assert.True(picture.Metadata.Layers[1].GetInfo().IsLocked);
                 Assert.Contains(program.Window.Layers.Last().Shown, a => a.Text == "the lifeguard");
             }
         }

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Annotate.Core;
 using Annotate.Core.Domain;
-using Annotate.Core.Export.MetadataExport;
 using Annotate.Core.Util;
 using Annotate.Search;
 using Annotate.Search.UI;
+using Annotate.WinForms;
+using Annotate.WinForms.Activation.UI;
+using Annotate.WinForms.Content;
 using Annotate.WinForms.Controllers.Keywords.TagClouds;
 using Annotate.WinForms.Search;
 using Annotate.WinForms.Search.Settings;
@@ -18,57 +18,13 @@ using Xunit;
 namespace Annotate.Tests
 {
     /// <summary>
-    /// Indexing, search, update after a save and the keyword cloud, through FileIndexer and
-    /// SearchController as the program joins them, on an index in a temporary folder.
+    /// Indexing, search, update after a save and the keyword cloud, on JPEGs annotated and saved
+    /// through the program, with PictureFactory, FieldParser, FileIndexer and SearchController
+    /// joined as MainForm and SearchWorkflowController join them, on an index in a temporary folder.
     /// </summary>
     public class SearchTests : IClassFixture<SearchTests.IndexedFolder>
     {
-        #region Test helpers: pictures in memory, a keyword parser, a recording view
-
-        class MemoryPicture : Picture
-        {
-            private readonly Metadata metadata;
-            public MemoryPicture(string location, Metadata metadata) : base(location) { this.metadata = metadata; }
-            protected override MetadataAccessor MetadataAccessor { get { return new Accessor(metadata); } }
-            public override Image Contents { get { return null; } }
-        }
-
-        class Accessor : MetadataAccessor
-        {
-            private readonly Metadata metadata;
-            public Accessor(Metadata metadata) { this.metadata = metadata; }
-            public override void WriteMetadata(Metadata m) { }
-            public override void WriteMetadata(Metadata m, string path) { }
-            public override Metadata ReadMetadata() { return metadata; }
-            public override void Dispose() { }
-            public override void ClearMetadata() { }
-        }
-
-        public class Factory : IPictureFactory
-        {
-            public readonly Dictionary<string, Picture> Pictures = new Dictionary<string, Picture>();
-            public Picture CreatePictureRepresentationReadOnly(string path) { return Pictures[path]; }
-            public Set<string> SupportedExtensions { get { return new Set<string>(new[] { ".jpg" }); } }
-            public Picture CreatePictureRepresentation(string file) { throw new NotSupportedException(); }
-            public Picture CreatePictureRepresentationFromClipboard(Bitmap b) { throw new NotSupportedException(); }
-            public Picture CreatePictureRepresentationCropped(Bitmap b, string f) { throw new NotSupportedException(); }
-            public Picture CreatePictureRepresentation(string file, Uri url) { throw new NotSupportedException(); }
-            public List<string> GetSupportedFiles(string folderPath) { throw new NotSupportedException(); }
-            public bool IsSupportedFileType(FileInfo fi) { throw new NotSupportedException(); }
-            public bool IsSupportedFileType(string extension) { throw new NotSupportedException(); }
-        }
-
-        public class KeywordParser : IFieldParser
-        {
-            public readonly Dictionary<string, string[]> Keywords = new Dictionary<string, string[]>();
-            public string[] AllFields { get { return new[] { "keyword" }; } }
-            public IEnumerable<FieldEntry> ParseFields(Picture picture)
-            {
-                string[] words;
-                if (!Keywords.TryGetValue(picture.Location, out words)) return new FieldEntry[0];
-                return words.Select(w => new FieldEntry("keyword", w) { Store = true, Index = true, Tokenize = false });
-            }
-        }
+        #region Test helpers: a recording view, a folder of saved pictures
 
         class View : ISearchView, ISearchQuery, ITagCloud
         {
@@ -103,47 +59,49 @@ namespace Annotate.Tests
             }
         }
 
-        static MemoryPicture CreatePicture(string path, string note)
-        {
-            File.WriteAllText(path, "");
-            var layer = new Layer();
-            layer.Add(new Annotation { ID = "note-1", Text = note, Type = AnnotationType.Note });
-            var metadata = new Metadata();
-            metadata.AddLayer(layer);
-            return new MemoryPicture(path, metadata);
-        }
-
         /// <summary>
         /// FileIndexer is one per process: the folder is indexed once for all the tests. The
-        /// program's data folder is pointed at a temporary one.
+        /// pictures are saved first; then the program's data folder is pointed at a temporary one.
         /// </summary>
         public class IndexedFolder : IDisposable
         {
             public readonly string Root = Path.Combine(Path.GetTempPath(), "annotate-search-" + Guid.NewGuid());
-            public readonly Factory Factory = new Factory();
-            public readonly KeywordParser Parser = new KeywordParser();
-            public string Lake, Boat;
+            public readonly string Lake, Boat;
+            public Annotation Grandma;
 
             private readonly string oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 
             public IndexedFolder()
             {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
                 var pictures = Path.Combine(Root, "pictures");
                 Directory.CreateDirectory(pictures);
-                Lake = Path.Combine(pictures, "lake.jpg");
-                Boat = Path.Combine(pictures, "boat.jpg");
-                Factory.Pictures[Lake] = CreatePicture(Lake, "Grandma at the lake");
-                Factory.Pictures[Boat] = CreatePicture(Boat, "Sailing boat");
-                Parser.Keywords[Lake] = new[] { "beach", "sunset" };
-                Parser.Keywords[Boat] = new[] { "beach" };
-                IndexedFolders.Load().Set(new[] { pictures });
+                // As MainForm's constructor does: a save takes keywords from the notes only while
+                // expert features are available.
+                TrialController.Instance.StartTrial();
+                using (var program = new TestProgram())
+                {
+                    Lake = Save(program, Path.Combine(pictures, "lake.jpg"), "Grandma at the lake", "beach; sunset");
+                    Grandma = program.Controller.LoadedPicture.Metadata.Layers[0].NotesWithCoordinates[0];
+                    Boat = Save(program, Path.Combine(pictures, "boat.jpg"), "Sailing boat", "Beach");
 
-                var finished = new ManualResetEvent(false);
-                FileIndexer.Instance.Finished += (s, e) => finished.Set();
-                FileIndexer.Instance.Init(Factory, Parser);
-                FileIndexer.Instance.Run();
-                Assert.True(finished.WaitOne(30000));
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
+                    IndexedFolders.Load().Set(new[] { pictures });
+                    var finished = new ManualResetEvent(false);
+                    FileIndexer.Instance.Finished += (s, e) => finished.Set();
+                    FileIndexer.Instance.Init(program.Factory, FieldParser.Create());
+                    FileIndexer.Instance.Run();
+                    Assert.True(finished.WaitOne(30000));
+                }
+            }
+
+            /// <summary>A JPEG with the notes the user adds, saved as the window saves it.</summary>
+            static string Save(TestProgram program, string path, params string[] notes)
+            {
+                var picture = program.Open(TestProgram.MakeJpeg(path));
+                foreach (string note in notes)
+                    program.Window.Layers.Last().Add(new Annotation { Type = AnnotationType.Note, Text = note, RelativeWidth = 0.2, RelativeHeight = 0.2 });
+                Assert.Null(program.Workflow.Save(picture));
+                return path;
             }
 
             public void Dispose()
@@ -162,7 +120,7 @@ namespace Annotate.Tests
         public SearchTests(IndexedFolder folder)
         {
             this.folder = folder;
-            controller = new SearchController(Path.Combine(Path.Combine(folder.Root, "Annotate"), "Index"), view, e => { }, folder.Parser);
+            controller = new SearchController(LocalFolders.GetAndCreateIndexDir(), view, e => { }, FieldParser.Create());
             controller.CloudGetter = () => FileIndexer.Instance.Cloud;
         }
 
@@ -173,7 +131,7 @@ namespace Annotate.Tests
 
             var hit = Assert.Single(hits);
             Assert.Equal(folder.Lake, hit.ParentDocumentPath);
-            Assert.Equal("note-1", hit.Get("id"));
+            Assert.Equal(folder.Grandma.ID, hit.Get("id"));
         }
 
         [Fact]
@@ -182,10 +140,12 @@ namespace Annotate.Tests
             var updated = new ManualResetEvent(false);
             EventHandler reload = (s, e) => { controller.ReloadIndex(); updated.Set(); };
             FileIndexer.Instance.IndexUpdated += reload;
-            var boat = folder.Factory.Pictures[folder.Boat];
-            boat.Metadata.Layers[0].Annotations[0].Text = "Rowing boat";
-
-            FileIndexer.Instance.Update(boat);
+            using (var program = new TestProgram())
+            {
+                var boat = program.Open(folder.Boat);
+                boat.Metadata.Layers[0].NotesWithCoordinates.Single(a => a.Text == "Sailing boat").Text = "Rowing boat";
+                Assert.Null(program.Workflow.Save(boat));
+            }
 
             Assert.True(updated.WaitOne(10000));
             FileIndexer.Instance.IndexUpdated -= reload;

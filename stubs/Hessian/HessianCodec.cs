@@ -51,15 +51,6 @@ namespace hessiancsharp.io
             stream.WriteByte((byte)'z');
         }
 
-        public void WriteReply(object value)
-        {
-            stream.WriteByte((byte)'r');
-            stream.WriteByte(1);
-            stream.WriteByte(0);
-            WriteObject(value);
-            stream.WriteByte((byte)'z');
-        }
-
         public void WriteFault(HessianFault fault)
         {
             stream.WriteByte((byte)'r');

@@ -10,7 +10,6 @@ namespace Microsoft.Test.Tools.WicCop.InteropServices
 {
     public static class Consts
     {
-        public static readonly Guid GUID_WICPixelFormat24bppBGR = new Guid("6fddc324-4e03-4bfe-b185-3d77768dc90c");
         public static readonly Guid GUID_WICPixelFormat32bppBGRA = new Guid("6fddc324-4e03-4bfe-b185-3d77768dc90f");
     }
 
