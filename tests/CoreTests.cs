@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Annotate.Core;
 using Annotate.Core.Domain;
 using Annotate.Core.Export.MetadataExport;
@@ -44,10 +45,11 @@ namespace Annotate.Tests
             public string Password;
             public bool UnsupportedVersionIndicated;
             public readonly List<FakeLayerView> Layers = new List<FakeLayerView>();
+            public int LayersCleared;
 
             public void DisplayPicture(Picture picture, PictureInfo info) { }
             public void Clear() { }
-            public void Clear(bool showLoadView) { }
+            public void Clear(bool showLoadView) { LayersCleared = Layers.Count; }
             public string AskForPassword(Layer layer) { return Password; }
             public IViewLayer AddLayer(Layer layer) { return CreateLayer(layer); }
             public IViewLayer CreateLayer(Layer layer)
@@ -276,6 +278,43 @@ namespace Annotate.Tests
 
             Assert.True(view.UnsupportedVersionIndicated);
             Assert.Equal(layerViews, view.Layers.Count);
+        }
+
+        [Fact]
+        public void EachPasteAddsNotesOfItsOwn()
+        {
+            FirstLayerView.Add(Note("copied"));
+            var clipboard = new Annotate.WinForms.AnnotationClipboard(controller);
+            clipboard.CopyAnnotations();
+            clipboard.PasteAnnotations();
+            clipboard.PasteAnnotations();
+
+            List<Annotation> notes = FirstLayer.NotesWithCoordinates;
+            Assert.Equal(3, notes.Select(note => note.ID).Distinct().Count());
+            notes[2].Text = "edited";
+            Assert.Equal(new[] { "copied", "copied", "edited" }, notes.Select(note => note.Text));
+        }
+
+        [Fact]
+        public void ImportLeavesNoViewOfTheOldLayers()
+        {
+            FirstLayerView.Add(Note("old"));
+            var imported = new Metadata(picture);
+            imported.Layers[0].Add(Note("imported"));
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, imported.ToXmlString());
+                controller.ImportMetadataFromFile(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            List<FakeLayerView> shown = view.Layers.Skip(view.LayersCleared).ToList();
+            Assert.Equal(new[] { imported.Layers[0].ID }, shown.Select(layer => layer.LayerID));
+            Assert.Equal("imported", shown[0].Shown.Single().Text);
         }
     }
 }

@@ -60,7 +60,14 @@ namespace Annotate.WinForms
                 return;
             }
 
-            controller.AddAnnotations(annotations);
+            // Each paste puts in clones of its own, each with an ID of its own, so notes pasted
+            // into several pictures do not share objects or IDs.
+            controller.AddAnnotations(annotations.ConvertAll(annotation =>
+            {
+                Annotation copy = annotation.Clone();
+                copy.ID = Guid.NewGuid().ToString();
+                return copy;
+            }));
         }
 
 

@@ -53,6 +53,14 @@ namespace Annotate.WinForms
                 panelAnnotationList.Controls.Add(annotationList1);
             }
         }
+
+        /// <summary>
+        /// The list has gone back to the main window: the export view lets go of it.
+        /// </summary>
+        public void ReleaseAnnotationList()
+        {
+            editView.ReleaseList();
+        }
         
         int MinimumJpegSize { get { return Annotate.WinForms.Properties.Settings.Default.MinimumJpegSize; } }
 

@@ -29,6 +29,18 @@ namespace Annotate.WinForms
 			}
 		}
 
+		/// <summary>
+		/// Called once the list is back in the main window, so its edits no longer reach this
+		/// view's layer.
+		/// </summary>
+		public void ReleaseList()
+		{
+			if (layerView != null)
+			{
+				layerView.Detach();
+			}
+		}
+
 		public void DisplayPicture(Annotate.Core.Domain.Picture picture, Annotate.Core.View.PictureInfo info)
 		{
 		}

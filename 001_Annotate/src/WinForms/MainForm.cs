@@ -417,8 +417,9 @@ namespace Annotate.WinForms
 			{
 				exportController.Active = false;
 				// The annotation list goes back from the export control to the display whenever
-				// Export is not the target mode.
+				// Export is not the target mode, and the export view lets go of it.
 				mainDisplay.AnnotationList = exportControl.AnnotationList;
+				exportControl.ReleaseAnnotationList();
 
 				panelExport.SendToBack();
 				panelExport.Enabled = false;

@@ -45,7 +45,8 @@ namespace Annotate.WinForms
 		}
 
 		/// <summary>
-		/// Null when the clipboard holds nothing of that type, or xclip is missing.
+		/// Null when the clipboard holds nothing of that type, xclip is missing or gets no answer
+		/// in time.
 		/// </summary>
 		private static byte[] ReadX11Clipboard(string target)
 		{
@@ -60,8 +61,15 @@ namespace Annotate.WinForms
 				using (var process = Process.Start(info))
 				using (var output = new MemoryStream())
 				{
-					process.StandardOutput.BaseStream.CopyTo(output);
-					process.WaitForExit();
+					var reading = process.StandardOutput.BaseStream.CopyToAsync(output);
+					// When this very program holds the clipboard, xclip waits for an answer that
+					// the window's thread, waiting here, cannot give: it is given up after a second.
+					if (!process.WaitForExit(1000))
+					{
+						process.Kill();
+						return null;
+					}
+					reading.Wait();
 					return process.ExitCode == 0 ? output.ToArray() : null;
 				}
 			}

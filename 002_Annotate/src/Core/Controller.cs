@@ -1010,14 +1010,17 @@ namespace Annotate.Core
             CheckIfPictureLoaded();
 
             // The whole file is parsed, attached to the loaded picture, and loaded again, so the
-            // version check and view rebuild apply to the imported metadata.
+            // version check and view rebuild apply to the imported metadata. The views of the old
+            // layers are detached and cleared first, as for any other load.
             using (StreamReader reader = File.OpenText(path))
             {
                 string contents = reader.ReadToEnd();
                 Metadata metadata = Metadata.FromXmlString(contents);
 
-                loadedPicture.AttachMetadata(metadata);
-                PerformLoad(loadedPicture);
+                Picture picture = loadedPicture;
+                picture.AttachMetadata(metadata);
+                ClosePicture(false, true);
+                PerformLoad(picture);
             }
         }
 

@@ -7,8 +7,8 @@ using Annotate.Core.View;
 namespace Annotate.WinForms.Controls
 {
 	/// <summary>
-	/// View layer that forwards to an IAnnotationList. Note display and NewAnnotationView
-	/// subscriptions pass through, while metadata and crop displays return null.
+	/// View layer that forwards to an IAnnotationList. Note display passes through, while
+	/// metadata and crop displays return null.
 	/// </summary>
 	public class AnnotationListDisplay : IViewLayer
 	{
@@ -41,7 +41,10 @@ namespace Annotate.WinForms.Controls
 
 		public IViewAnnotation DisplayNoteWithCoordinates(Annotation ann, bool keyworded)
 		{
-			return annotationList.AddAnnotation(ann, keyworded);
+			IViewAnnotation view = annotationList.AddAnnotation(ann, keyworded);
+			var handler = NewAnnotationView;
+			if (view != null && handler != null) handler(this, new TEventArgs<IViewAnnotation>(view));
+			return view;
 		}
 
 
@@ -121,14 +124,10 @@ namespace Annotate.WinForms.Controls
 		public event EventHandler RemoveLockRequest;
 
 		/// <summary>
-		/// Handlers are stored on the annotation list itself. They therefore get the list's sender,
-		/// and Detach does not remove them.
+		/// Raised only for the notes this layer displays, not for the others the shared list shows
+		/// once it is back in the main window.
 		/// </summary>
-		public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView
-		{
-			add { annotationList.NewAnnotationView += value; }
-			remove { annotationList.NewAnnotationView -= value; }
-		}
+		public event EventHandler<TEventArgs<IViewAnnotation>> NewAnnotationView;
 
 		public void SuspendLayout()
 		{
