@@ -18,10 +18,11 @@ namespace Annotate.Tests
         public string Password = "";
         public bool UnsupportedVersionIndicated;
         public readonly List<TestLayerView> Layers = new List<TestLayerView>();
+        public int LayersCleared;
 
         public void DisplayPicture(Picture picture, PictureInfo info) { }
         public new void Clear() { }
-        public void Clear(bool showLoadView) { }
+        public void Clear(bool showLoadView) { LayersCleared = Layers.Count; }
         public string AskForPassword(Layer layer) { return Password; }
         public IViewLayer AddLayer(Layer layer) { return CreateLayer(layer); }
         public IViewLayer CreateLayer(Layer layer)
