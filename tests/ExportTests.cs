@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Annotate.Core.Domain;
 using Annotate.WinForms;
+using Annotate.WinForms.Activation.UI;
 using Annotate.WinForms.Controllers;
 using Annotate.WinForms.Controls;
 using Xunit;
@@ -32,6 +33,9 @@ namespace Annotate.Tests
 
             public ExportMode()
             {
+                // As MainForm's constructor does at every start: keywords are exported while
+                // expert features are available.
+                TrialController.Instance.StartTrial();
                 Window.Controls.Add(Dialog);
                 // The window lends the export dialog its annotation list on entering export mode.
                 Dialog.AnnotationList = new AnnotationList();
