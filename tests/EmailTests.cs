@@ -140,6 +140,39 @@ namespace Annotate.Tests
             Assert.Contains("FormatException: Unexpected end of file", mail);
         }
 
+        /// <summary>
+        /// With no mail server at the port, the report dialog says so, and its Cancel closes it.
+        /// </summary>
+        [Fact]
+        public void AReportThatCannotBeSentSaysSo()
+        {
+            Settings.Default["SmtpPort"] = GalleryTests.FreePort();
+            string shown = null;
+            bool sent = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            int ticks = 0;
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<ErrorReportingDialog>().FirstOrDefault();
+                if (dialog == null)
+                    return;
+                string label = Find<Label>(dialog, "labelSending").Text;
+                if (!sent || (shown == null && label.StartsWith("Sorry")))
+                {
+                    shown = sent ? label : null;
+                    sent = true;
+                    Find<Button>(dialog, "leftPaneButtonSend").PerformClick();
+                }
+                if (++ticks > 200)
+                    dialog.Close();
+            };
+            timer.Start();
+            ApplicationWorkflow.ShowErrorReportingDialog(new Exception("The picture could not be read"));
+            timer.Dispose();
+
+            Assert.Equal("Sorry, report could not be sent", shown);
+        }
+
         [Fact]
         public void AnEmptyRecipientIsRefusedAndNothingIsSent()
         {

@@ -164,6 +164,43 @@ namespace Annotate.Tests
             }
         }
 
+        class PictureReport : UploadJpegToMantis
+        {
+            public string FileToUpload(Picture picture)
+            {
+                return GetFileToUpload(picture, null);
+            }
+        }
+
+        /// <summary>
+        /// The report of the picture itself sends a copy under the picture's name in a temporary
+        /// folder; removing the copy, as the program does at exit, leaves the original as it was.
+        /// </summary>
+        [Fact]
+        public void ReportingThePictureCopiesItAndLeavesTheOriginal()
+        {
+            string jpeg = Path.Combine(Path.GetTempPath(), "bug-" + Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bmp = new Bitmap(64, 48))
+                bmp.Save(jpeg, ImageFormat.Jpeg);
+            byte[] original = File.ReadAllBytes(jpeg);
+            try
+            {
+                var picture = PictureFactory.Default.CreatePictureRepresentation(jpeg);
+                picture.PreLoad();
+                string copy = new PictureReport().FileToUpload(picture);
+                Assert.NotEqual(jpeg, copy);
+                Assert.Equal(Path.GetFileName(jpeg), Path.GetFileName(copy));
+                using (var sent = new Bitmap(copy))
+                    Assert.Equal(new Size(64, 48), sent.Size);
+                new Annotate.Core.Util.TemporaryFile(copy).Dispose();
+                Assert.Equal(original, File.ReadAllBytes(jpeg));
+            }
+            finally
+            {
+                File.Delete(jpeg);
+            }
+        }
+
         [Fact]
         public void WrongPasswordIsRefusedInTheLoginWindowAndTheRightOneIsRemembered()
         {

@@ -69,9 +69,17 @@ namespace EvmeLio
             if (string.IsNullOrEmpty(browserPath))
             {
                 // Off Windows there is no Shell32: the desktop's URL opener starts the browser.
+                // Where none is installed this fails by its return value, as ShellExecute does.
                 if (Environment.OSVersion.Platform != PlatformID.Win32NT)
                 {
-                    Process.Start(url);
+                    try
+                    {
+                        Process.Start(url);
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
+                        return 2; // SE_ERR_FNF
+                    }
                     return -1;
                 }
                 // Open default browser

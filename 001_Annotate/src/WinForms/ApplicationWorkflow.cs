@@ -37,15 +37,18 @@ namespace Annotate.WinForms
 		}
 
 		/// <summary>
-		/// Mails the details to the error-report address; completed runs when the mail is sent.
+		/// Mails the details to the error-report address; completed runs when the send has ended,
+		/// with its error, or cancelled, as the mail client reports it.
 		/// </summary>
 		public static CancelSend SendErrorDetailsAsync(string details, AsyncCompletedEventHandler completed)
 		{
 			string recipient = Resources.ErrorReportRecipient;
 			var credentials = AnnotateSettings.Default.Credentials;
 			string sender = credentials != null && !string.IsNullOrEmpty(credentials.Email) ? credentials.Email : recipient;
-			return MailServiceFactory.Mail.SendMailAsync(sender, recipient, Resources.ApplicationTitle + " " + Resources.Error,
-				details, new string[0], () => completed(null, new AsyncCompletedEventArgs(null, false, null)));
+			CancelSend token = null;
+			token = MailServiceFactory.Mail.SendMailAsync(sender, recipient, Resources.ApplicationTitle + " " + Resources.Error,
+				details, new string[0], () => completed(null, token.Result));
+			return token;
 		}
 
 		public static void OpenUrl(Uri url)

@@ -853,7 +853,6 @@ namespace Annotate.WinForms
 			contentBrowser1.ShowUploader += contentBrowser1_ShowUploader;
 			contentBrowser1.OpenItems += contentBrowser1_OpenItems;
             preferencesControl1.ActivationSucceeded += HandleActivationSucceeded;
-			preferencesControl1.LoadSettings();
 			
 			StartIndexer();
 			
@@ -980,6 +979,8 @@ namespace Annotate.WinForms
 		private void MainForm_Shown(object sender, EventArgs e)
 		{
 			LoginUser();
+			// Filled after the first start's question, so the page shows the stored identity.
+			preferencesControl1.LoadSettings();
             TrialController.Instance.Init(new ActivationNotification(shader, this));
 		    if (CanDisplaySplashScreen())
 			{

@@ -180,7 +180,7 @@ namespace Annotate.WinForms
             // invokes the delegate.
             Core.Util.Func<string> fileGetter = delegate
                                           {
-                                              var file = TemporaryFile.Create(picture.Location);
+                                              var file = TemporaryFile.Create(Path.GetFileName(picture.Location));
                                               // The picture argument supplies only the temporary
                                               // file's name. The written content comes from
                                               // controller.SaveAs.

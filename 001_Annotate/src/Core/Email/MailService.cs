@@ -23,13 +23,15 @@ namespace Annotate.Core.Email
 			}
 
 			var client = new SmtpClient(Settings.Default.SmtpServer, Settings.Default.SmtpPort);
+			// Made first, so the send's result is recorded before the continuation runs.
+			var token = new CancelSend(client);
 			client.SendCompleted += (sender, e) =>
 			{
 				message.Dispose();
 				continuation();
 			};
 			client.SendAsync(message, null);
-			return new CancelSend(client);
+			return token;
 		}
 	}
 }

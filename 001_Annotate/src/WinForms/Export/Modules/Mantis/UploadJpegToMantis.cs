@@ -18,12 +18,12 @@ namespace Annotate.WinForms.Export.Modules.Mantis
         }
 
         /// <summary>
-        /// Saves the picture to a temporary file created with picture.Location and returns its path
+        /// Saves the picture to a temporary file named as picture.Location and returns its path
         /// for upload.
         /// </summary>
         protected override string GetFileToUpload(Picture picture, RenderOptions options)
         {
-            var tempFile = TemporaryFile.Create(picture.Location);
+            var tempFile = TemporaryFile.Create(Path.GetFileName(picture.Location));
             picture.SaveAs(tempFile.FullPath);
             return tempFile.FullPath;
         }
