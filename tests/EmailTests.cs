@@ -156,12 +156,17 @@ namespace Annotate.Tests
                 var dialog = Application.OpenForms.OfType<ErrorReportingDialog>().FirstOrDefault();
                 if (dialog == null)
                     return;
+                var send = Find<Button>(dialog, "leftPaneButtonSend");
                 string label = Find<Label>(dialog, "labelSending").Text;
-                if (!sent || (shown == null && label.StartsWith("Sorry")))
+                if (!sent)
                 {
-                    shown = sent ? label : null;
                     sent = true;
-                    Find<Button>(dialog, "leftPaneButtonSend").PerformClick();
+                    send.PerformClick();
+                }
+                else if (shown == null && label.StartsWith("Sorry"))
+                {
+                    shown = label;
+                    send.PerformClick(); // by now the Cancel button
                 }
                 if (++ticks > 200)
                     dialog.Close();

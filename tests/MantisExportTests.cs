@@ -179,9 +179,7 @@ namespace Annotate.Tests
         [Fact]
         public void ReportingThePictureCopiesItAndLeavesTheOriginal()
         {
-            string jpeg = Path.Combine(Path.GetTempPath(), "bug-" + Guid.NewGuid().ToString("N") + ".jpg");
-            using (var bmp = new Bitmap(64, 48))
-                bmp.Save(jpeg, ImageFormat.Jpeg);
+            string jpeg = TestProgram.MakeJpeg(Path.Combine(Path.GetTempPath(), "bug-" + Guid.NewGuid().ToString("N") + ".jpg"));
             byte[] original = File.ReadAllBytes(jpeg);
             try
             {
@@ -191,7 +189,7 @@ namespace Annotate.Tests
                 Assert.NotEqual(jpeg, copy);
                 Assert.Equal(Path.GetFileName(jpeg), Path.GetFileName(copy));
                 using (var sent = new Bitmap(copy))
-                    Assert.Equal(new Size(64, 48), sent.Size);
+                    Assert.Equal(new Size(400, 200), sent.Size);
                 new Annotate.Core.Util.TemporaryFile(copy).Dispose();
                 Assert.Equal(original, File.ReadAllBytes(jpeg));
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using Annotate.Core.Domain;
@@ -21,8 +20,7 @@ namespace Annotate.Tests
 
         public XmpTests()
         {
-            using (var bitmap = new Bitmap(400, 200))
-                bitmap.Save(path, ImageFormat.Jpeg);
+            TestProgram.MakeJpeg(path);
             // As MainForm's constructor does: a save takes keywords from the notes only while
             // expert features are available.
             TrialController.Instance.StartTrial();

@@ -21,10 +21,7 @@ namespace Annotate.WinForms
 			{
 				// The old display is detached before it is replaced by one bound to the new list.
 				list = value;
-				if (layerView != null)
-				{
-					layerView.Detach();
-				}
+				ReleaseList();
 				layerView = new AnnotationListDisplay(list);
 			}
 		}
