@@ -192,5 +192,41 @@ namespace Annotate.Tests
             Assert.Equal(new[] { imported.Layers[0].ID }, shown.Select(layer => layer.LayerID));
             Assert.Equal("imported", shown[0].Shown.Single().Text);
         }
+
+        [Fact]
+        public void ClosingAPictureThatIsNotShownDeletesItsWorkingCopy()
+        {
+            string copy = jpeg + ".temp";
+            Assert.True(File.Exists(copy));
+            string other = TestProgram.MakeJpeg(Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid() + ".jpg"));
+            try
+            {
+                // As the batch shows another picture, then closes the first one.
+                Picture shown = program.Factory.CreatePictureRepresentation(other);
+                shown.PreLoad();
+                controller.LoadPicture(shown, false);
+                controller.ClosePicture(picture);
+                Assert.False(File.Exists(copy));
+                controller.ClosePicture(shown);
+            }
+            finally
+            {
+                File.Delete(other);
+            }
+        }
+
+        [Fact]
+        public void ClearingTheMainDisplayIsNoEditOfTheComment()
+        {
+            using (var display = new Annotate.WinForms.Controls.MainDisplay())
+            {
+                var comment = new Annotation { Type = AnnotationType.ImageMetadata, Text = "comment Q" };
+                display.ViewMetadata.DisplayMetadata(comment);
+                string edited = null;
+                display.ViewMetadata.TextUpdated += (sender, e) => edited = e.Value;
+                display.Clear(false);
+                Assert.Null(edited);
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using Annotate.WinForms;
 using Annotate.WinForms.Content;
+using Annotate.WinForms.Controls;
 using Annotate.WinForms.Controls.Preferences;
 using Xunit;
 
@@ -49,6 +50,25 @@ namespace Annotate.Tests
                     File.WriteAllBytes(file, old);
                 else
                     File.Delete(file);
+                Restart();
+            }
+        }
+
+        [Fact]
+        public void AVisitToThePreferencesKeepsTheRememberedCloseChoice()
+        {
+            AnnotateSettings.Default.CloseBehavior = CloseBehavior.Close;
+            try
+            {
+                using (var preferences = new PreferencesControl())
+                {
+                    // As MainForm loads the pages at its start; leaving them applies GetPreferences.
+                    preferences.LoadSettings();
+                    Assert.Equal(CloseBehavior.Close, preferences.GetPreferences().Behavior);
+                }
+            }
+            finally
+            {
                 Restart();
             }
         }

@@ -20,6 +20,7 @@ namespace UrielGuy.SyntaxHighlightingTextBox
         private HashSet<string> keywordSet = new HashSet<string>();
         private bool caseSensitive;
         private bool colorizing;
+        private bool resetting;
 
         public SyntaxHighlightingTextBox()
         {
@@ -93,7 +94,10 @@ namespace UrielGuy.SyntaxHighlightingTextBox
         /// </summary>
         public void ResetDefaultText()
         {
+            // The reset is not the user's edit, so it raises no TextChanged.
+            resetting = true;
             Text = "";
+            resetting = false;
             UpdateHint();
         }
 
@@ -262,7 +266,7 @@ namespace UrielGuy.SyntaxHighlightingTextBox
 
         protected override void OnTextChanged(EventArgs e)
         {
-            if (colorizing)
+            if (colorizing || resetting)
                 return;
             UpdateHint();
             Colorize();

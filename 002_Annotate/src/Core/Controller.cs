@@ -693,7 +693,7 @@ namespace Annotate.Core
 
         /// <summary>
         /// The picture is removed from the registry even when it is not the loaded one. If it is
-        /// loaded, the full close follows.
+        /// loaded, the full close follows; otherwise it is disposed, which deletes its working copy.
         /// </summary>
         public void ClosePicture(Picture picture)
         {
@@ -702,6 +702,10 @@ namespace Annotate.Core
             if (loadedPicture == picture)
             {
                 ClosePicture(true, false);
+            }
+            else
+            {
+                picture.Dispose();
             }
         }
 
@@ -986,7 +990,7 @@ namespace Annotate.Core
             File.Move(originalFileName, targetFileName);
 
             // Passing false keeps the original picture undisposed while the moved copy loads;
-            // ClosePicture(originalFile) then drops it from the shared registry.
+            // ClosePicture(originalFile) then drops it from the shared registry and disposes it.
             Picture newCopy = LoadPicture(getter, false);
 
             ClosePicture(originalFile);

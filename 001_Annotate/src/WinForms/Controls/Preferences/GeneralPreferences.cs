@@ -105,6 +105,7 @@ namespace Annotate.WinForms.Controls.Preferences
 			credentialsControl1.SetCredentials(credentials);
 
 			checkBoxShowSplash.Checked = settings.ShowSplashScreen;
+			CloseBehavior = settings.CloseBehavior;
 			checkBoxShowHints.Checked = settings.ShowHints;
 			checkBoxEnableSingleClickAnnotations.Checked = settings.EnableSingleClickAnnotations;
 			// Items must be added before SelectedIndex is set, because selecting an index beyond
