@@ -56,7 +56,7 @@ namespace Annotate.Tests
             var ops = alg.Solve(new Position(0), s => s.Value < 0, s => 0, 4);
 
             Assert.Equal(3, alg.VisitedNodes);
-            Assert.NotNull(ops);
+            Assert.Null(ops);
         }
     }
 }

@@ -106,6 +106,10 @@ namespace AStar.Base
 
                 currentNode = openNodes.Best;
             }
+            if (!stopCondition(currentNode.State))
+            {
+                return null;
+            }
             // The chain runs from the last node back to the start, so it is reversed into applying
             // order.
             List<IOperator<TState>> ops = currentNode.GetOperatorChain();
