@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace AStar.Base
 {
     /// <summary>
-    /// Open list kept in ascending F order, with a dictionary that rejects duplicates.
+    /// Open list kept in ascending F order, with a dictionary that rejects duplicates unless a cheaper one replaces an open node.
     /// </summary>
     public class SortedNodeList<TState> where TState:IState<TState>
     {
@@ -36,13 +36,17 @@ namespace AStar.Base
         public void Add(Node<TState> n)
         {
             // Nodes are keyed by state. A node once added is never added again, even after Remove,
-            // because Remove leaves the dictionary as it is.
-            if (this.hashes.ContainsKey(n))
+            // because Remove leaves the dictionary as it is. A cheaper node replaces one still open.
+            Node<TState> old;
+            if (this.hashes.TryGetValue(n, out old))
             {
-                return;
+                if (n.F >= old.F || !this.nodes.Remove(old))
+                {
+                    return;
+                }
             }
 
-            this.hashes.Add(n, n);
+            this.hashes[n] = n;
             
             LinkedListNode<Node<TState>> ll = this.nodes.First;
             if (this.nodes.Count == 0)
