@@ -109,7 +109,7 @@ namespace Annotate.Core.Export {
         /// </summary>
         public object Clone() {
             return new NoteRenderer(annotation, transform, options) {
-                Caption = { Edge = caption.Edge, XLocation = caption.XLocation }, 
+                Caption = { Edge = Caption.Edge, XLocation = Caption.XLocation }, 
                 PreferredEdge = PreferredEdge
             };
         }
