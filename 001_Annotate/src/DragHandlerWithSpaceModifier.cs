@@ -24,6 +24,7 @@ namespace Annotate
 				lastMovePoint = location;
 				return;
 			}
+			lastMovePoint = location;
 			base.ProcessMouseMove(location);
 		}
 	}
