@@ -127,7 +127,7 @@ namespace Annotate.WinForms.Configuration
 			ServiceInstaller si = new ServiceInstaller();
 
 			bool success = si.InstallService(
-				@"I:\Prototyping\Annotate\Annotate.Proxy.Service\bin\Release\Annotate.Proxy.Service.exe",
+				System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Annotate.Proxy.Service.exe"),
 				"AnnotateProxyService",
 				"Annotate Proxy service");
 
