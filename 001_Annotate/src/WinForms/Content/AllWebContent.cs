@@ -14,8 +14,8 @@ namespace Annotate.WinForms.Content
         protected List<string> AggregateFilenames(List<IPictureList> all, Predicate<string> condition)
         {
             // Keys are ordered by file creation date, so the result comes out in date order. Two
-            // files that the comparer ranks equal count as one key, so only the first is kept.
-            SortedDictionary<string, string> fileNames = new SortedDictionary<string, string>(new FileCreationDateComparer());
+            // files with the same date are ordered by name, so both are kept.
+            SortedDictionary<string, string> fileNames = new SortedDictionary<string, string>(new DateThenNameComparer());
             List<string> filenames;
 
             foreach (IPictureList pl in all)
@@ -32,6 +32,17 @@ namespace Annotate.WinForms.Content
                 }
             }
             return new List<string>(fileNames.Values);
+        }
+
+        private class DateThenNameComparer : IComparer<string>
+        {
+            private readonly IComparer<string> byDate = new FileCreationDateComparer();
+
+            public int Compare(string x, string y)
+            {
+                int result = byDate.Compare(x, y);
+                return result != 0 ? result : string.CompareOrdinal(x, y);
+            }
         }
     }
 
