@@ -116,6 +116,7 @@ namespace Annotate.WinForms.Controllers
         public void Stop()
         {
             // Gives the loop 500 ms to end on its own, then aborts it.
+            run = false;
             if (!runner.Join(500))
             {
                 runner.Abort();
