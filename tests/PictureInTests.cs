@@ -130,6 +130,10 @@ namespace Annotate.Tests
                     Assert.Contains("Keywords: harbour, boats", shown);
                     Assert.Contains("Annotated by Jane Roe", shown);
                     Assert.Equal("(c) Jane Roe", ExifProvider.Instance.GetPictureMetadata(picture).Exif.Copyright);
+
+                    // The next picture keeps the open window open.
+                    controller.InfoFormVisible = true;
+                    Assert.True(form.Visible);
                 }
             }
             finally

@@ -52,7 +52,7 @@ namespace Annotate.WinForms.Controllers
             }
             set
             {
-                infoForm().Visible = false;
+                infoForm().Visible = value;
             }
         }
 
