@@ -75,9 +75,11 @@ namespace Annotate.WinForms.Controls
             {
                 display.Enter -= display_Enter;
                 display.MouseWheel -= display_MouseWheel;
+                display.Dispose();
             }
             flowLayoutPanel1.Controls.Clear();
             displays.Clear();
+            selectedItem = null;
         }
 
         private void OnSelectedIndexChanged()
