@@ -8,7 +8,7 @@ namespace Annotate.WinForms.Controls
 {
 	/// <summary>
 	/// Sizes a TextBox the same way as AutoTextboxResizer2. Its parent and text box handlers stay
-	/// attached for the life of both controls.
+	/// attached until the text box is disposed.
 	/// </summary>
 	public class AutoTextboxResizer
 	{
@@ -33,6 +33,8 @@ namespace Annotate.WinForms.Controls
 			get { return parent; }
 			set
 			{
+				if (parent != null)
+					parent.SizeChanged -= parent_SizeChanged;
 				parent = value;
 				if (parent != null)
 				{
@@ -50,7 +52,15 @@ namespace Annotate.WinForms.Controls
 			ParentControl = parent;
 
 			this.textBox.TextChanged += textBox_TextChanged;
+			this.textBox.Disposed += textBox_Disposed;
 			MinimumHeight = 40;
+		}
+
+		private void textBox_Disposed(object sender, EventArgs e)
+		{
+			textBox.TextChanged -= textBox_TextChanged;
+			if (parent != null)
+				parent.SizeChanged -= parent_SizeChanged;
 		}
 
 		private void textBox_TextChanged(object sender, EventArgs e)
