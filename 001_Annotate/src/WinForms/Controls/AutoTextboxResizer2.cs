@@ -65,7 +65,8 @@ namespace Annotate.WinForms.Controls
 
 		private void Dispose()
 		{
-			parent.SizeChanged -= parent_SizeChanged;
+			if (parent != null)
+				parent.SizeChanged -= parent_SizeChanged;
 			textBox.TextChanged -= textBox_TextChanged;
 			// After this, any event that still arrives is ignored through the flag.
 			disposed = true;
