@@ -144,6 +144,7 @@ namespace Annotate.WinForms.Controls
 			labelKeywords.Text = "";
 			labelTitle.Text = "";
 			labelCredit.Text = "";
+			labelLens.Text = "";
 		}
 
 		protected override void Dispose(bool disposing)
