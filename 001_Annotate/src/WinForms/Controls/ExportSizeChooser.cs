@@ -37,7 +37,7 @@ namespace Annotate.WinForms.Controls
 				if (originalSize != value)
 				{
 					originalSize = value;
-					chosenSize = value;
+					ChosenSize = value;
 					this.textBoxWidth.Text = value.Width.ToString(CultureInfo.InvariantCulture.NumberFormat);
 					this.textBoxHeight.Text = value.Height.ToString(CultureInfo.InvariantCulture.NumberFormat);
 				}
