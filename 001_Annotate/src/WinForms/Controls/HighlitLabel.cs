@@ -33,7 +33,9 @@ namespace Annotate.WinForms.Controls {
 		}
 
 		private void HighlitLabel_MouseLeave(object sender, System.EventArgs e) {
-			ForeColor = this.defaultColor;
+			if (IsEnabled) {
+				ForeColor = this.defaultColor;
+			}
 		}
 
 		private void HighlitLabel_MouseEnter(object sender, System.EventArgs e) {
