@@ -136,7 +136,10 @@ namespace Annotate.WinForms.Controls
                     }
                     // Hovering highlights only an unselected button; a selected one keeps its
                     // image and shows just the tooltip.
-                    State = State. Highlight;
+                    if (RespondsToHighlight)
+                    {
+                        State = State. Highlight;
+                    }
                     break;
                 case State.Highlight:
                     break;
