@@ -382,11 +382,10 @@ namespace Annotate.WinForms.Controls
 
 		public void SetControlsLockState(bool locked)
 		{
-			if(locked)
-			{
-				annotationListAnnotations.Editable = !locked;
-				viewMetadata.Editable = !locked;
-			}
+			// Editing comes back only while a layer is selected; after Clear it stays off.
+			bool editable = !locked && selectedLayer != null;
+			annotationListAnnotations.Editable = editable;
+			viewMetadata.Editable = editable;
 		}
 
 		#region Annotation list helpers
