@@ -16,9 +16,9 @@ namespace Annotate.WinForms.Controls.Util
 	{
 		private readonly IExifInfo exif;
 		public bool SomeValuesAvailable { get { return AreSomeValuesAvailable(exif); } }
-		public string FocalLength { get { return GetFocalLength(exif); } }
-		public string FNumber { get { return GetFNumber(exif); } }
-		public string ShutterSpeed { get { return GetShutterSpeed(exif); } }
+		public string FocalLength { get { return exif == null ? null : GetFocalLength(exif); } }
+		public string FNumber { get { return exif == null ? null : GetFNumber(exif); } }
+		public string ShutterSpeed { get { return exif == null ? null : GetShutterSpeed(exif); } }
 		public string CameraModel { get { return GetCameraModel(exif); } }
 		public string CopyrightText { get { return FindCopyrightText(exif); } }
 		public string Comment { get { return ExtractComment(exif); } }
