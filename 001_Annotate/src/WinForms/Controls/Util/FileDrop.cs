@@ -10,14 +10,14 @@ namespace Annotate.WinForms.Controls.Util
 		public readonly string[] Names;
 
 		/// <summary>
-		/// Expects a 4-byte count followed by that many fixed 332-byte descriptor records.
+		/// Expects a 4-byte count followed by that many fixed 592-byte descriptor records.
 		/// </summary>
 		public FILEGROUPDESCRIPTORW(MemoryStream fileGroupDescriptorStream)
 		{
 			uint num;
 			Collection<string> names = new Collection<string>();
 			Collection<FILEDESCRIPTORW> fd = new Collection<FILEDESCRIPTORW>();
-			byte[] fileDescriptor = new byte[332];
+			byte[] fileDescriptor = new byte[592];
 
 			BinaryReader reader = new BinaryReader(fileGroupDescriptorStream);
 			num = reader.ReadUInt32();
@@ -57,13 +57,13 @@ namespace Annotate.WinForms.Controls.Util
 			reader.ReadInt32();
 			reader.ReadInt32();
 
-			// The UTF-16 name ends at the first aligned pair of zero bytes. It is limited to 256
-			// bytes, which is 128 characters.
-			byte[] byteFileName = reader.ReadBytes(256);
+			// The UTF-16 name ends at the first aligned pair of zero bytes. It is limited to 520
+			// bytes, which is 260 characters.
+			byte[] byteFileName = reader.ReadBytes(520);
 			int length = 0;
 
 			// to find the first pair of 0x00 bytes.
-			while (length < 256 && (byteFileName[length] != 0 || byteFileName[length + 1] != 0))
+			while (length < 520 && (byteFileName[length] != 0 || byteFileName[length + 1] != 0))
 			{
 				length += 2;
 			}
