@@ -32,8 +32,8 @@ namespace Annotate.WinForms.Controls {
 
 		private void toolStripButtonThumbnails_Click(object sender, EventArgs e)
 		{
-			// The Thumbnails button maps to the HorizontalStrip view.
-			selectedView = View.HorizontalStrip;
+			// The Thumbnails button maps to the Thumbnails view.
+			selectedView = View.Thumbnails;
 			// Raised on every click, even when the view is unchanged.
 			OnSelectedViewChanged();
 		}
