@@ -31,16 +31,17 @@ namespace Annotate.WinForms.Customization
         public static void Set(Image image)
         {
             string directory = LocalFolders.GetAndCreateLogoDir();
+            if (logo != null)
+            {
+                logo.Dispose();
+                logo = null;
+            }
             // Recreating the folder empty leaves the new file as its only entry, as Get requires.
             Directory.Delete(directory, true);
             directory = LocalFolders.GetAndCreateLogoDir();
 
             string newLogoFile = Path.Combine(directory, "logo.jpg");
             JpegRenderer.SaveJpeg(image, newLogoFile, 100);
-            if (logo != null)
-            {
-                logo.Dispose();
-            }
             logo = image;
         }
 
