@@ -84,6 +84,7 @@ namespace Annotate.WinForms.Drawing.ControlElements {
             // The default keeps the dropped size but uses the start location. That is the result
             // when no area overlaps.
             snapRectangle = dropLocation;
+            if (SnapAreas == null) return;
             snapRectangle.Location = startLocation;
             // Calculate which draggable area we dropped most into
             Rectangle[] areas = SnapAreas();
