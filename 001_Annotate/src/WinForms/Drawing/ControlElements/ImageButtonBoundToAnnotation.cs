@@ -83,7 +83,7 @@ namespace Annotate.WinForms.Drawing.ControlElements
 
                     return new Rectangle(new Point(xl, yl), Size);
                 case Offset.LowerRight:
-                    return new Rectangle(parentRect.Location, Size);
+                    return new Rectangle(new Point(parentRect.Right, parentRect.Bottom), Size);
                 // Any Offset value without a case throws here.
                 default:
                     throw new ArgumentOutOfRangeException();
