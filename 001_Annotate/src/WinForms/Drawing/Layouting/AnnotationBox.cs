@@ -81,10 +81,11 @@ namespace Annotate.WinForms.Drawing.Layouting
             }
             set
             {
-                var neq = fillColor != value;
+                var neq = fillColor != value || !fill;
                 if (neq)
                 {
                     fillColor = value;
+                    fill = true;
                     ResetFillBrush();
                     Invalidate();
                 }
