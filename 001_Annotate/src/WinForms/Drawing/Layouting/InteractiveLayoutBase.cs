@@ -790,6 +790,8 @@ namespace Annotate.WinForms.Drawing.Layouting
 
         public void Dispose()
         {
+            Watermark.StampChanged -= Watermark_StampChanged;
+            Watermark.StampRatioChanged -= Watermark_StampChanged;
             if (timer != null)
             {
                 timer.Enabled = false;
