@@ -1,24 +1,28 @@
 namespace Annotate.WinForms.Drawing.Layouting
 {
     /// <summary>
-    /// The properties forward to the source layout, so values are read when Apply runs, not when
-    /// this object is constructed.
+    /// The properties hold the source layout's values as they were when this object was
+    /// constructed, so Apply restores that state.
     /// </summary>
     public class LayoutMemento
     {
         public LayoutMemento(InteractiveLayoutBase l)
         {
             this.l = l;
+            EnableColorControls = l.EnableColorControls;
+            FillBox = l.FillBox;
+            DrawBoxBorders = l.DrawBoxBorders;
+            FontSize = l.FontSize;
         }
 
         private readonly InteractiveLayoutBase l;
 
-        private bool EnableColorControls { get { return l.EnableColorControls; } }
-        private bool FillBox { get { return l.FillBox; } }
+        private bool EnableColorControls { get; set; }
+        private bool FillBox { get; set; }
 
-        private bool DrawBoxBorders { get { return l.DrawBoxBorders; } }
+        private bool DrawBoxBorders { get; set; }
 
-        private float FontSize { get { return l.FontSize; } }
+        private float FontSize { get; set; }
 
         public void Apply(InteractiveLayoutBase layout)
         {
