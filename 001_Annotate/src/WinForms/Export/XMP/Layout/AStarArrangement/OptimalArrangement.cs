@@ -57,9 +57,10 @@ namespace Annotate.WinForms.Export.XMP.Layout.AStarArrangement
                 optimized = state.List;
             }
             
-            // The right side is evaluated before the assignment, so GetMetadataHeight still sees
-            // the previous BottomMargin when there is no metadata block. LineHeight 12, metadata
+            // This is reset first so that GetMetadataHeight does not carry an earlier BottomMargin
+            // over when there is no metadata block. LineHeight 12, metadata
             // height 40 and a 30 px bottom caption give 72 + 40 + 50 = 162.
+            Options.BottomMargin = 0;
             Options.BottomMargin = 6 * LineHeight + GetMetadataHeight(toRender) + ComputeRequiredBottomMarginSize(optimized);
             // This is reset first because ComputeRequiredTopMarginSize starts from the current
             // TopMargin, and an earlier, larger margin would otherwise carry over. The result is
