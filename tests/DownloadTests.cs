@@ -112,6 +112,10 @@ namespace Annotate.Tests
                     Assert.Single(server.Entries);
                     var again = factory.CreatePictureRepresentation(jpeg, imageUrl);
                     Assert.Contains("seen online", again.Metadata.Layers.Single(l => l.ID == "layer-1").Annotations.Select(a => a.Text));
+
+                    // With the service out of reach, a save fails aloud instead of passing for done.
+                    Settings.Default["WebServiceUrl"] = "http://127.0.0.1:" + GalleryTests.FreePort() + "/annotations/";
+                    Assert.ThrowsAny<WebException>(() => picture.Save());
                 }
                 finally
                 {

@@ -74,6 +74,7 @@ namespace Annotate.WinForms.Export.XMP.Storage
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
