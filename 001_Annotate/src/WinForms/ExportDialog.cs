@@ -372,7 +372,7 @@ namespace Annotate.WinForms
             // the result.
             RedrawImage();
 
-            currentLayout.Layer = picture.Metadata.Layers[0];
+            currentLayout.Layer = layer;
             currentLayout.PerformLayout();
             
             RedrawImage();
