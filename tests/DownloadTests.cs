@@ -84,6 +84,13 @@ namespace Annotate.Tests
                 Assert.IsType<JpegImageXmp>(dropped.CreatePicture());
                 Assert.Equal(new Uri(url), asked);
                 File.Delete(stored);
+
+                // The picture's bytes dropped with their address but no HTML, as Firefox hands them over.
+                var bytes = new DataObject();
+                bytes.SetData("FileContents", new MemoryStream(picture));
+                bytes.SetData("UniformResourceLocator", new MemoryStream(Encoding.ASCII.GetBytes("http://localhost/pics/cat.jpg\0")));
+                var raw = Assert.Single(fileDrop.HandleDrop(new DragEventArgs(bytes, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+                Assert.Equal(picture, File.ReadAllBytes(raw.Location));
             }
         }
 

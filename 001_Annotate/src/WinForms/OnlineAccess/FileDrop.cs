@@ -132,7 +132,7 @@ namespace Annotate.WinForms.OnlineAccess
                 else if (fileArray.Length > 0 && IsConvertibleFileType(fileArray[index]))
                 {
                     // The converted file is named after the path of url, e.g. "/img/cat.bmp" gives
-                    // "cat.jpg".
+                    // "cat.jpg", or after the file itself when url is null.
                     path = ConvertToJpeg(fileArray[index], url);
                 }
             }
@@ -144,11 +144,11 @@ namespace Annotate.WinForms.OnlineAccess
                 if (imagePath != null)
                 {
                     path = imagePath;
-                    // The fragment is read as UTF-8 here, but as UTF-16 in
-                    // DownloadPictureFromHtmlFragmentUrl.
-                    string fragment = Util.ExtractString(e, "text/html", Encoding.UTF8);
-                    string imageUrl = FragmentExtractor.ExtractImageSource(fragment);
-                    url = new Uri(imageUrl);
+                    // The fragment is read as UTF-16, as in DownloadPictureFromHtmlFragmentUrl.
+                    string fragment = e.Data.GetDataPresent("text/html") ? Util.ExtractString(e, "text/html", Encoding.Unicode) : null;
+                    string imageUrl = fragment != null ? FragmentExtractor.ExtractImageSource(fragment) : null;
+                    if (!string.IsNullOrEmpty(imageUrl))
+                        url = new Uri(imageUrl);
                 }
                 else if (e.Data.GetDataPresent("text/html"))
                 {
@@ -170,7 +170,7 @@ namespace Annotate.WinForms.OnlineAccess
         {
             Bitmap bitmap = new Bitmap(fileName); // `using` throws exception later
 
-            string originalFileName = Path.GetFileNameWithoutExtension(uri.PathAndQuery);
+            string originalFileName = Path.GetFileNameWithoutExtension(uri != null ? uri.PathAndQuery : fileName);
 
             TemporaryFile temporaryFile = TemporaryFile.Create(originalFileName + ".jpg");
             string conversionPath = temporaryFile.FullPath;
@@ -390,9 +390,11 @@ namespace Annotate.WinForms.OnlineAccess
             if (IsMultiFileDrop(args))
             {
                 List<string> files = GetDroppedFiles(args);
-                for (int i = 0; i < files.Count; i++)
+                string[] fileArray = (string[]) args.Data.GetData(DataFormats.FileDrop);
+                for (int i = 0; i < fileArray.Length; i++)
                 {
-                    yield return CreateFileRepresentation(args, i);
+                    if (files.Contains(fileArray[i]))
+                        yield return CreateFileRepresentation(args, i);
                 }
             }
             else
