@@ -89,8 +89,11 @@ namespace Annotate.Tests
                     var finished = new ManualResetEvent(false);
                     FileIndexer.Instance.Finished += (s, e) => finished.Set();
                     FileIndexer.Instance.Init(program.Factory, FieldParser.Create());
+                    // Completion may ask for the keywords before the first run; its end renews them.
+                    FileIndexer.Instance.Keywords.GetKeywords();
                     FileIndexer.Instance.Run();
                     Assert.True(finished.WaitOne(30000));
+                    Assert.Contains("beach", FileIndexer.Instance.Keywords.GetKeywords());
                 }
             }
 

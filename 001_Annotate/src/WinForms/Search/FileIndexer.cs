@@ -35,7 +35,7 @@ namespace Annotate.WinForms.Search
             get {
                 lock (keywordsLock) {
                     if (keywords == null) {
-                        // Built from the index terms and cached until OnIndexUpdated clears it.
+                        // Built from the index terms and cached until OnIndexUpdated or OnFinished clears it.
                         // With no index, it caches an empty list.
                         keywords = new KeywordList(GetAllKeywords());
                     }
@@ -124,6 +124,10 @@ namespace Annotate.WinForms.Search
 
         private void OnFinished() {
             isFinished = true;
+            lock (keywordsLock) {
+                keywords = null;
+                cloud = null;
+            }
             var h = Finished;
             if (h != null) h(this, new EventArgs());
         }
