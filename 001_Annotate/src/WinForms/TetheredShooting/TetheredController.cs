@@ -159,7 +159,11 @@ namespace Annotate.WinForms.TetheredShooting
             // Deletion from disk is opt-in through the view's options. With no view, nothing is
             // deleted.
             if (ShouldDelete())
+            {
+                if (File.Exists(e.Value))
+                    FileUtil.SetReadOnly(e.Value, false);
                 File.Delete(e.Value);
+            }
         }
 
         void view_ItemActivated(object sender, TEventArgs<string> e)
