@@ -116,14 +116,11 @@ namespace Annotate.WinForms.Workflow.TetheredShooting.UI
                     }
                 }
             }
-            else
+            else if (comboBoxSource.Items.Count > 0 && !radioButtonFolder.Checked)
             {
-                if (comboBoxSource.Items.Count > 0)
-                {
-                    comboBoxSource.SelectedIndex = 0;
-                }
+                comboBoxSource.SelectedIndex = 0;
 
-                // On the first call, with nothing selected yet, the first source is chosen,
+                // With nothing selected and folder mode not chosen, the first source is chosen,
                 // watching is turned on and camera mode is selected. Setting SelectedIndex and
                 // radioButtonCamera.Checked both end in ChangeCamera, so SourceChanged may be
                 // raised more than once here.
@@ -294,7 +291,11 @@ namespace Annotate.WinForms.Workflow.TetheredShooting.UI
 
         private void RemoveSelectedItems()
         {
-            var selectedItems = imageListView1.SelectedItems;            
+            var selectedItems = new List<ImageListViewItem>();
+            foreach (ImageListViewItem selected in imageListView1.SelectedItems)
+            {
+                selectedItems.Add(selected);
+            }
             foreach (ImageListViewItem item in selectedItems)
             {
                 imageListView1.Items.Remove(item);
