@@ -99,7 +99,7 @@ namespace Annotate.Tests
             var asked = new List<string>();
             var timer = new Timer { Interval = 100 };
             // Each dialog that comes up is answered No or Cancel: keep the file read-only, and
-            // choose no other name.
+            // choose no other name. Only the question on closing is answered Save.
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -107,6 +107,8 @@ namespace Annotate.Tests
                     if (form.Modal && form.DialogResult == DialogResult.None)
                     {
                         asked.Add(form.GetType().Name);
+                        if (form is UnsavedChangesDialog)
+                            ((UnsavedChangesDialog)form).Result = SaveOrNot.Save;
                         form.DialogResult = form.CancelButton != null && ((Control)form.CancelButton).Text == "No"
                             ? DialogResult.No : DialogResult.Cancel;
                     }
@@ -123,8 +125,10 @@ namespace Annotate.Tests
                     program.Window.Layers[0].Add(Note("the sea", 0.1));
                     timer.Start();
                     Assert.Null(program.Workflow.Save(picture));
-                    timer.Stop();
                     Assert.True(program.Controller.HasUnsavedChanges);
+                    // Closing with Save, then cancelling the save-as dialog, keeps the picture open.
+                    Assert.False(program.Workflow.ClosePictureIfUnsavedChanges(picture));
+                    timer.Stop();
                 }
                 // "Do not ask again" was left unticked, so the next save asks again.
                 Assert.Equal(2, AnnotateSettings.Default.IgnoreReadOnly);
@@ -135,8 +139,8 @@ namespace Annotate.Tests
                 AnnotateSettings.Default.IgnoreReadOnly = ignoreReadOnly;
             }
 
-            // First the question whether to make the file writable, then the save-as dialog.
-            Assert.Equal(2, asked.Count);
+            // Each save first asks whether to make the file writable, then shows the save-as dialog.
+            Assert.Equal(5, asked.Count);
             Assert.True(FileUtil.IsReadOnly(jpeg));
             Assert.Equal(before, File.ReadAllBytes(jpeg));
         }

@@ -50,8 +50,7 @@ namespace Annotate.WinForms
                 switch (result)
                 {
                     case SaveOrNot.Save:
-                        Save(picture);
-                        return true;
+                        return Save(picture) != null || !controller.GetHasUnsavedChanges(picture);
                     case SaveOrNot.DontSave:
                         return true;
                     case SaveOrNot.Cancel:
