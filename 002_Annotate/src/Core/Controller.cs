@@ -613,6 +613,11 @@ namespace Annotate.Core
             {
                 PerformLoad(picture);
 
+                if (!IsPictureLoaded())
+                {
+                    return picture;
+                }
+
                 // Must come after PerformLoad, because IsReadOnly goes through CurrentPicture,
                 // which needs loadedPicture to be set.
                 IsReadOnly = picture.IsReadOnly;
