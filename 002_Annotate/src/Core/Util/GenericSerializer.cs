@@ -20,7 +20,7 @@ namespace Annotate.Core.Util {
 				}
 			}
 			catch(Exception) {
-
+				throw;
 			}
 		}
 
