@@ -91,6 +91,11 @@ namespace Annotate.Http
         public static int ReadLine(byte[] buffer, int position, Encoding encoding, out string line)
         {
             var arr = new List<byte>();
+            if (position + 1 < buffer.Length && buffer[position] == 13 && buffer[position + 1] == 10)
+            {
+                line = "";
+                return 0;
+            }
             for (int i = position; i < buffer.Length; i++)
             {
                 arr.Add(buffer[i]);
