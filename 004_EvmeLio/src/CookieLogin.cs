@@ -81,7 +81,7 @@ namespace EvmeLio
             }
 
             // Strip the cookie
-            loginCookie = result.Split(';')[0] + ";";
+            loginCookie = result.Substring(result.IndexOf("dccookie")).Split(';')[0] + ";";
             return LoginStatus.OK;
         }
 
