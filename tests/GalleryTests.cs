@@ -134,6 +134,12 @@ namespace Annotate.Tests
             Assert.Equal("anna", stored.Owner.Name);
             Assert.Equal("By the sea", stored.Description);
             Assert.True(stored.Private);
+
+            // With no gallery to reach, the failure is shown instead of ending the program.
+            var unreached = new UploadView();
+            new UploadController(unreached, () => credentials, "http://127.0.0.1:" + FreePort());
+            unreached.RaiseCreateAlbum(new AlbumInfo("Winter", "", false));
+            Assert.IsAssignableFrom<WebException>(unreached.WaitForError());
         }
 
         /// <summary>
@@ -208,6 +214,12 @@ namespace Annotate.Tests
                 Wait();
                 Assert.NotNull(complete);
                 return complete;
+            }
+
+            public Exception WaitForError()
+            {
+                Assert.True(answered.Wait(TimeSpan.FromSeconds(20)), "no answer from the controller");
+                return error;
             }
 
             void Wait()

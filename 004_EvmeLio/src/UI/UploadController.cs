@@ -142,6 +142,10 @@ namespace EvmeLio.UI
             {
                 OnLoginFailed();
             }
+            catch (Exception exc)
+            {
+                view.DisplayError(exc);
+            }
         }
 
         private void DoLoadTargets(object state)
