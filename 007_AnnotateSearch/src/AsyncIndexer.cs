@@ -103,6 +103,7 @@ namespace Annotate.Search
             runner = new Thread(RunIndexer);
             // Lowest priority keeps indexing from competing with the interface thread.
             runner.Priority = ThreadPriority.Lowest;
+            IsRunning = true;
             runner.Start();
         }
         public void Stop()
