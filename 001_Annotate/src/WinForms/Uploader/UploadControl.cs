@@ -472,7 +472,7 @@ namespace Annotate.WinForms.Uploader
         {
             imageListView1.SuspendLayout();
             ImageListView.ImageListViewSelectedItemCollection collection = this.imageListView1.SelectedItems;
-            foreach (ImageListViewItem item in collection)
+            foreach (ImageListViewItem item in new List<ImageListViewItem>(collection))
             {
                 this.imageListView1.Items.Remove(item);
             }
