@@ -28,7 +28,7 @@ namespace Annotate.WinForms.Controls
 		private Set<string> keywords;
 		private EventHandler<TEventArgs<Annotation>> annotationUpdated;
 		private EventHandler<TEventArgs<Annotation>> annotationDeleted;
-		private AutoTextboxResizer2 resizer;
+		private AutoRichTextBoxResizer resizer;
 	    private UrielGuy.SyntaxHighlightingTextBox.SyntaxHighlightingTextBox syntaxHighlightingTextBox1;
 
 		public AnnotationDisplay(Annotation annotation, Control parent)
@@ -40,7 +40,7 @@ namespace Annotate.WinForms.Controls
 			// box uniform.
 			BackColor = Background;
 			syntaxHighlightingTextBox1.BackColor = Background;
-			resizer = new AutoTextboxResizer2(parent, syntaxHighlightingTextBox1);
+			resizer = new AutoRichTextBoxResizer(parent, syntaxHighlightingTextBox1);
 			syntaxHighlightingTextBox1.FilterAutoComplete = true;
 
 			cue = new TextBoxCue(Properties.Resources.MessagePutAnnotationTextHere, syntaxHighlightingTextBox1);

@@ -7,7 +7,7 @@ using Annotate.WinForms.Controls.Util;
 namespace Annotate.WinForms.Controls
 {
 	/// <summary>
-	/// Sizes a TextBox the same way as AutoTextboxResizer2. Its parent and text box handlers stay
+	/// Sizes a TextBox the same way as AutoRichTextBoxResizer. Its parent and text box handlers stay
 	/// attached until the text box is disposed.
 	/// </summary>
 	public class AutoTextboxResizer

@@ -10,7 +10,7 @@ namespace Annotate.WinForms.Controls
 	/// Keeps a RichTextBox's height matched to its line count, never below MinimumHeight, and its
 	/// width following the parent.
 	/// </summary>
-	public class AutoTextboxResizer2
+	public class AutoRichTextBoxResizer
 	{
 		private const int EM_GETLINECOUNT = 0xba;
 
@@ -46,7 +46,7 @@ namespace Annotate.WinForms.Controls
 			}
 		}
 
-		public AutoTextboxResizer2(Control parent, RichTextBox textBox)
+		public AutoRichTextBoxResizer(Control parent, RichTextBox textBox)
 		{
 			this.textBox = textBox;
 			// textBox must be assigned first, because the ParentControl setter sets its width. The
