@@ -17,9 +17,9 @@ namespace Annotate
 		private ResizeMode resizeMode;
 		private Vertex vertex;
 
-		public ResizeHandler( ResizerElement resizedElement, GraphicalElementAnnotation resizableElement, IInvalidate parent, InputMode mode )
+		public ResizeHandler( ResizerElement resizer, GraphicalElementAnnotation resizableElement, IInvalidate parent, InputMode mode )
 		{
-			resizer = resizedElement;
+			this.resizer = resizer;
 			this.resizableElement = resizableElement;
 			this.parent = parent;
 			this.mode = mode;

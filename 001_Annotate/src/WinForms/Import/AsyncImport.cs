@@ -40,8 +40,7 @@ namespace Annotate.WinForms.Import
 			import.Stop();
 			// The thread gets 500 ms to see the stop flag, which is checked only between files,
 			// before it is aborted.
-			bool t = thread.Join(500);
-			if (!t)
+			if (!thread.Join(500))
 			{
 				thread.Abort();
 			}

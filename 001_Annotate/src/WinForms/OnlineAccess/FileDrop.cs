@@ -121,7 +121,7 @@ namespace Annotate.WinForms.OnlineAccess
                         // the stored name.
                         string fileName = RemoveIEBrackets(path);
                         // Never null here; unknown sources get a placeholder address.
-                        url = GetHostName(e);
+                        url = GetSourceUri(e);
                         string tempFileName = Path.GetFileName(fileName);
 
                         TemporaryFile temporaryFile = TemporaryFile.Create(tempFileName);
@@ -316,8 +316,8 @@ namespace Annotate.WinForms.OnlineAccess
 			return null;
         }
 
-        // Gets host from URL, most commonly `http://images.garnolio.org/image.jpg`
-        private Uri GetHostName(DragEventArgs args)
+        // Gets the dragged item's source address, most commonly `http://images.garnolio.org/image.jpg`
+        private Uri GetSourceUri(DragEventArgs args)
         {
             if (args.Data.GetDataPresent("UniformResourceLocator"))
             {

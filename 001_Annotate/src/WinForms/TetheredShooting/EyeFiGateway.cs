@@ -58,12 +58,10 @@ namespace Annotate.WinForms.TetheredShooting
                     {
                         foreach (var media in card.MediaTypes)
                         {
-                            const byte rawImage = 1;
-                            const byte picture = 4;
                             // The byte is cast straight to MediaType below. These two values must
                             // map to members EyeFiSourceView accepts, or it throws and EnumFolders
                             // returns no Eye-Fi folders at all.
-                            if (media.Type == rawImage || media.Type == picture)
+                            if (media.Type == (byte)MediaType.Raw || media.Type == (byte)MediaType.Jpeg)
                             {
                                 var folder = media.Folder;
                                 // Folders that no longer exist are skipped. FileSystemWatcher

@@ -129,9 +129,9 @@ namespace Annotate.WinForms.TetheredShooting
             refreshThread.Start();
         }
 
-        private bool Erred(IEnumerable<ISourceView> cameraSourceViews)
+        private bool Erred(IEnumerable<ISourceView> sourceViews)
         {
-            foreach (var source in cameraSourceViews)
+            foreach (var source in sourceViews)
                 if(!source.CheckConnection())
                     return true;
             return false;

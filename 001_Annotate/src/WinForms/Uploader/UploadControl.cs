@@ -32,7 +32,7 @@ namespace Annotate.WinForms.Uploader
         /// <summary>
         /// Result of the last finished upload, reused when the size label's link is clicked.
         /// </summary>
-        private UploadComplete uc;
+        private UploadComplete lastUploadResult;
 
         private IContainer components;
         private Panel panelBottom;
@@ -337,8 +337,8 @@ namespace Annotate.WinForms.Uploader
 
         private void DisplayCompleteMessage(UploadComplete complete)
         {
-            uc = complete;
-            // With nothing uploaded the label keeps its text, but uc is still replaced.
+            lastUploadResult = complete;
+            // With nothing uploaded the label keeps its text, but lastUploadResult is still replaced.
             if (complete.UploadedBytes > 0)
             {
                 string uploaded = string.Format(Resources.Uploaded, FileSizeFormatter.GetFileSizeAsString(complete.UploadedBytes));
@@ -528,7 +528,7 @@ namespace Annotate.WinForms.Uploader
 
         private void labelSize_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            UploadComplete.HandleDefaultContinuation(uc, AnnotateSettings.Default.BrowserPath);
+            UploadComplete.HandleDefaultContinuation(lastUploadResult, AnnotateSettings.Default.BrowserPath);
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)

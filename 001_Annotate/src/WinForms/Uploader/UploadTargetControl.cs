@@ -32,7 +32,7 @@ namespace Annotate.WinForms.Uploader
 			}
 		}
 
-		string selectedTarget;
+		string selectedTargetID;
 		string selectedTargetName;
 
 		IContainer components;
@@ -110,7 +110,7 @@ namespace Annotate.WinForms.Uploader
 			for (int i = 0; i < cb.Items.Count; i++)
 			{
 				var target = (UploadTarget) cb.Items[i];
-				if (target.ID == selectedTarget)
+				if (target.ID == selectedTargetID)
 				{
 					cb.SelectedIndex = i;
 					return;
@@ -152,7 +152,7 @@ namespace Annotate.WinForms.Uploader
 
 		public void SetSelectedTarget(string targetID)
 		{
-			selectedTarget = targetID;
+			selectedTargetID = targetID;
 			EnsureTargetSelected();
 		}
 

@@ -84,7 +84,7 @@ namespace Annotate.WinForms.FileFormats.RAW
 			{
 				IWICBitmapFrameDecode frame = decoderFromFilename.GetFrame(0U);
 				if (frame != null)
-					return WicHelper.GetGdiplusImage(imagingFactory, (IWICBitmapSource)frame);
+					return WicHelper.GetGdiplusImage(imagingFactory, frame);
 			}
 			catch (Exception ex)
 			{
@@ -110,7 +110,7 @@ namespace Annotate.WinForms.FileFormats.RAW
 					IWICBitmapFrameDecode frame = decoderFromFilename.GetFrame(index);
 					if (frame != null)
 					{
-						Bitmap gdiplusImage = GetGdiplusImage(imagingFactory, (IWICBitmapSource)frame);
+						Bitmap gdiplusImage = GetGdiplusImage(imagingFactory, frame);
 						if (gdiplusImage != null)
 							bitmapList.Add(gdiplusImage);
 					}

@@ -28,7 +28,7 @@ namespace Annotate.WinForms.Search.Settings
     {
       // True when the requested state differs from whether the indexer is running, so it has to be
       // started or stopped.
-      var initialEnableIndexing = EnableIndexing != FileIndexer.Instance.IsRunning;
+      var enablingChanged = EnableIndexing != FileIndexer.Instance.IsRunning;
       AnnotateSettings.Default.EnableIndexing = EnableIndexing;
       AnnotateSettings.Default.Save();
 
@@ -62,7 +62,7 @@ namespace Annotate.WinForms.Search.Settings
       if (isClosing)
         return ;
 
-      if (initialEnableIndexing || hasChanged)
+      if (enablingChanged || hasChanged)
       {
         if (EnableIndexing)
         {

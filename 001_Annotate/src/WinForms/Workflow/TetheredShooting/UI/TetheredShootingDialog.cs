@@ -9,7 +9,6 @@ using Annotate.WinForms.Drawing.ListViewRendering;
 using Annotate.WinForms.TetheredShooting;
 using Annotate.WinForms.Util;
 using Manina.Windows.Forms;
-using Av = System.Timers;
 
 namespace Annotate.WinForms.Workflow.TetheredShooting.UI
 {
