@@ -31,7 +31,7 @@ namespace Annotate.Search
         }
         public void QueryKeyword(string keyword, Action<IndexedEntity> nextHit, Action<List<IndexedEntity>> complete)
         {
-            ThreadPool.QueueUserWorkItem(RunKwQueryAsync, new AsyncQueryParams(keyword, nextHit, complete));
+            ThreadPool.QueueUserWorkItem(RunKeywordQueryAsync, new AsyncQueryParams(keyword, nextHit, complete));
         }
         /// <summary>
         /// Runs on a pool thread, so NextHit and Complete are called off the caller's thread; each
@@ -51,7 +51,7 @@ namespace Annotate.Search
         /// <summary>
         /// Same as RunQueryAsync but uses the gateway's keyword query.
         /// </summary>
-        private void RunKwQueryAsync(object state)
+        private void RunKeywordQueryAsync(object state)
         {
             var param = (AsyncQueryParams) state;
             var result = new List<IndexedEntity>();

@@ -39,9 +39,9 @@ namespace Annotate.Search
         /// The parent path is stored untokenized so it can be matched and deleted as a whole; only
         /// the text is tokenized, with term vectors kept.
         /// </summary>
-        internal static IndexedAnnotation Create(Annotation annotation, Picture texture)
+        internal static IndexedAnnotation Create(Annotation annotation, Picture picture)
         {
-            var fullPath = texture.Location;
+            var fullPath = picture.Location;
             var document = new Document();
 
             var contentField = new Field("content", annotation.Text, Field.Store.YES, Field.Index.ANALYZED, Field.TermVector.YES);
@@ -59,7 +59,7 @@ namespace Annotate.Search
         /// Only the first layer is read; annotations with null or empty text are skipped, so the
         /// sequence may be empty.
         /// </summary>
-        public static IEnumerable<IndexedAnnotation> ParseMetadata(Picture file, Metadata metadata)
+        public static IEnumerable<IndexedAnnotation> ParseMetadata(Picture picture, Metadata metadata)
         {
 
             // A null metadata or one without annotations yields nothing rather than failing.
@@ -72,9 +72,7 @@ namespace Annotate.Search
                         continue;
                     }
 
-                    var t = Create(annotation, file);
-
-                    yield return t;
+                    yield return Create(annotation, picture);
                 }
 
             }

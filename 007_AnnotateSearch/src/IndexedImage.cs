@@ -37,34 +37,34 @@ namespace Annotate.Search
             document.Add(containsAnnotations);
             
             // The callback must not be null; it may return null for no extra fields.
-            var defaultTitle = additionalFields.Invoke(picture);
-            if (defaultTitle != null)
+            var extraFields = additionalFields.Invoke(picture);
+            if (extraFields != null)
             {
-                foreach (var pic in defaultTitle)
+                foreach (var entry in extraFields)
                 {
-                    var t = pic.Store ? Field.Store.YES : Field.Store.NO;
-                    Field.Index r;
+                    var store = entry.Store ? Field.Store.YES : Field.Store.NO;
+                    Field.Index index;
                     // Indexing off means Field.Index.NO and Tokenize is ignored; otherwise
                     // Tokenize picks tokenized or untokenized.
-                    if (pic.Index)
+                    if (entry.Index)
                     {
-                        if (pic.Tokenize)
+                        if (entry.Tokenize)
                         {
-                            r = Field.Index.ANALYZED;
+                            index = Field.Index.ANALYZED;
                         }
                         else
                         {
-                            r = Field.Index.NOT_ANALYZED;
+                            index = Field.Index.NOT_ANALYZED;
                         }
 
                     }
                     else
                     {
-                        r = Field.Index.NO;
+                        index = Field.Index.NO;
                     }
 
-                    var v = pic.TermVector ? Field.TermVector.YES : Field.TermVector.NO;
-                    document.Add(new Field(pic.Name, pic.Value, t, r, v));
+                    var termVector = entry.TermVector ? Field.TermVector.YES : Field.TermVector.NO;
+                    document.Add(new Field(entry.Name, entry.Value, store, index, termVector));
                 }
             }
 

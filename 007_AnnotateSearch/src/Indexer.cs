@@ -123,10 +123,10 @@ namespace Annotate.Search
                 // taken off the queue and its continuation runs, as in ProcessDocuments
                 while (toUpdate.Count > 0)
                 {
-                    UpdateItem w;
-                    lock (toUpdateLock) w = toUpdate.Dequeue();
-                    Update(w.Picture);
-                    w.Continue();
+                    UpdateItem item;
+                    lock (toUpdateLock) item = toUpdate.Dequeue();
+                    Update(item.Picture);
+                    item.Continue();
                 }
             }
         }
@@ -215,13 +215,13 @@ namespace Annotate.Search
 			// An unreadable folder yields an empty list instead of ending the run.
 			var localFiles = SafeDirectory.GetFiles(indexedFolder);
 				
-			foreach (var @file in localFiles)
+			foreach (var path in localFiles)
 			{
                 // The indexed-file check runs before the picture is opened, so already indexed
                 // files cost no file reads.
-                if (IsSupportedFileType(@file) && !IsFileIndexed(@file))
+                if (IsSupportedFileType(path) && !IsFileIndexed(path))
 				{
-					foreach (var fileDoc in ProcessPicture(@file))
+					foreach (var fileDoc in ProcessPicture(path))
 					{
 						yield return fileDoc;
 					}
@@ -232,7 +232,7 @@ namespace Annotate.Search
 
                     lock (indexedFilesLock)
                     {
-                        indexedFiles.AddIfNotFound(@file);
+                        indexedFiles.AddIfNotFound(path);
                     }
 
 					OnProgress(new IndexingProgress(null, annotationsIndexed, filesIndexed));
@@ -251,32 +251,32 @@ namespace Annotate.Search
 			}
 		}
 
-		private bool IsSupportedFileType(string @file)
+		private bool IsSupportedFileType(string path)
 		{
 		    // Path.GetExtension keeps the dot, and the set ignores case, so "a.JPG" matches
 		    // ".jpg".
-		    return supportedExtensions.Contains(Path.GetExtension(@file));
+		    return supportedExtensions.Contains(Path.GetExtension(path));
 		}
 
-        private IEnumerable<IndexedEntity> ProcessPicture(string @file)
+        private IEnumerable<IndexedEntity> ProcessPicture(string path)
 		{
-			Picture fileInfo = null;
+			Picture picture = null;
 
 			try
 			{
-				fileInfo = pictureFactory.CreatePictureRepresentationReadOnly(@file);
+				picture = pictureFactory.CreatePictureRepresentationReadOnly(path);
 			}
 			catch(Exception ex)
 			{
 				// A picture that cannot be opened is logged and yields no entries, so the walk
 				// goes on.
-				Trace.WriteLine(string.Format("could not process picture: '{0}': {1}", @file, ex.ToString()));
+				Trace.WriteLine(string.Format("could not process picture: '{0}': {1}", path, ex.ToString()));
 			}
 
-			if (fileInfo != null)
-				using (fileInfo)
+			if (picture != null)
+				using (picture)
 				{
-					foreach(var doc in ProcessFileWithMetadata(fileInfo))
+					foreach(var doc in ProcessFileWithMetadata(picture))
 						yield return doc;
 				}
 				
@@ -311,11 +311,11 @@ namespace Annotate.Search
 			}
         }
 
-        private IEnumerable<FieldEntry> GetAdditionalFields(Picture filename)
+        private IEnumerable<FieldEntry> GetAdditionalFields(Picture picture)
 	    {
 	        // Without a parser this returns null rather than an empty sequence.
 	        if (fieldParser != null)
-	            return fieldParser.ParseFields(filename);
+	            return fieldParser.ParseFields(picture);
 	        return null;
 	    }
 
@@ -440,10 +440,10 @@ namespace Annotate.Search
 
         public IndexingProgress QueryIndexingStatus()
         {
-            int annotationsCount;
-            int filesCount;
-            luceneIndex.GetNumberOfIndexedFiles(out annotationsCount, out filesCount);
-            return new IndexingProgress(null, filesCount, annotationsCount);
+            int fileCount;
+            int annotationCount;
+            luceneIndex.GetNumberOfIndexedFiles(out fileCount, out annotationCount);
+            return new IndexingProgress(null, annotationCount, fileCount);
         }
     }
 

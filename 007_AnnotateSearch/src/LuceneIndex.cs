@@ -47,11 +47,11 @@ namespace Annotate.Search
                 return new KeywordCloud(new List<KeywordFreq>());
             }
 
-            var searcher = DirectoryReader.Open(directory);
+            var reader = DirectoryReader.Open(directory);
             var result = new List<KeywordFreq>();
             try
             {
-                var terms = MultiFields.GetTerms(searcher, termName);
+                var terms = MultiFields.GetTerms(reader, termName);
                 if (terms != null)
                 {
                     var n = 0;
@@ -75,7 +75,7 @@ namespace Annotate.Search
             }
             finally
             {
-                searcher.Dispose();
+                reader.Dispose();
             }
         }
 
