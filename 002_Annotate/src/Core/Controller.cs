@@ -64,11 +64,11 @@ namespace Annotate.Core
 
         private void SetHasUnsavedChanges(Picture picture, bool value)
         {
-            LoadedPicture loadedPicture = allPictures[picture];
+            LoadedPicture state = allPictures[picture];
             // The event is raised only on a real transition, so setting true repeatedly notifies
             // subscribers once.
-            bool changed = (loadedPicture.HasUnsavedChanges != value);
-            loadedPicture.HasUnsavedChanges = value;
+            bool changed = (state.HasUnsavedChanges != value);
+            state.HasUnsavedChanges = value;
 
             if (changed)
             {
@@ -440,18 +440,18 @@ namespace Annotate.Core
             {
                 case AnnotationType.ImageMetadata:
                 {
-                    IViewMetadata noteView = targetLayer.DisplayMetadata(annotation);
+                    IViewMetadata metadataView = targetLayer.DisplayMetadata(annotation);
                     // A null view means nothing was displayed, so there is nothing to subscribe
                     // to.
-                    if (noteView != null)
+                    if (metadataView != null)
                     {
-                        noteView.TextUpdated += view_MetadataTextUpdated;
+                        metadataView.TextUpdated += view_MetadataTextUpdated;
                     }
                     break;
                 }    
                 case AnnotationType.NoteWithCoordinates:
                 {
-                    IViewAnnotation noteView = targetLayer.DisplayNoteWithCoordinates(annotation, keyworded);
+                    targetLayer.DisplayNoteWithCoordinates(annotation, keyworded);
                     break;
                 }
                 case AnnotationType.Crop:
@@ -497,9 +497,8 @@ namespace Annotate.Core
         private void noteView_AnnotationDeleted(object sender, TEventArgs<Annotation> e)
         {
             IViewAnnotation view = (IViewAnnotation)sender;
-            Annotation theAnnotation = e.Value;
 
-            DeleteAnnotation(theAnnotation, view);
+            DeleteAnnotation(e.Value, view);
 
             view.LayerView.UpdatePictureInfo(loadedPicture.Metadata.Info);
         }
@@ -754,16 +753,16 @@ namespace Annotate.Core
             }
         }
 
-        private void DeleteAnnotation(Annotation value, IViewAnnotation theSender)
+        private void DeleteAnnotation(Annotation value, IViewAnnotation annotationView)
         {
-            string layerId = theSender.LayerView.LayerID;
+            string layerId = annotationView.LayerView.LayerID;
             // The undo entry captures the annotation and its layer ID before deletion, so undoing
             // re-adds the same object to the same layer.
             UndoForDelete.PushAction(new UndoAction(() => UndeleteAnnotation(value, layerId)));
             HasUnsavedChanges = true;
 
             loadedPicture.Metadata.DeleteAnnotation(value, layerId);
-            theSender.LayerView.DeleteAnnotation(value);
+            annotationView.LayerView.DeleteAnnotation(value);
         }
 
         
@@ -1094,8 +1093,7 @@ namespace Annotate.Core
             Annotation cropAnnotation = loadedPicture.Metadata.Layers[0].GetCrop();
             Rectangle cropRectangle = transform.GetRectangle(cropAnnotation);
 
-            Size finalCropSize = new Size(cropRectangle.Width, cropRectangle.Height);
-            Bitmap croppedImage = new Bitmap(finalCropSize.Width, finalCropSize.Height);
+            Bitmap croppedImage = new Bitmap(cropRectangle.Width, cropRectangle.Height);
             // Source and target rectangles have the same size, so the crop area is copied at 1:1.
             using (Graphics g = Graphics.FromImage(croppedImage))
             {
