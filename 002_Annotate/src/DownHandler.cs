@@ -3,7 +3,7 @@ namespace Annotate {
 		/// <summary>
 		/// Only reacts to a point; both rectangle handlers are null.
 		/// </summary>
-		public DownHandler(PointHandlerWithReturn downHandler) : base(downHandler, (RectangleHandler)null, (RectangleHandlerWithReturn)null) {
+		public DownHandler(PointHandlerWithReturn downHandler) : base(downHandler, null, null) {
 		}
 	}
 

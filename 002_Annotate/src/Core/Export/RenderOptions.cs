@@ -206,7 +206,7 @@ namespace Annotate.Core.Export {
 				if (this.IncludeUserCredentials) linesConsumed++;
 				if (this.RenderExif) linesConsumed += 2;
 
-				return GetLowerLineCoordinate(linesConsumed, this.lineHeight, 3);
+				return GetLowerLineCoordinate(linesConsumed, this.lineHeight, this.lineSpacing);
 			}
 		}
 
