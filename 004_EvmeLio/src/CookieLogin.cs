@@ -52,7 +52,7 @@ namespace EvmeLio
 
         private LoginStatus LoginToGalleries(string userName, string password)
         {
-            string result;
+            string setCookieHeader;
             string url = baseUrl + "/galleries/misc.php";
             var data = new NameValueCollection
             {
@@ -73,15 +73,15 @@ namespace EvmeLio
                     return LoginStatus.Failed;
                 }
                 // Cookie comes with some additional unneeded data
-                result = web.ResponseHeaders["Set-Cookie"];
-                if (result == null || result.IndexOf("dccookie") < 0)
+                setCookieHeader = web.ResponseHeaders["Set-Cookie"];
+                if (setCookieHeader == null || setCookieHeader.IndexOf("dccookie") < 0)
                 {
                     return LoginStatus.Failed;
                 }
             }
 
             // Strip the cookie
-            loginCookie = result.Substring(result.IndexOf("dccookie")).Split(';')[0] + ";";
+            loginCookie = setCookieHeader.Substring(setCookieHeader.IndexOf("dccookie")).Split(';')[0] + ";";
             return LoginStatus.OK;
         }
 

@@ -69,15 +69,15 @@ namespace EvmeLio
             cancelUpload = false;
             login.EnsureLoggedIn(credentials());
             Uri continuationUrl = null;
-            int total = 0;
-            int totalCount = files.Count;
+            int index = 0;
+            int fileCount = files.Count;
             long totalUploadedBytes = 0;
             
             try
             {
                 foreach (Photo file in files) {
                     if (progress != null) {
-                        progress(new UploadProgress(file, total, totalCount));
+                        progress(new UploadProgress(file, index, fileCount));
                     }
                     try {
                         continuationUrl = UploadOneFile(file, options);
@@ -85,7 +85,7 @@ namespace EvmeLio
                     } catch (Exception exc) {
                         ErrorHandler(exc);
                     }
-                    total++;
+                    index++;
                     if (cancelUpload) {
                         break;
                     }

@@ -27,12 +27,12 @@ namespace Annotate.PTP {
         /// </summary>
         public void OnEvent(IPortableDeviceValues pEventParameters) {
             try {
-                string syncDeviceId = null;
+                string deviceId = null;
                 // The device id is read but not used to filter events.
-                pEventParameters.GetStringValue(ref PortableDeviceLib.PortableDevicePKeys.WPD_EVENT_PARAMETER_PNP_DEVICE_ID, out syncDeviceId);
-                Guid syncEventId;
-                pEventParameters.GetGuidValue(ref PortableDeviceLib.PortableDevicePKeys.WPD_EVENT_PARAMETER_EVENT_ID, out syncEventId);
-                bool isObjectAdded = (syncEventId == PortableDeviceLib.PortableDeviceGuids.WPD_EVENT_OBJECT_ADDED);
+                pEventParameters.GetStringValue(ref PortableDeviceLib.PortableDevicePKeys.WPD_EVENT_PARAMETER_PNP_DEVICE_ID, out deviceId);
+                Guid eventId;
+                pEventParameters.GetGuidValue(ref PortableDeviceLib.PortableDevicePKeys.WPD_EVENT_PARAMETER_EVENT_ID, out eventId);
+                bool isObjectAdded = (eventId == PortableDeviceLib.PortableDeviceGuids.WPD_EVENT_OBJECT_ADDED);
                 if (isObjectAdded) {
                     string objectId = GetObjectID(pEventParameters);
 

@@ -132,7 +132,7 @@ namespace Annotate.PTP {
 
             // The callback downloads each new picture into temporaryFolder before raising NewItem.
             var callback = new CallBack(this, temporaryFolder);
-            callback.NewItem += pCallback_NewItem;
+            callback.NewItem += callback_NewItem;
 
             string registrationCookie;
             this.instance.Advise(0, callback, null, out registrationCookie);
@@ -152,7 +152,7 @@ namespace Annotate.PTP {
             }
         }
         
-        private void pCallback_NewItem(object sender, NewItemEventArgs e) {
+        private void callback_NewItem(object sender, NewItemEventArgs e) {
 			InvokeNewItem(e);
 		}
 		#endregion

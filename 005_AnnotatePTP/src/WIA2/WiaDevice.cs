@@ -14,21 +14,21 @@ namespace Annotate.PTP.WIA2 {
         /// lock.
         /// </summary>
         private global::WIA.DeviceInfo info;
-        private readonly WiaGateway gw;
+        private readonly WiaGateway gateway;
         private global::WIA.Device device;
         private bool isEventAttached;
         private string hotFolder;
 
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Design", "CA1062:ValidateArgumentsOfPublicMethods")]
-        public WiaDevice(global::WIA.DeviceInfo info, WiaGateway gw) {
+        public WiaDevice(global::WIA.DeviceInfo info, WiaGateway gateway) {
             this.info = info;
-            this.gw = gw;
+            this.gateway = gateway;
         }
         
 		private void Connect() {
             if (this.device == null) {
 				// Double-checked so concurrent callers connect only once.
-				lock (this.gw.SyncLock) {
+				lock (this.gateway.SyncLock) {
 					if (this.device == null) {
 						this.device = this.info.Connect();
 					}
@@ -124,15 +124,15 @@ namespace Annotate.PTP.WIA2 {
             // Repeated calls while attached are ignored, keeping the first hot folder.
             if (!this.isEventAttached) {
                 this.hotFolder = temporaryFolder;
-                var eventIDs = GetAllevents();
-                this.gw.AttachEvents(eventIDs);
-                this.gw.NewItem += gw_NewItem;
+                var eventIDs = GetAllEvents();
+                this.gateway.AttachEvents(eventIDs);
+                this.gateway.NewItem += gateway_NewItem;
                 this.isEventAttached = true;
             }
         }
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed")]
-        private List<string> GetAllevents() {
+        private List<string> GetAllEvents() {
             var result = new List<string>();
             Connect();
             var events = device.Events;
@@ -149,7 +149,7 @@ namespace Annotate.PTP.WIA2 {
             return result;
         }
 
-        private void gw_NewItem(object sender, NewItemEventArgs e) {
+        private void gateway_NewItem(object sender, NewItemEventArgs e) {
             var handler = this.NewItem;
             if (handler != null) {
                 // Downloading happens only when someone listens; with no subscriber the item is
@@ -164,8 +164,8 @@ namespace Annotate.PTP.WIA2 {
         }
 
         public void UnregisterEvents() {
-            this.gw.DetachEvents();
-            this.gw.NewItem -= gw_NewItem;
+            this.gateway.DetachEvents();
+            this.gateway.NewItem -= gateway_NewItem;
             this.isEventAttached = false;
         }    
 

@@ -60,12 +60,12 @@ namespace Annotate.WIA2 {
         /// Registers each id for all devices ("*") and records it for DetachEvents; does nothing
         /// until the manager exists.
         /// </summary>
-        public void AttachEvents(IEnumerable<string> iDs) {
+        public void AttachEvents(IEnumerable<string> ids) {
             if (!Initialized) {
                 return;
             }
 
-            foreach (var id in iDs) {
+            foreach (var id in ids) {
                 this.manager.RegisterEvent(id, "*");
                 this.registeredEvents.Add(id);
             }
