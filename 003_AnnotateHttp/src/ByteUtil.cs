@@ -13,21 +13,21 @@ namespace Annotate.Http
     {
         public static byte[] ConcatArrays(byte[] contentStart, byte[] rest)
         {
-            byte[] buffer3 = new byte[contentStart.Length + rest.Length];
-            Array.Copy(contentStart, 0, buffer3, 0, contentStart.Length);
-            Array.Copy(rest, 0, buffer3, contentStart.Length, rest.Length);
-            return buffer3;
+            byte[] result = new byte[contentStart.Length + rest.Length];
+            Array.Copy(contentStart, 0, result, 0, contentStart.Length);
+            Array.Copy(rest, 0, result, contentStart.Length, rest.Length);
+            return result;
         }
 
         /// <summary>
-        /// Looks for CR LF CR LF, the blank line that ends HTTP headers, not a single newline.
+        /// Looks for CR LF CR LF, the blank line that ends HTTP headers.
         /// </summary>
-        public static bool ContainsNewLine(byte[] buffer)
+        public static bool ContainsHeaderEnd(byte[] buffer)
         {
             return (FindIndexOf(buffer, new byte[] { 13, 10, 13, 10 }) >= 0);
         }
 
-        public static int FindIndexOfNewLine(byte[] buffer)
+        public static int FindIndexOfHeaderEnd(byte[] buffer)
         {
             return FindIndexOf(buffer, new byte[] { 13, 10, 13, 10 });
         }
