@@ -39,16 +39,16 @@ namespace EvmeLio
         /// <summary>
         /// Handles the default continuation.
         /// </summary>
-        /// <param name="uc">The uc.</param>
-        public static void HandleDefaultContinuation(UploadComplete uc, string browserPath)
+        /// <param name="complete">The finished upload.</param>
+        public static void HandleDefaultContinuation(UploadComplete complete, string browserPath)
         {
-            if (uc == null) return;
+            if (complete == null) return;
             
             try
             {
-                if (uc.ContinuationUrl != null)
+                if (complete.ContinuationUrl != null)
                 {
-                    OpenUrl(uc.ContinuationUrl.ToString(), browserPath);
+                    OpenUrl(complete.ContinuationUrl.ToString(), browserPath);
                 }
             }
             catch (Exception exception)

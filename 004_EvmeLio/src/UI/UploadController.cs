@@ -164,9 +164,9 @@ namespace EvmeLio.UI
         {
             try
             {
-                var arr = (object[])state;
-                var photos = (List<Photo>) arr[0];
-                var options = (UploadOptions) arr[1];
+                var arguments = (object[])state;
+                var photos = (List<Photo>) arguments[0];
+                var options = (UploadOptions) arguments[1];
                 options.IsAdmin = info.IsAdmin();
                 options.UserID = info.GetUserId();
                 options.UserName = credentials().LoginName;
@@ -206,19 +206,17 @@ namespace EvmeLio.UI
             return result;
         }
 
-        private void ComputeAndIndicateProgress(UploadProgress obj)
+        private void ComputeAndIndicateProgress(UploadProgress progress)
         {
-            done.Add(obj.Photo);
-            double p = ComputePercentage();
-            obj.Percentage = p;
-            view.IndicateProgress(obj);
+            done.Add(progress.Photo);
+            progress.Percentage = ComputePercentage();
+            view.IndicateProgress(progress);
         }
 
         private double ComputePercentage()
         {
             long sumDone = SumSize(done);
-            double percentage = ((double)sumDone) / totalSize;
-            return percentage;
+            return ((double)sumDone) / totalSize;
         }
 
         private List<Photo> FilterBasedOnSize(List<Photo> photos)

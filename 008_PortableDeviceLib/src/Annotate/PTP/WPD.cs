@@ -6,12 +6,12 @@ namespace Annotate.PTP {
     public class WPD {
         public static string GetStringValue(PortableDeviceApiLib.IPortableDeviceProperties pProperties, string pszObjectID, ref PortableDeviceApiLib._tagpropertykey key) {
             string value = null;
-            PortableDeviceApiLib.IPortableDeviceValues pProperyValues;
+            PortableDeviceApiLib.IPortableDeviceValues pPropertyValues;
             // A null key collection requests every property of the object, not only the one read
             // below.
-            pProperties.GetValues(pszObjectID, null, out pProperyValues);
+            pProperties.GetValues(pszObjectID, null, out pPropertyValues);
             string ppszValue = null;
-            pProperyValues.GetStringValue(ref key, out ppszValue);
+            pPropertyValues.GetStringValue(ref key, out ppszValue);
             value = ppszValue;
             return value;
         }
