@@ -38,12 +38,12 @@ namespace EvmeLio
             }
             end = end + selectEndString.Length;
 
-            var div = source.Substring(start, end - start);
-            div = HttpUtility.HtmlDecode(div);
-            div = div.Replace("&", "&amp;");
+            var selectHtml = source.Substring(start, end - start);
+            selectHtml = HttpUtility.HtmlDecode(selectHtml);
+            selectHtml = selectHtml.Replace("&", "&amp;");
 
             var doc = new XmlDocument();
-            doc.LoadXml(div);
+            doc.LoadXml(selectHtml);
             var options = doc.SelectNodes("/select/option");
 
             var list = new List<UploadTarget>();

@@ -1,4 +1,4 @@
-// Stand-in for a Mantis bug tracker as MantisConnector (006_AnnotateExtensionsMantis/src/test.cs)
+// Stand-in for a Mantis bug tracker as MantisConnector (006_AnnotateExtensionsMantis/src/MantisConnector.cs)
 // uses it: login.php, my_view_page.php, set_project.php, bug_report_page.php, bug_report.php and
 // the view.php link it hands back. It keeps users, projects with their categories, and reported
 // issues with their attachments in memory; sessions go by a cookie, the chosen project by another.

@@ -139,16 +139,16 @@ namespace Annotate.Extensions.Mantis
 
 			end = end + endTag.Length;
 
-			string categorySource = source.Substring(start, end - start);
-			categorySource = System.Web.HttpUtility.HtmlDecode(categorySource);
+			string selectHtml = source.Substring(start, end - start);
+			selectHtml = System.Web.HttpUtility.HtmlDecode(selectHtml);
 			// HtmlDecode turns every entity into its character, so a bare '&' left in an option
 			// label would make LoadXml throw; re-escaping it keeps the fragment well-formed XML.
-			categorySource = categorySource.Replace("&", "&amp;");
+			selectHtml = selectHtml.Replace("&", "&amp;");
 
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 			// Assumes the select fragment is well-formed XML apart from ampersands; an unclosed
 			// option tag or a boolean attribute such as a bare 'selected' makes LoadXml throw.
-			doc.LoadXml(categorySource);
+			doc.LoadXml(selectHtml);
 
 			System.Xml.XmlNodeList nodes = doc.SelectNodes("/select/option");
 			List<T> result = new List<T>();
@@ -184,8 +184,8 @@ namespace Annotate.Extensions.Mantis
 		{
 			// A fresh report token is read before each submission, since bug_report.php is posted
 			// with the token taken from this page.
-			string url = GET(baseUrl + "bug_report_page.php");
-			string token = ParseBugReportToken(url);
+			string reportPage = GET(baseUrl + "bug_report_page.php");
+			string token = ParseBugReportToken(reportPage);
 
 			Annotate.Http.MultiPartWebRequest request = new Annotate.Http.MultiPartWebRequest(baseUrl + "bug_report.php");
 			// Shares the session cookies set by Login and SetActiveProject so the report is filed
