@@ -306,11 +306,11 @@ namespace Annotate {
 		}
 
 		public static void RemoveGlobalHandler(MouseInputHandler handler) {
-			bool removed = globalMouseHandlers.Remove(handler);
+			globalMouseHandlers.Remove(handler);
 		}
 
 		public void RemoveInputHandler(MouseInputHandler handler) {
-			bool removed = mouseHandlers.Remove(handler);
+			mouseHandlers.Remove(handler);
 		}
 
 		public static void RemoveInputHandlerRecursive(MouseInputHandler handler) {

@@ -21,7 +21,6 @@ namespace EvmeLio
 
         public void CreateAlbum(AlbumInfo info)
         {
-            var url = baseUrl;
             var action = "/galleries/useralbums.php";
             var web = new WebClient();
             LoginStatus loginStatus = login.EnsureLoggedIn(credentials());
@@ -35,7 +34,7 @@ namespace EvmeLio
             values.Add("isprivate", GarnolioGalleryRequest.FormatYesNo(info.Private));
             values.Add("ppaction", "addalbum");
             values.Add("do", "process");
-            var result = web.UploadValues(new Uri(url + action), "POST", values);
+            web.UploadValues(new Uri(baseUrl + action), "POST", values);
         }
     }
 }

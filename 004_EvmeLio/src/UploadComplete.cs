@@ -83,8 +83,7 @@ namespace EvmeLio
                     return -1;
                 }
                 // Open default browser
-                int ret = ShellExecute(0, "OPEN", url, "", dir, 1);
-                return ret;
+                return ShellExecute(0, "OPEN", url, "", dir, 1);
             }
             
             // Open user specified browser

@@ -16,9 +16,7 @@ namespace Annotate.Core.Util
 		{
 			byte[] unicode = Encoding.Unicode.GetBytes(password);
 
-			byte[] hash = hashProvider.ComputeHash(unicode);
-
-			return hash;
+			return hashProvider.ComputeHash(unicode);
 		}
 
 		public static bool IsCorrectPassword(string password, byte[] hash)
@@ -32,10 +30,7 @@ namespace Annotate.Core.Util
 
 			for(var i = 0; i < passHash.Length; i++)
 			{
-				var p = passHash[i];
-				var h = hash[i];
-
-				if(p != h)
+				if(passHash[i] != hash[i])
 				{
 					return false;
 				}
