@@ -92,7 +92,7 @@ namespace Annotate.WinForms {
             }
         }
 
-        private Picture GetPdf(string path, Uri t2) {
+        private Picture GetPdf(string path, Uri url) {
             // When expert features are unavailable, the loader returns null instead of throwing.
             // The caller still raises BeforePictureLoaded with that null.
             if (Activation.UI.TrialController.Instance.CheckExpertFeaturesAvailable()) {
@@ -111,7 +111,7 @@ namespace Annotate.WinForms {
             }
         }
 
-        private Picture GetPsd(string path, Uri t2) {
+        private Picture GetPsd(string path, Uri url) {
             if (Activation.UI.TrialController.Instance.CheckExpertFeaturesAvailable()) {
                 return new PsdImage(path);
             } else {

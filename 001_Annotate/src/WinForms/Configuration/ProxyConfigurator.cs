@@ -47,8 +47,8 @@ namespace Annotate.WinForms.Configuration
 			{
 				// Any enabled ProxyServer value that does not start with "http=localhost" counts
 				// as someone else's proxy.
-				bool proxyServiceIsConfigured = !ProxyServer.StartsWith(GetProxyServiceUrl(-1));
-				return proxyServiceIsConfigured;
+				bool otherProxyConfigured = !ProxyServer.StartsWith(GetProxyServiceUrl(-1));
+				return otherProxyConfigured;
 			}
 
 			return false;

@@ -241,10 +241,10 @@ namespace Annotate.WinForms.Controllers
             Activate(fileName, LoadPictureForAnnotation, () => workflow.GoToAnnotateMode());
         }
 
-        private void LoadPictureForAnnotation(Picture t1, bool t2)
+        private void LoadPictureForAnnotation(Picture picture, bool closeCurrent)
         {
-            controller.LoadPicture(t1, t2);
-            this.loadedPicture = t1;
+            controller.LoadPicture(picture, closeCurrent);
+            this.loadedPicture = picture;
         }
 
 

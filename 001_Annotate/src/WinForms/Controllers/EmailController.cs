@@ -41,7 +41,7 @@ namespace Annotate.WinForms.Controllers
 		{
 			// Called at send time, so the attachment reflects the state when the user presses
 			// Send.
-			string mantisId = getAttachment.Invoke();
+			string attachmentPath = getAttachment.Invoke();
 
 			string body = options.Body;
 			// A separator line and the signature always follow the user's text.
@@ -49,7 +49,7 @@ namespace Annotate.WinForms.Controllers
 			body += Properties.Resources.MailSignature;
 
 			// Continuation tells the dialog when the asynchronous send completes.
-			mailService.SendMailAsync(options.SenderAddress, options.RecipientAddress, options.Subject, body, new[] { mantisId }, Continuation);
+			mailService.SendMailAsync(options.SenderAddress, options.RecipientAddress, options.Subject, body, new[] { attachmentPath }, Continuation);
 		}
 
 		private void Continuation()

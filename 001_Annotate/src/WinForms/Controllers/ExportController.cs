@@ -30,9 +30,9 @@ namespace Annotate.WinForms.Controllers
             {
                 // Compared before assigning, so ActivatedChanged fires only on a real change.
                 // Setting the same value raises nothing.
-                bool activeToWrite = active != value;
+                bool changed = active != value;
                 active = value;
-                if (activeToWrite)
+                if (changed)
                 {
                     OnActivatedChanged();
                 }

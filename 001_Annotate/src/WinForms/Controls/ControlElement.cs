@@ -77,9 +77,9 @@ namespace Annotate.WinForms.Controls
             globalHandlers.Add(handler);
         }
 
-        protected ControlElement(AlphaValueGetter alphaValue, Color baseColor)
+        protected ControlElement(AlphaValueGetter alphaValueGetter, Color baseColor)
         {
-            alphaValueGetter = alphaValue;
+            this.alphaValueGetter = alphaValueGetter;
             BaseColor = baseColor;
         }
 

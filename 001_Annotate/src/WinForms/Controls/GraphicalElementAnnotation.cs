@@ -119,8 +119,7 @@ namespace Annotate.WinForms.Controls
 			
 			double relDiffX = transform.ToRelativeWidth(diffX);
 			double relDiffY = transform.ToRelativeHeight(diffY);
-			IRelativeRectangle negativeRectangle = value;
-			RelativeRectangle.Resize(vertexBeingDragged, negativeRectangle, relDiffX, relDiffY);
+			RelativeRectangle.Resize(vertexBeingDragged, value, relDiffX, relDiffY);
 
 			// The size is clamped to 16x16 screen pixels after the resize. Only the width and
 			// height grow, and the position is left as it is.

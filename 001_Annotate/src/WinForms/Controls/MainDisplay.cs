@@ -210,8 +210,8 @@ namespace Annotate.WinForms.Controls
 				// Keywords are bound for completion only when expert features are available.
 				if (TrialController.Instance.ExpertFeaturesAvailable)
 				{
-					IEnumerable<string> keywordsBase64 = Keywords.Instance.GetKeywords(value);
-					syntaxHighlightingTextBox1.BindKeywords(keywordsBase64);
+					IEnumerable<string> keywords = Keywords.Instance.GetKeywords(value);
+					syntaxHighlightingTextBox1.BindKeywords(keywords);
 				}
 			}
 		}

@@ -138,7 +138,7 @@ namespace Annotate.WinForms.Controls.Tools
             {
                 // True when value differs from the stored state; a disabled tool ignores the whole
                 // set.
-                bool selectingOtherToolButSame = value == this.isSelected ? false : true;
+                bool selectionChanged = value != this.isSelected;
                 if (IsEnabled)
                 {
                     // A tool neither selectable nor persistent never stores selection, so
@@ -158,7 +158,7 @@ namespace Annotate.WinForms.Controls.Tools
                     {
                         // Persistent commands fire even when already selected, so repeated clicks
                         // on copy rerun it.
-                        if (IsPersistentCommand || selectingOtherToolButSame)
+                        if (IsPersistentCommand || selectionChanged)
                         {
 
                             if (Selected != null)

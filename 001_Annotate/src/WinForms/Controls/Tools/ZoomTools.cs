@@ -34,7 +34,7 @@ namespace Annotate.WinForms.Controls.Tools
 		/// Wired to the zoom-in tool's Selected event. Shows the panning balloon 50 right and 50 up
 		/// of it for 3000 ms.
 		/// </summary>
-		private void toolZoomOut_Selected(object sender, EventArgs e)
+		private void toolZoomIn_Selected(object sender, EventArgs e)
 		{
 			toolTipHint.Show(Resources.PanHint, toolZoomIn,
 			                 50,
@@ -100,7 +100,7 @@ namespace Annotate.WinForms.Controls.Tools
 			this.toolZoomIn.Name = "toolZoomIn";
 			this.toolZoomIn.Tag = "ZoomIn";
 			this.toolTip1.SetToolTip(this.toolZoomIn, resources.GetString("toolZoomIn.ToolTip"));
-			this.toolZoomIn.Selected += new System.EventHandler(this.toolZoomOut_Selected);
+			this.toolZoomIn.Selected += new System.EventHandler(this.toolZoomIn_Selected);
 			// 
 			// toolZoomOut
 			// 

@@ -9,7 +9,7 @@ namespace Annotate.WinForms.Deployment.wyUpdate
     {
         public static void ConfigureUpdater(AutomaticUpdater updater)
         {
-            updater.BeforeChecking += automaticUpdater1_BeforeChecking;
+            updater.BeforeChecking += updater_BeforeChecking;
             ConfigureClientWycPath(updater);
         }
 
@@ -21,12 +21,12 @@ namespace Annotate.WinForms.Deployment.wyUpdate
 
         static string GetUpdateFilePath()
         {
-            var appData = LocalFolders.GetApplicationBaseFolderPath();
-            var file = Path.Combine(appData, "Annotate.Client.bin");
+            var baseFolder = LocalFolders.GetApplicationBaseFolderPath();
+            var file = Path.Combine(baseFolder, "Annotate.Client.bin");
             return new FileInfo(file).FullName;
         }
 
-        static void automaticUpdater1_BeforeChecking(object sender, BeforeArgs e)
+        static void updater_BeforeChecking(object sender, BeforeArgs e)
         {
             e.Cancel = !TrialController.Instance.IsUpgradePeriodValid;
         }

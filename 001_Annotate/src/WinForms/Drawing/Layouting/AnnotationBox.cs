@@ -152,8 +152,8 @@ namespace Annotate.WinForms.Drawing.Layouting
                 {
                     // Caps alpha at 66 so the image shows through: opaque red (A 255) becomes A
                     // 66, and Transparent stays 0.
-                    var borderColor = Color.FromArgb(Math.Min(FillColor.A, (byte) 66), FillColor);
-                    fillBrush = new SolidBrush(borderColor);
+                    var translucentFill = Color.FromArgb(Math.Min(FillColor.A, (byte) 66), FillColor);
+                    fillBrush = new SolidBrush(translucentFill);
                 }
                 return fillBrush;
             }

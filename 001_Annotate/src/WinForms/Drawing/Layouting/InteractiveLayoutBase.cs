@@ -211,12 +211,12 @@ namespace Annotate.WinForms.Drawing.Layouting
         {
             if (!Enabled) return;
             var now = DateTime.Now;
-            double miliseconds = now.Subtract(lastRedraw).TotalMilliseconds;
+            double milliseconds = now.Subtract(lastRedraw).TotalMilliseconds;
 
-            Trace.WriteLine(miliseconds);
+            Trace.WriteLine(milliseconds);
             // E.g. calls at 0, 30 and 60 ms raise Redraw at 0 and 60 only, since 30 is under the
             // 50 ms interval.
-            if (miliseconds < interval) return;
+            if (milliseconds < interval) return;
 
             var h = Redraw;
             if (h != null) h(this, EventArgs.Empty);
@@ -335,13 +335,13 @@ namespace Annotate.WinForms.Drawing.Layouting
 
         private void BindMetadata(ref double freeRelativeY)
         {
-            var metadatt = CreateMetadata(freeRelativeY);
-            if (metadatt != null)
+            var metadata = CreateMetadata(freeRelativeY);
+            if (metadata != null)
             {
                 double shift = options.GetRelativeYPadding(transform);
-                freeRelativeY += metadatt.GetRenderedRectangleRelative(transform).RelativeHeight + shift;
+                freeRelativeY += metadata.GetRenderedRectangleRelative(transform).RelativeHeight + shift;
                 RemoveByType(typeof(MetadataText));
-                AddElement(metadatt);
+                AddElement(metadata);
             }
         }
 
