@@ -450,7 +450,7 @@ namespace Annotate.WinForms
 				panelBrowser.BringToFront();
 				panelBrowser.Visible = true;
 				panelLayerView.Visible = false;
-				contentBrowser1.Init0();
+				contentBrowser1.InitializeFolderBrowser();
 
 				this.LayerList.Visible = false;
 				SaveEnabled = false;

@@ -16,7 +16,7 @@ namespace Annotate.WinForms.Content
         public override List<string> GetFileNames()
         {
             // Copies the index result into a new list, so callers can change it freely.
-            List<string> filenames = new List<string>(li.GetListOfIndexedFiles(10000));
+            List<string> filenames = new List<string>(index.GetListOfIndexedFiles(10000));
             return filenames;
         }
 
@@ -24,6 +24,6 @@ namespace Annotate.WinForms.Content
         /// Shared by every instance and opened on the local index folder when the class is first
         /// used.
         /// </summary>
-        private static LuceneIndex li = new LuceneIndex(LocalFolders.GetAndCreateIndexDir());
+        private static LuceneIndex index = new LuceneIndex(LocalFolders.GetAndCreateIndexDir());
     }
 }

@@ -171,7 +171,7 @@ namespace Annotate.WinForms.Controls
         /// Runs only once per instance. search is assigned only in InitShader, so calling this
         /// before InitShader passes null to BrowserRoot.Create.
         /// </summary>
-        public void Init0()
+        public void InitializeFolderBrowser()
         {
             if( !initialized )
             {

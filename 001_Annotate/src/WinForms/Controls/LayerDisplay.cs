@@ -304,20 +304,20 @@ namespace Annotate.WinForms.Controls
             InputProcessor.AddGlobalHandler(inputhandlerhighlighttest);
             InputProcessor.AddGlobalHandler(inputhandler);
 
-            var sniffer = InputProcessor.Get(InputMode.AnnotationCreation);
-            sniffer.AddMouseHandler(inputhandlerCreator);
-            sniffer.AddMouseHandler(inputhandlerPreviewer);
-            sniffer.AddMouseHandler(inputhandlerPreviewClearer);
+            var annotationCreationInput = InputProcessor.Get(InputMode.AnnotationCreation);
+            annotationCreationInput.AddMouseHandler(inputhandlerCreator);
+            annotationCreationInput.AddMouseHandler(inputhandlerPreviewer);
+            annotationCreationInput.AddMouseHandler(inputhandlerPreviewClearer);
 
-            var sniffer2 = InputProcessor.Get(InputMode.CropCreation);
+            var cropCreationInput = InputProcessor.Get(InputMode.CropCreation);
             // The crop move handler is inserted, while the crop drawing handlers are added, so an
             // existing crop can be dragged as well as redrawn.
-            sniffer2.InsertMouseHandler(inputhandlerCropMove);            
-            sniffer2.AddMouseHandler(inputhandlerCropPreviewer);
-            sniffer2.AddMouseHandler(inputhandlerCropDefiner);
-            sniffer2.AddMouseHandler(inputhandlerCropPreviewClearer);
+            cropCreationInput.InsertMouseHandler(inputhandlerCropMove);            
+            cropCreationInput.AddMouseHandler(inputhandlerCropPreviewer);
+            cropCreationInput.AddMouseHandler(inputhandlerCropDefiner);
+            cropCreationInput.AddMouseHandler(inputhandlerCropPreviewClearer);
 
-            sniffer.AddKeyHandler(new KeyHandler(DeleteKey_DeleteSelectedAnnotation));
+            annotationCreationInput.AddKeyHandler(new KeyHandler(DeleteKey_DeleteSelectedAnnotation));
             #endregion
 
             registeredHandlers.AddRange(new MouseInputHandler[] { inputhandlerPreviewClearer, inputhandlerCropPreviewClearer, inputhandlerCreator, inputhandlerCropDefiner, inputhandlerCropMove, inputhandlerPreviewer, inputhandlerCropPreviewer });

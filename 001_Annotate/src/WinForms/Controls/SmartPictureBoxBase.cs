@@ -367,7 +367,7 @@ namespace Annotate.WinForms.Controls
 			Zoom(false, 5);
 		}
 
-		void Zoom(bool direction, int factor)
+		void Zoom(bool zoomIn, int factor)
 		{
 			int newW;
 			int newH;
@@ -376,7 +376,7 @@ namespace Annotate.WinForms.Controls
 			Size curSize = pictureBoxMain.Size;
 			Point curLocation = pictureBoxMain.Location;
 
-			if (direction)
+			if (zoomIn)
 			{
 				// The step uses integer division. At a width of 600 and factor 10, the new width
 				// is 660 and x moves left by 30, which keeps the centre still.

@@ -11,7 +11,7 @@ namespace Annotate.WinForms.Deployment
         {
             get
             {
-                using (var startupKey = GetRkApp())
+                using (var startupKey = OpenRunKey())
                 {
                     return startupKey != null && startupKey.GetValue(AppName) != null;
                 }
@@ -38,7 +38,7 @@ namespace Annotate.WinForms.Deployment
 
         private static void RegisterForLaunchOnStartup()
         {
-            using (var startupKey = GetRkApp())
+            using (var startupKey = OpenRunKey())
             {
                 if (startupKey != null)
                     startupKey.SetValue(AppName, string.Format("\"{0}\" /minimized", Application.ExecutablePath));
@@ -47,14 +47,14 @@ namespace Annotate.WinForms.Deployment
 
         private static void UnregisterForLaunchOnStartup()
         {
-            using (var startupKey = GetRkApp())
+            using (var startupKey = OpenRunKey())
             {
                 if (startupKey != null)
                     startupKey.DeleteValue(AppName, false);
             }
         }
 
-        private static RegistryKey GetRkApp()
+        private static RegistryKey OpenRunKey()
         {
             // Opened writable under the current user; a missing key yields null, which every
             // caller checks.

@@ -110,7 +110,7 @@ namespace Annotate.WinForms.Exif
             }
         }
 
-        public int Denumerator
+        public int Denominator
         {
             get
             {

@@ -17,7 +17,7 @@ namespace Annotate.WinForms.Controllers.ViewMode
 		/// Entries are never removed. A disposed entry is replaced on its next lookup.
 		/// </summary>
 		private Dictionary<string,Picture> cache = new Dictionary<string, Picture>();
-		private Navigator n;
+		private Navigator navigator;
 
 		public ViewModeController(IViewModeView view, PictureFactory pictureFactory)
 		{
@@ -68,11 +68,11 @@ namespace Annotate.WinForms.Controllers.ViewMode
 		public void BrowseFolder(string folderName, Picture loadedPicture)
 		{
 			var supportedFiles = pictureFactory.GetSupportedFiles(folderName).ToArray();
-			n = new Navigator(supportedFiles);
+			navigator = new Navigator(supportedFiles);
 			// This only sets CurrentPicture. Navigation still starts at the first supported file.
 			if(loadedPicture != null)
-				n.CurrentPicture = loadedPicture;
-			view.SetNavigator(n);
+				navigator.CurrentPicture = loadedPicture;
+			view.SetNavigator(navigator);
 		}
 
 		public void BrowsePictures(IEnumerable<Picture> pictures)
@@ -87,8 +87,8 @@ namespace Annotate.WinForms.Controllers.ViewMode
 				AddToCache(p.Location, p);
 			}
 
-			n = new Navigator(pics.ToArray());
-			view.SetNavigator(n);
+			navigator = new Navigator(pics.ToArray());
+			view.SetNavigator(navigator);
 		}
 
 		public void ProcessKey(KeyEventArgs args)

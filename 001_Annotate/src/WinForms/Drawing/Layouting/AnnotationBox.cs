@@ -198,10 +198,10 @@ namespace Annotate.WinForms.Drawing.Layouting
             var defaultBorder = new ButtonSpecification(Properties.Resources.B_slash_W, BottomOffset, SetDefaultBorder);
             var pickBorder = new ButtonSpecification(Properties.Resources.ColorPicker, BottomOffset, OnShowBorderColorPicker);
 
-            colorPicker.AddCustomButtom(defaultBorder);
-            colorPicker.AddCustomButtom(transparentFill);
-            colorPicker.AddCustomButtom(pickFill);
-            colorPicker.AddCustomButtom(pickBorder);
+            colorPicker.AddCustomButton(defaultBorder);
+            colorPicker.AddCustomButton(transparentFill);
+            colorPicker.AddCustomButton(pickFill);
+            colorPicker.AddCustomButton(pickBorder);
             colorPicker.Initialize(this, false, "Fill", "Border");
 
             // Freed by the base Dispose.

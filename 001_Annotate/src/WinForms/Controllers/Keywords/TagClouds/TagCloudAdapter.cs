@@ -57,7 +57,7 @@ namespace Annotate.WinForms.Controllers.Keywords.TagClouds
                 TagCloud.Show(owner);
         }
 
-        private void Cloud_clickHandler(string text, double cccurrence)
+        private void Cloud_clickHandler(string text, double occurrence)
         {
             EventHandler<TEventArgs<String>> query = Query;
             if (query != null) query(this, new TEventArgs<string>(text));

@@ -19,7 +19,7 @@ namespace Annotate.WinForms.Export.XMP.Storage
         {
             get
             {
-                return NestedUrlCanonizer.instance;
+                return NestedUrlKeyMapping.instance;
             }
         }
 
@@ -38,9 +38,9 @@ namespace Annotate.WinForms.Export.XMP.Storage
         /// Nested holder: the instance is created once, on first access to Instance, under the
         /// runtime's static initialisation.
         /// </summary>
-        private class NestedUrlCanonizer
+        private class NestedUrlKeyMapping
         {
-            static NestedUrlCanonizer()
+            static NestedUrlKeyMapping()
             {
             }
             internal static readonly UrlKeyMapping instance = new UrlKeyMapping();

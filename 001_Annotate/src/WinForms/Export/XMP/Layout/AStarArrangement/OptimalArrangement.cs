@@ -38,7 +38,7 @@ namespace Annotate.WinForms.Export.XMP.Layout.AStarArrangement
         public override List<IRender> DoArrangeElements(List<IRender> toRender)
         {
             int maxiterations = 100;
-            var alg = new AstarAlgorithm<State>();
+            var astar = new AstarAlgorithm<State>();
             State state = State.Create(toRender, this.Options);
 
             // Optimize the state unless all we have is metadata blocks
@@ -47,7 +47,7 @@ namespace Annotate.WinForms.Export.XMP.Layout.AStarArrangement
             if (mustOptimize)
             {
                 var sw = Stopwatch.StartNew();
-                State optimal = alg.Optimize(state, h, maxiterations);
+                State optimal = astar.Optimize(state, Heuristic, maxiterations);
                 Trace.WriteLine(String.Format("Optimization took: {0} ms ({1} iterations)", sw.ElapsedMilliseconds, maxiterations));
                 
                 optimized = optimal.List;
@@ -148,7 +148,7 @@ namespace Annotate.WinForms.Export.XMP.Layout.AStarArrangement
         /// pixel of overlap weighs as much as ten pixels of line. 200 px of lines and 15 px² of
         /// overlap give 350.
         /// </summary>
-        private double h(State state)
+        private double Heuristic(State state)
         {
             double lineSum = Line.SumLineLengths(state.List);            
             double overlapSum = SumOverlappingArea(state.List, 

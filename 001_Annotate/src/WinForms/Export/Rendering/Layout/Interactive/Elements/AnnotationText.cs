@@ -109,8 +109,8 @@ namespace Annotate.WinForms.Export.Rendering.Layout.Interactive.Elements
         {
             ColorControl c = new ColorControl(size, () => GetRenderedRectangle(transform));
             
-            c.AddCustomButtom(new ButtonSpecification(Resources.ColorPicker, 1, OnPickTextColor));
-            c.AddCustomButtom(new ButtonSpecification(Resources.ColorPicker, 2, OnPickLineColor));
+            c.AddCustomButton(new ButtonSpecification(Resources.ColorPicker, 1, OnPickTextColor));
+            c.AddCustomButton(new ButtonSpecification(Resources.ColorPicker, 2, OnPickLineColor));
            
             
             c.Initialize(this, true, "Text", "Line");

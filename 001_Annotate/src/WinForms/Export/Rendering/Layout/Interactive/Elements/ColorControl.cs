@@ -54,7 +54,7 @@ namespace Annotate.WinForms.Export.Rendering.Layout.Interactive.Elements
         /// Call before Initialize; each spec is placed in the row whose VIndex matches it, after
         /// that row's colour buttons.
         /// </summary>
-        public void AddCustomButtom(ButtonSpecification value)
+        public void AddCustomButton(ButtonSpecification value)
         {
             addonButtons.Add(value);
         }
