@@ -1406,7 +1406,7 @@ namespace Annotate.WinForms
 			{
 				using (var dlg = new SaveFileDialog())
 				{
-					dlg.Filter = string.Format("*{0}|*{0}", ".amx");
+					dlg.Filter = string.Format("*{0}|*{0}", Constants.MetadataFileExtension);
 					if (shader.ShowDialog(dlg, this) == DialogResult.OK)
 					{
 						controller.ExportMetadataToFile(dlg.FileName);
@@ -1418,7 +1418,7 @@ namespace Annotate.WinForms
 			{
 				using (var dlg = new OpenFileDialog())
 				{
-					dlg.Filter = string.Format("*{0}|*{0}", ".amx");
+					dlg.Filter = string.Format("*{0}|*{0}", Constants.MetadataFileExtension);
 					if (shader.ShowDialog(dlg, this) == DialogResult.OK)
 					{
 						controller.ImportMetadataFromFile(dlg.FileName);
@@ -2200,7 +2200,7 @@ namespace Annotate.WinForms
 			// 
 			resources.ApplyResources(this.contentBrowser1, "contentBrowser1");
 			this.contentBrowser1.Name = "contentBrowser1";
-			this.contentBrowser1.View = (Manina.Windows.Forms.View)4;
+			this.contentBrowser1.View = Manina.Windows.Forms.View.Thumbnails;
 			// 
 			// panelLayerView
 			// 

@@ -81,7 +81,7 @@ namespace Annotate.WinForms.Content
                 (
                     delegate(WebContent inst)
                     {
-                        return (IPictureList)inst;
+                        return inst;
                     }
                 ));
 

@@ -311,13 +311,13 @@ namespace Annotate.WinForms.Controls
             switch (command)
             {
                 case Command.BrowsePane:
-                    mode = (View)3;
+                    mode = View.Pane;
                     break;
                 case Command.BrowseThumbs:
-                    mode = (View)4;
+                    mode = View.Thumbnails;
                     break;
                 case Command.BrowseDetails:
-                    mode = (View)0;
+                    mode = View.Details;
                     break;
 
                 default:

@@ -657,7 +657,7 @@ namespace Annotate.WinForms.Controls
         public IViewMetadata DisplayMetadata(Annotation annotation)
         {
             viewMetadata.DisplayMetadata(annotation);
-            viewMetadata.LayerView = (IViewLayer)this;
+            viewMetadata.LayerView = this;
             return viewMetadata;
         }
 

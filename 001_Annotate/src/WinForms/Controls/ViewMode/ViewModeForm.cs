@@ -29,7 +29,7 @@ namespace Annotate.WinForms.Controls.ViewMode
 		/// </summary>
 		public void Init(PictureFactory factory)
 		{
-			controller = new ViewModeController((IViewModeView)viewModeControl1, factory);
+			controller = new ViewModeController(viewModeControl1, factory);
 		}
 
 		public void BrowseDirectory(string directoryPath)
