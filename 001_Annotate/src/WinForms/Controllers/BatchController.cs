@@ -12,7 +12,7 @@ namespace Annotate.WinForms.Controllers
 {
     using Annotate.Core.Util;
     /// <summary>
-    /// loadedPictures and views are keyed by location, and viewsT is the reverse of views. Every
+    /// loadedPictures and views are keyed by location, and pathsByPreview is the reverse of views. Every
     /// add, close and rename must update all three together.
     /// </summary>
     public class BatchController
@@ -25,7 +25,7 @@ namespace Annotate.WinForms.Controllers
         private readonly ExportController exportController;
         private Dictionary<string, Picture> loadedPictures;
         private Dictionary<string, IImagePreview> views;
-        private Dictionary<IImagePreview, string> viewsT;
+        private Dictionary<IImagePreview, string> pathsByPreview;
 
         private string LoadedPicturePath
         {
@@ -64,7 +64,7 @@ namespace Annotate.WinForms.Controllers
             asyncLoader = new AsyncLoader(loaderView);
             loadedPictures = new Dictionary<string, Picture>();
             views = new Dictionary<string, IImagePreview>();
-            viewsT = new Dictionary<IImagePreview, string>();
+            pathsByPreview = new Dictionary<IImagePreview, string>();
             loader = (picture, closeCurrent) =>
                          {
                              if (exportController.Active)
@@ -98,7 +98,7 @@ namespace Annotate.WinForms.Controllers
             IImagePreview ip = views[location];
             ip.Remove();
             views.Remove(location);
-            viewsT.Remove(ip);
+            pathsByPreview.Remove(ip);
         }
 
         private void controller_HasUnsavedChangesChanged(object sender, UnsavedChangesEventArgs e)
@@ -219,7 +219,7 @@ namespace Annotate.WinForms.Controllers
                 views[path] = preview;
                 // The reverse entry lets preview_Save and preview_Close map the preview back to
                 // its path.
-                viewsT[preview] = path;
+                pathsByPreview[preview] = path;
             }
         }
 
@@ -227,10 +227,6 @@ namespace Annotate.WinForms.Controllers
         {
             if (LoadedPicturePath != null)
             {
-                if (controller.IsPictureLoaded())
-                {
-                    string loadedFile = controller.LoadedFilePath;
-                }
                 AnnotateFile(LoadedPicturePath);
             }
         }
@@ -320,12 +316,12 @@ namespace Annotate.WinForms.Controllers
             {
                 closer(picture);
 
-                // The preview is read before the views entry goes, so its viewsT entry can still
+                // The preview is read before the views entry goes, so its pathsByPreview entry can still
                 // be removed.
                 IImagePreview ip = views[path];
                 loadedPictures.Remove(path);
                 views.Remove(path);
-                viewsT.Remove(ip);
+                pathsByPreview.Remove(ip);
 
                 view.RemovePicture(picture);
 
@@ -363,8 +359,8 @@ namespace Annotate.WinForms.Controllers
 
                 loadedPictures[interim.Location] = interim;
                 views[interim.Location] = ip;
-                // Same preview object, so overwriting its viewsT value replaces the old path.
-                viewsT[ip] = interim.Location;
+                // Same preview object, so overwriting its pathsByPreview value replaces the old path.
+                pathsByPreview[ip] = interim.Location;
                 if (LoadedPicturePath == fileName) loadedPicture = interim;
                 return interim.Location;
             }
@@ -374,14 +370,14 @@ namespace Annotate.WinForms.Controllers
         private void preview_Save(object sender, EventArgs e)
         {
             IImagePreview ip = (IImagePreview) sender;
-            string path = viewsT[ip];
+            string path = pathsByPreview[ip];
             Save(path);
         }
 
         private void preview_Close(object sender, EventArgs e)
         {
             IImagePreview ip = (IImagePreview) sender;
-            string path = viewsT[ip];
+            string path = pathsByPreview[ip];
             Picture picture = loadedPictures[path];
             CloseSinglePicture(picture);
         }

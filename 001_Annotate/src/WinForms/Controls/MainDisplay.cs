@@ -266,7 +266,6 @@ namespace Annotate.WinForms.Controls
 
 		public void Clear(bool displayStartup)
 		{
-			Picture temp = Picture;
 			Picture = null;
 			// Each layer is cleared and disposed before the list is emptied.
 			foreach (LayerDisplay res in layers)

@@ -61,21 +61,13 @@ namespace Annotate.WinForms.Export.XMP.Storage
 
         public override void WriteMetadata(Metadata metadata)
         {
-            try
-            {
-                string xmlString = metadata.ToXmlString();
+            string xmlString = metadata.ToXmlString();
 
-                Uri wsUri = POSTUrl;
-                NameValueCollection nameValueCollection = new NameValueCollection();
-                // The XML is sent as the form field "value" in the POST body.
-                nameValueCollection["value"] = xmlString;
-                byte[] responseBytes = client.UploadValues(wsUri, "POST", nameValueCollection);
-                string responsefromserver = Encoding.UTF8.GetString(responseBytes);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            Uri wsUri = POSTUrl;
+            NameValueCollection nameValueCollection = new NameValueCollection();
+            // The XML is sent as the form field "value" in the POST body.
+            nameValueCollection["value"] = xmlString;
+            client.UploadValues(wsUri, "POST", nameValueCollection);
         }
 
         public override void WriteMetadata(Metadata metadata, string path)

@@ -129,10 +129,6 @@ namespace Annotate.WinForms.Export.XMP.Layout.AStarArrangement
 
         private int GetMetadataHeight(List<IRender> toRender)
         {
-            Point mdPos = MetadataPosition(toRender);
-            
-            int height = Options.ExportSize.Height;
-            int topMargin = Options.TopMargin;
             IRenderMetadata md = toRender.Find(r => r.Type == AnnotationType.Metadata) as IRenderMetadata;
             if (md != null)
             {
