@@ -12,15 +12,10 @@ namespace Annotate.Core.Util {
 
 	public class GenericBinaryFormatter<T> : GenericSerializer<T> where T : new() {
 		public override void Save(T value, string path) {
-			try {
-				BinaryFormatter formatter = new BinaryFormatter();
-				formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
-				using(FileStream fs = File.Create(path)) {
-					formatter.Serialize(fs, value);
-				}
-			}
-			catch(Exception) {
-				throw;
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+			using(FileStream fs = File.Create(path)) {
+				formatter.Serialize(fs, value);
 			}
 		}
 
