@@ -107,6 +107,8 @@ namespace Annotate.Tests
                     Thread.Sleep(50);
                 Assert.NotNull(kept);
                 Assert.Equal(new Size(96, 128), kept.Size);
+                // A picture deleted before its thumbnail is written is just not cached.
+                storage.PersistThumbnail(new KeyValuePair<string, Image>(Path.Combine(folder, "deleted.jpg"), kept));
                 kept.Dispose();
             }
             finally

@@ -123,6 +123,11 @@ namespace Annotate.Tests
                     // With the service out of reach, a save fails aloud instead of passing for done.
                     Settings.Default["WebServiceUrl"] = "http://127.0.0.1:" + GalleryTests.FreePort() + "/annotations/";
                     Assert.ThrowsAny<WebException>(() => picture.Save());
+
+                    // Disposed, the pictures delete the editing copies of the file.
+                    again.Dispose();
+                    picture.Dispose();
+                    Assert.Empty(Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(jpeg) + "*.temp"));
                 }
                 finally
                 {

@@ -128,6 +128,10 @@ namespace Annotate.Tests
                     Assert.True(program.Controller.HasUnsavedChanges);
                     // Closing with Save, then cancelling the save-as dialog, keeps the picture open.
                     Assert.False(program.Workflow.ClosePictureIfUnsavedChanges(picture));
+                    // Loading another picture over the changes goes the same way, and loads nothing.
+                    bool loaded = false;
+                    program.Workflow.ProceedWithLoadIfNoChangesOrDiscard(() => loaded = true);
+                    Assert.False(loaded);
                     timer.Stop();
                 }
                 // "Do not ask again" was left unticked, so the next save asks again.
@@ -140,7 +144,7 @@ namespace Annotate.Tests
             }
 
             // Each save first asks whether to make the file writable, then shows the save-as dialog.
-            Assert.Equal(5, asked.Count);
+            Assert.Equal(8, asked.Count);
             Assert.True(FileUtil.IsReadOnly(jpeg));
             Assert.Equal(before, File.ReadAllBytes(jpeg));
         }

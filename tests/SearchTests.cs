@@ -83,6 +83,7 @@ namespace Annotate.Tests
                     Lake = Save(program, Path.Combine(pictures, "lake.jpg"), "Grandma at the lake", "beach; sunset");
                     Grandma = program.Controller.LoadedPicture.Metadata.Layers[0].NotesWithCoordinates[0];
                     Boat = Save(program, Path.Combine(pictures, "boat.jpg"), "Sailing boat", "Beach");
+                    TestProgram.MakeJpeg(Path.Combine(pictures, "plain.jpg"));
 
                     Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
                     IndexedFolders.Load().Set(new[] { pictures });
@@ -135,6 +136,17 @@ namespace Annotate.Tests
             var hit = Assert.Single(hits);
             Assert.Equal(folder.Lake, hit.ParentDocumentPath);
             Assert.Equal(folder.Grandma.ID, hit.Get("id"));
+        }
+
+        [Fact]
+        public void AnnotatedPicturesAreListedAndNoOther()
+        {
+            var done = new ManualResetEvent(false);
+            List<IndexedEntity> annotated = null;
+            controller.Search.QueryAnnotatedImages(hit => { }, all => { annotated = all; done.Set(); });
+
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal(new[] { folder.Boat, folder.Lake }, annotated.Select(a => a.ParentDocumentPath).OrderBy(p => p));
         }
 
         [Fact]

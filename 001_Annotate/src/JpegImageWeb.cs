@@ -51,5 +51,11 @@ namespace Annotate
         {
             get { return contents = image.Contents; }
         }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            image.Dispose();
+        }
     }
 }

@@ -64,10 +64,6 @@ namespace Annotate {
         }
 
         protected virtual void MoveCrop(Rectangle draggedrectangle, Point mouselocation) {
-            // inDrag is set only here, so a press and release without movement never raises
-            // EndMove.
-            inDrag = true;
-
             // The offset is the delta since the previous event, not since the press. For example,
             // with a press at (10,10), a move to (15,12) offsets by (5,2), and a next move to
             // (16,12) offsets by (1,0).
@@ -81,6 +77,9 @@ namespace Annotate {
 
         private void MoveCropIfMouseDown(Rectangle draggedrectangle, Point mouselocation) {
             if (mouseDown) {
+                // inDrag is set only here, also for overrides of MoveCrop, so a press and release
+                // without movement never raises EndMove.
+                inDrag = true;
                 MoveCrop(draggedrectangle, mouselocation);
                 parent.Invalidate();
                 OnMoveCrop();

@@ -21,8 +21,13 @@ namespace Annotate.Search
         }
         public void QueryAnnotatedImages(Action<IndexedEntity> nextHit, Action<List<IndexedEntity>> complete)
         {
-            // Searches for the literal text "text" through the same path as QueryAnnotation.
-            ThreadPool.QueueUserWorkItem(RunQueryAsync, new AsyncQueryParams("text", nextHit, complete));
+            // The images indexed as annotated, reported as the other queries report their hits.
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                var result = new List<IndexedEntity>(gateway.QueryAnnotatedEntities());
+                result.ForEach(nextHit);
+                complete(result);
+            });
         }
 
         public void QueryAnnotation(string text, Action<IndexedEntity> nextHit, Action<List<IndexedEntity>> complete)

@@ -61,10 +61,15 @@ namespace Annotate.Search
             return Search(new TermQuery(new Term("keyword", keyword.ToLower())));
         }
 
+        public IEnumerable<IndexedEntity> QueryAnnotatedEntities()
+        {
+            return Search(new TermQuery(IndexedImage.GetSearchByIsAnnotated(true)));
+        }
+
         public IEnumerable<string> QueryAnnotatedImages()
         {
             var result = new List<string>();
-            foreach (var entity in Search(new TermQuery(IndexedImage.GetSearchByIsAnnotated(true))))
+            foreach (var entity in QueryAnnotatedEntities())
             {
                 result.Add(entity.ParentDocumentPath);
             }

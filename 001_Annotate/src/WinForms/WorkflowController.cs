@@ -92,10 +92,9 @@ namespace Annotate.WinForms
             switch (result)
             {
                 case SaveOrNot.Save:
-                    // This writes the currently loaded picture, whereas Save takes the picture as
-                    // an argument.
-                    controller.WriteMetadataToHeader();
-                    return true;
+                    // Save offers save-as for a read-only picture; a cancelled save-as leaves the
+                    // changes unsaved and stops the load.
+                    return Save(controller.LoadedPicture) != null || !controller.HasUnsavedChanges;
                 case SaveOrNot.DontSave:
                     return true;
                 case SaveOrNot.Cancel:

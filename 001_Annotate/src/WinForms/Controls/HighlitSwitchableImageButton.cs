@@ -178,6 +178,10 @@ namespace Annotate.WinForms.Controls
 
         private void pictureBox1_MouseClick(object sender, MouseEventArgs e)
         {
+            if (!SwitchesOnclick)
+            {
+                return;
+            }
             switch (State)
             {
                 case State.Selected:

@@ -15,13 +15,14 @@ namespace Annotate.WinForms.Content.Thumbnails.Persistence {
     private readonly object syncLock = new object();
     public void PersistThumbnail(KeyValuePair<string, Image> thumb) {
       string filePath = thumb.Key;
-      string cachePath = GetCachePath(filePath);
       var image = thumb.Value;
       // One lock serializes saves and loads, so a read never overlaps a write.
       lock (syncLock) {
         try {
-          // The same Image instance stays in the generator's memory map. Save failures are
-          // ignored, and the picture is just not cached.
+          // The same Image instance stays in the generator's memory map. Save failures, and a
+          // source file that is gone before its hash is taken, are ignored, and the picture is
+          // just not cached.
+          string cachePath = GetCachePath(filePath);
           lock (image) {
             image.Save(cachePath);
           }
